@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Controller for arena battles; all of its behaviour comes from CommonController.
+/// </summary>
+public class ArenaBattleController : CommonController {
+
+}

@@ -1,0 +1,9 @@
+public class BaseGachaFormAction : BaseGachaAction {
+
+	public override int margin {
+		get {
+			return 10;
+		}
+	}
+
+}

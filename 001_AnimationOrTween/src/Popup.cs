@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Popup : PropertyAttribute
+{
+    public object[] list;
+    public Popup(params object[] list)
+    {
+        this.list = list;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Header tab that opens the normal world list.
+/// </summary>
+public class WorldHeaderButton : CommonAction {
+	private void Start()
+	{
+        GameView.UpdateButtonAction (this.gameObject, new GameCore.Callback(OnPush), 1);
+	}
+	
+	public void OnPush()
+	{
+        GameCore.instance.StartCoroutine(GameCore.instance.LoadC<WorldController>().NormalWorld());
+	}
+}
