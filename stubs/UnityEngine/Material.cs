@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: UnityEngine.Material, a render material (plain: nothing is drawn).
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+	}
+}
