@@ -66,6 +66,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroys.Clear();
 			PlayerPrefs.ClearMemory();
+			SceneManagement.SceneManager.Reset();
 			Time.Reset();
 		}
 

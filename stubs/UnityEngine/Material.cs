@@ -3,5 +3,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
+		public Texture mainTexture;
 	}
 }
