@@ -33,6 +33,30 @@ namespace UnityEngine
 		public static float Sign(float v) { return v >= 0f ? 1f : -1f; }
 		public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
 		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
+		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+		{
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
+		}
+
+		// A critically damped spring toward target that never passes it.
+		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+		{
+			if (deltaTime <= 0f) return current;
+			smoothTime = Max(0.0001f, smoothTime);
+			float omega = 2f / smoothTime, x = omega * deltaTime;
+			float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			float gap = Clamp(current - target, -maxSpeed * smoothTime, maxSpeed * smoothTime);
+			float goal = current - gap;
+			float pull = (currentVelocity + omega * gap) * deltaTime;
+			currentVelocity = (currentVelocity - omega * pull) * decay;
+			float next = goal + (gap + pull) * decay;
+			if ((target > current) == (next > target)) {
+				next = target;
+				currentVelocity = 0f;
+			}
+			return next;
+		}
+
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.MonoBehaviour, a script component with life callbacks and coroutines run by Engine.
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -14,6 +15,13 @@ namespace UnityEngine
 				return null;
 			}
 			return Engine.StartCoroutine(this, routine);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { value == null ? typeof(object) : value.GetType() }, null);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
 		}
 
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }

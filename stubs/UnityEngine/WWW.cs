@@ -87,6 +87,10 @@ namespace UnityEngine
 			Interlocked.Decrement(ref Engine.pendingHttp);
 		}
 
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+
+		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
+
 		public bool isDone { get { return done; } }
 
 		public float progress { get { return received; } }
