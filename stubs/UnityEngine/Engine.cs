@@ -27,6 +27,7 @@ namespace UnityEngine
 		/// <summary>One frame: Time, pending Start, Update, coroutines, LateUpdate, then the destroys due.</summary>
 		public static void Step()
 		{
+			DestroyDue();
 			Time.Advance();
 			foreach (var b in behaviours.ToArray()) {
 				if (NeedsStart(b)) { b.started = true; Call(b, "Start"); }
@@ -38,12 +39,18 @@ namespace UnityEngine
 				if (Ready(c)) Advance(c);
 			}
 			foreach (var b in behaviours.ToArray()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate");
+			DestroyDue();
+			if (pendingHttp > 0) Thread.Sleep(1);
+		}
+
+		// Destroys asked between two frames (by the start program or a test) are those of the frame before.
+		static void DestroyDue()
+		{
 			foreach (var d in destroys.ToArray()) {
 				if (d.Value > Time.time) continue;
 				destroys.Remove(d);
 				if (d.Key) DestroyNow(d.Key);
 			}
-			if (pendingHttp > 0) Thread.Sleep(1);
 		}
 
 		/// <summary>Steps until until() is true (or, without until, until IsIdle) or maxFrames ran; returns the frames run.</summary>

@@ -3,28 +3,31 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal const float FrameSeconds = 1f / 30f;
+		internal const double FrameSeconds = 1.0 / 30.0;
 
 		public static float timeScale = 1f;
-		public static float time { get; private set; }
+		static double clock, realClock;
+
+		public static float time { get { return (float)clock; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
+		public static float realtimeSinceStartup { get { return (float)realClock; } }
 		internal static int frameCount;
 
 		internal static void Advance()
 		{
 			frameCount++;
-			unscaledDeltaTime = FrameSeconds;
-			deltaTime = FrameSeconds * timeScale;
-			time += deltaTime;
-			realtimeSinceStartup += FrameSeconds;
+			unscaledDeltaTime = (float)FrameSeconds;
+			deltaTime = (float)(FrameSeconds * timeScale);
+			clock += (double)FrameSeconds * timeScale;
+			realClock += FrameSeconds;
 		}
 
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			deltaTime = unscaledDeltaTime = 0f;
+			clock = realClock = 0;
 			frameCount = 0;
 		}
 	}
