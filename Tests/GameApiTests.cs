@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
-using System.Collections.Specialized;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
-using System.Web;
 using UnityEngine;
 using Xunit;
 
@@ -55,7 +54,11 @@ public class GameApiTests : IDisposable
 			var answered = server.GetContextAsync().ContinueWith(t => {
 				var ctx = t.Result;
 				string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-				NameValueCollection form = HttpUtility.ParseQueryString(body);
+				var form = new Dictionary<string, string>();
+				foreach (var pair in body.Split('&')) {
+					var kv = pair.Split('=');
+					form[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = Uri.UnescapeDataString(kv[1].Replace('+', ' '));
+				}
 				byte[] answer = Encoding.UTF8.GetBytes(ctx.Request.HttpMethod + " " + ctx.Request.ContentType + " scene=" + form["scene"] + " v=" + form["app_version"] + " name=" + form["name"]);
 				ctx.Response.OutputStream.Write(answer, 0, answer.Length);
 				ctx.Response.Close();

@@ -88,9 +88,16 @@ namespace UnityEngine
 			foreach (var go in scene.ToArray()) if (!go.destroyed && go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
 		}
 
-		internal static void BroadcastAll(string method, params object[] args)
+		/// <summary>The player going to the background (true) or back (false): OnApplicationPause on every active script.</summary>
+		public static void Pause(bool paused)
 		{
-			foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled) Call(b, method, args);
+			foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled) Call(b, "OnApplicationPause", paused);
+		}
+
+		/// <summary>The player quitting: OnApplicationQuit on every active script.</summary>
+		public static void Quit()
+		{
+			foreach (var b in behaviours.ToArray()) if (b.isActiveAndEnabled) Call(b, "OnApplicationQuit");
 		}
 
 		internal static void ComponentAdded(Component c)
