@@ -21,6 +21,21 @@ namespace UnityEngine
 			return new Quaternion(ax * s, ay * s, az * s, Mathf.Cos(h));
 		}
 
+		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float ex = (float)System.Math.Asin(Mathf.Clamp(2f * (w * x - y * z), -1f, 1f));
+				float ey = Mathf.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y));
+				float ez = Mathf.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
+				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+			}
+		}
+
+		static float Degrees(float radians) { return Mathf.Repeat(radians * Mathf.Rad2Deg, 360f); }
+
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

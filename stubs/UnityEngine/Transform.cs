@@ -59,6 +59,12 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
+		public Vector3 localEulerAngles
+		{
+			get { return localRotation.eulerAngles; }
+			set { localRotation = Quaternion.Euler(value); }
+		}
+
 		public Quaternion rotation
 		{
 			get { return parentRef == null ? localRotation : parentRef.rotation * localRotation; }

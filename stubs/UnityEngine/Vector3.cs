@@ -9,6 +9,8 @@ namespace UnityEngine
 
 		public Vector3(float x, float y) : this(x, y, 0f) { }
 
+		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 
