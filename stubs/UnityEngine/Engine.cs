@@ -160,7 +160,7 @@ namespace UnityEngine
 					g.destroyed = true;
 					scene.Remove(g);
 				}
-				go.transform.SetParent(null, false);
+				go.transform.Detach();
 				return;
 			}
 			var comp = obj as Component;

@@ -128,17 +128,21 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
+		// A name alone: any active object of that name; "A/B": the path from the root object A; "/A": a root object.
 		public static GameObject Find(string name)
 		{
+			bool rootOnly = name.StartsWith("/");
+			string path = name.TrimStart('/');
+			int slash = path.IndexOf('/');
 			foreach (var go in Engine.SceneObjects()) {
-				if (go.transform.parent != null || !go.activeInHierarchy) continue;
-				if (name.StartsWith("/")) { if (go.name == name.Substring(1)) return go; continue; }
-				if (go.name == name) return go;
-				var t = go.transform.Find(name);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			foreach (var go in Engine.SceneObjects()) {
-				if (go.activeInHierarchy && go.name == name) return go;
+				if (!go.activeInHierarchy) continue;
+				bool root = go.transform.parent == null;
+				if (slash < 0) {
+					if (go.name == path && (root || !rootOnly)) return go;
+				} else if (root && go.name == path.Substring(0, slash)) {
+					var t = go.transform.Find(path.Substring(slash + 1));
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
 			}
 			return null;
 		}

@@ -39,6 +39,12 @@ namespace UnityEngine
 			if (before != gameObject.activeInHierarchy) Engine.ActivityChanged(gameObject, !before);
 		}
 
+		internal void Detach()
+		{
+			if (parentRef != null) parentRef.children.Remove(this);
+			parentRef = null;
+		}
+
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public int childCount { get { return children.Count; } }
