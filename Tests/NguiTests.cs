@@ -55,6 +55,34 @@ public class NguiTests : IDisposable
 	}
 
 	[Fact]
+	public void UITweenAutoDestroyOutlivesItsLongestTweenInactiveOnesIncluded()
+	{
+		var root = new GameObject("Effect");
+		var pop = new GameObject("Pop");
+		pop.transform.SetParent(root.transform);
+		var scale = pop.AddComponent<TweenScale>();
+		scale.delay = 0.2f;
+		scale.duration = 0.5f;
+		scale.from = Vector3.zero;
+		scale.to = new Vector3(2f, 2f, 1f);
+		float popDone = -1f;
+		scale.AddOnFinished(() => popDone = Time.time);
+		var idle = new GameObject("Idle");
+		idle.transform.SetParent(root.transform);
+		idle.AddComponent<TweenAlpha>().duration = 1.5f;
+		idle.SetActive(false);
+		root.AddComponent<UITweenAutoDestroy>();
+
+		Engine.Run(60, () => Time.time >= 1.4f);
+		Assert.InRange(popDone, 0.69f, 0.8f);
+		Assert.Equal(2f, pop.transform.localScale.x);
+		Assert.True(root != null);
+		Engine.Run(10, () => root == null);
+		Assert.True(root == null);
+		Assert.InRange(Time.time, 1.5f, 1.6f);
+	}
+
+	[Fact]
 	public void ConvWrapTextKeepsAClosingMarkOffTheStartOfALine()
 	{
 		var label = new GameObject("Label").AddComponent<UILabel>();

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
-	public static UIButton current;
+	static UIButton current;
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 

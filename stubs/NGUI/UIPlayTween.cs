@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIPlayTween : MonoBehaviour
 {
-	public static UIPlayTween current;
+	static UIPlayTween current;
 
 	public GameObject tweenTarget;
 	public int tweenGroup;

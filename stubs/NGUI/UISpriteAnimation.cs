@@ -35,13 +35,13 @@ public class UISpriteAnimation : MonoBehaviour
 		}
 	}
 
-	protected void SetFrame()
+	void SetFrame()
 	{
 		mSprite.spriteName = mNames[mIndex];
 		if (snap) mSprite.MakePixelPerfect();
 	}
 
-	public void RebuildSpriteList()
+	protected void RebuildSpriteList()
 	{
 		if (mSprite == null) mSprite = GetComponent<UISprite>();
 		mNames.Clear();
@@ -52,15 +52,13 @@ public class UISpriteAnimation : MonoBehaviour
 		mNames.Sort(System.StringComparer.Ordinal);
 	}
 
-	public void Play() { mActive = true; }
-
-	public void Pause() { mActive = false; }
-
-	public void ResetToBeginning()
+	// plays again from the first frame
+	public void Play()
 	{
+		RebuildSpriteList();
 		mActive = true;
 		mIndex = 0;
 		mDelta = 0f;
-		if (mSprite != null && mNames.Count > 0) SetFrame();
+		if (mNames.Count > 0) SetFrame();
 	}
 }

@@ -8,8 +8,6 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
-
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
@@ -23,8 +21,6 @@ public abstract class UITweener : MonoBehaviour
 	float mSign = 1f;
 
 	float amountPerDelta { get { return duration > 0f ? mSign / duration : 1000f * mSign; } }
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
 	protected void Update()
 	{
@@ -56,25 +52,20 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			var before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		} else {
 			Sample(mFactor, false);
 		}
 	}
 
-	public void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
+	protected void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
-	public void SetOnFinished(EventDelegate.Callback del) { SetOnFinished(new EventDelegate(del)); }
-
-	public void SetOnFinished(EventDelegate del)
+	public void SetOnFinished(EventDelegate.Callback del)
 	{
 		onFinished.Clear();
-		onFinished.Add(del);
+		onFinished.Add(new EventDelegate(del));
 	}
 
 	public void AddOnFinished(EventDelegate.Callback del) { AddOnFinished(new EventDelegate(del)); }
@@ -84,7 +75,11 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		mSign = forward ? 1f : -1f;
-		enabled = true;
+		// a stopped tween starts again, delay included
+		if (!enabled) {
+			enabled = true;
+			mStarted = false;
+		}
 		Update();
 	}
 
@@ -100,7 +95,7 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	// gets or adds the tween on the object and starts it from its current value
-	public static T Begin<T>(GameObject go, float duration) where T : UITweener
+	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		var comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
