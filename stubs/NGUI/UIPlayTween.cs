@@ -20,10 +20,11 @@ public class UIPlayTween : MonoBehaviour
 		var go = tweenTarget != null ? tweenTarget : gameObject;
 		if (!go.activeInHierarchy) return;
 		var tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-		mActive = 0;
-		foreach (var tw in tweens) {
-			if (tw.tweenGroup != tweenGroup) continue;
-			++mActive;
+		var group = new List<UITweener>();
+		foreach (var tw in tweens) if (tw.tweenGroup == tweenGroup) group.Add(tw);
+		// all are counted first, so one that finishes at once does not end the group early
+		mActive = group.Count;
+		foreach (var tw in group) {
 			// a one-shot delegate, once per tween: removed from the tween once it has run
 			EventDelegate del;
 			if (mAdded.TryGetValue(tw, out del)) tw.onFinished.Remove(del);
@@ -35,8 +36,8 @@ public class UIPlayTween : MonoBehaviour
 			});
 			mAdded[tw] = del;
 			tw.onFinished.Add(del);
-			tw.Play(forward);
 		}
+		foreach (var tw in group) tw.Play(forward);
 	}
 
 	void OnFinished()
