@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIPanel, a group of widgets keeping its depth, alpha, render queue and clip region.
+// Stand-in for NGUI: UIPanel, a group of widgets keeping its depth, alpha, render queue and clipping kind.
 // Nothing is drawn.
 using UnityEngine;
 
