@@ -92,6 +92,13 @@ public class CommonAction : MonoBehaviour {
     protected virtual GameObject BottomAnchor {get {return CustomGameObject.FindChild (this.MainPanel, "BottomAnchor");}}
     #endregion
 
+    // CustomGameObject を修飾なしで呼ぶ派生クラス用
+    protected static GameObject FindChild(GameObject obj, string path) { return CustomGameObject.FindChild(obj, path); }
+    protected static void SetPositionX(GameObject obj, float x) { CustomGameObject.SetPositionX(obj, x); }
+    protected static void SetPositionY(GameObject obj, float y) { CustomGameObject.SetPositionY(obj, y); }
+    protected static void SetScale(GameObject obj, float scale) { CustomGameObject.SetScale(obj, scale); }
+    protected static void AllClearChild(GameObject obj) { CustomGameObject.AllClearChild(obj); }
+
     /// <summary>
     /// ScrollPanelのセッティング
     /// </summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
+using static GameView;
 
 public class DebugUnitEditAction : CommonAction
 {
