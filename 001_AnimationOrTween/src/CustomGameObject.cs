@@ -145,6 +145,6 @@ public static class CustomGameObject
 	/// </summary>
 	public static void SetRocation(this GameObject obj, float z)
 	{
-		obj.transform.localEulerAngles = new Vector3(0f, 0f, z);
+		obj.transform.localRotation = Quaternion.Euler(0f, 0f, z);
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UICenterOnChildCustom : UICenterOnChild
 {
-	public GameCore.Callback onStart;
+	public EventDelegate.Callback onStart;
 	public GameObject breakStartObject;
 	public GameObject breakEndObject;
 	public GameObject backStartBackObject;
@@ -15,17 +15,13 @@ public class UICenterOnChildCustom : UICenterOnChild
 	public new void CenterOn(Transform target)
 	{
 		base.CenterOn(Redirect(target));
-		if (onStart != null) onStart();
+		if (onStart != null && centeredObject != null) onStart();
 	}
 
 	public new void Recenter()
 	{
 		base.Recenter();
-		GameObject centered = centeredObject;
-		if (centered != null && Redirect(centered.transform) != centered.transform) {
-			base.CenterOn(Redirect(centered.transform));
-		}
-		if (onStart != null) onStart();
+		if (centeredObject != null) CenterOn(centeredObject.transform);
 	}
 
 	private Transform Redirect(Transform target)
