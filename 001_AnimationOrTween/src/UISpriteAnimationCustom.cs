@@ -9,13 +9,20 @@ public class UISpriteAnimationCustom : UISpriteAnimation
 	public bool endDelete = false;
 	public EventDelegate.Callback callback;
 
+	private bool castNumber;
+
 	/// <summary>
-	/// コマを名前の番号（namePrefix の後ろ）の数値順に並べ直す（eff_2 が eff_10 より前）
+	/// コマを名前の番号（namePrefix の後ろ）の数値順に並べる（eff_2 が eff_10 より前）。以後の作り直しでも保つ
 	/// </summary>
 	public void CastNumber()
 	{
-		RebuildSpriteList();
-		mNames.Sort((a, b) => Number(a).CompareTo(Number(b)));
+		castNumber = true;
+		Rebuild();
+	}
+
+	protected new void Start()
+	{
+		Rebuild();
 	}
 
 	protected new void Update()
@@ -41,6 +48,12 @@ public class UISpriteAnimationCustom : UISpriteAnimation
 	{
 		if (callback != null) callback();
 		if (endDelete) Destroy(gameObject);
+	}
+
+	private void Rebuild()
+	{
+		RebuildSpriteList();
+		if (castNumber) mNames.Sort((a, b) => Number(a).CompareTo(Number(b)));
 	}
 
 	private int Number(string name)
