@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CommonUIAction : CommonAction
 {
+	// ボタンを離したときのSE (GameView.UpdateButtonAction の se)
+	public static class ClickState
+	{
+		public const int ClickRelease = 1;
+	}
+
     [Header("Common")]
     [SerializeField]
     private GameObject mainPanelObject;     // メイン

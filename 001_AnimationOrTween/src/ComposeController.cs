@@ -6,6 +6,12 @@ using System.Collections.Generic;
 /// Unit fusion screens. The first visit to fusion runs a tutorial after the base page appears.
 /// </summary>
 public class ComposeController : CommonController {
+	// 合成結果 success_type (ComposeResultAction: Text01=合成 Text03=こだわりアップ)
+	public enum SelectBaseType {
+		Compose = 1,
+		CommitmentUp = 3,
+	}
+
 	public IEnumerator Base() {
 		GameCore.instance.ActiveClick(false);
 		yield return GameCore.instance.StartCoroutine (GameCore.instance.FadeStart (9001));

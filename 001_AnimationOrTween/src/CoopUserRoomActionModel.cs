@@ -103,6 +103,10 @@ public class CoopUserRoomActionModel : CommonModel
 		get { return jsonObject.GetInt ("room_id"); }
 	}
 
+	public enum ActionType {
+		UNSYNC = 0,
+	}
+
 	/// <summary>
 	/// プロパティ
 	/// アクション種別

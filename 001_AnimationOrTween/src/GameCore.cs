@@ -415,6 +415,11 @@ public class GameCore : MonoBehaviour {
 	}
 	#endregion
 
+	// SE番号 (GameView.UpdateButtonAction の se、既定は 1)
+	public enum SEType {
+		ENTER = 1,
+	}
+
 	#region Delegate
 	public delegate void 			   Callback();
 	public delegate void			   CallbackAndParam(object param);

@@ -8,6 +8,36 @@ public class GameDefine {
 	private const int releaseFlg = 0b10000 ;
 
 	public static int type = releaseFlg ;
+
+	// バトルコマンドのキー (GameBattleUnit.SetCommand: 1=行動, 2=対象, 3=スキルIDかユーザーアイテムID)
+	public const int ACTION_TYPE = 1;
+	public const int ACTION_ID = 2;
+	public const int ITEM_ID = 3;
+	// 状態効果のキー (GameBattleUnit.AddEffect: 9=extend)
+	public const int EXTEND_ID = 9;
+	// 効果タイプ (MasterEffectModel.type, GameBattleCal.Damage)
+	public const int EFFECT_TYPE_DAMAGE = 1;
+	public const int EFFECT_TYPE_DRAIN = 3;
+	public const int EFFECT_TYPE_DAMAGE_HP_MP = 4;
+	public const int EFFECT_TYPE_REAL_DAMAGE = 5;
+	public const int EFFECT_TYPE_HEAL = 6;
+	public const int EFFECT_TYPE_HEAL_MP = 7;
+	public const int EFFECT_TYPE_HEAL_HP_RATE = 8;
+	public const int EFFECT_TYPE_TAIRYOKUHI = 9;
+	public const int EFFECT_TYPE_REVIVE = 13;
+	// 状態異常の効果タイプ (CheckEffect の _type)
+	public const int EFFECT_TYPE_STATUS = 3;
+	public const int EFFECT_TARGET_ENEMY = (int)MasterEffectModel.TargetType.EnemySingle;
+	// 属性補正 (GameBattleCal.GetElementRate) と無属性
+	public const int EFFECT_RATE_HIGH = 1;
+	public const int EFFECT_RATE_LOW = -1;
+	public const int EFFECT_NORMAL = 1;
+	public const int SKILL_CUTIN_NOT = 0;
+
+	// ユニット種別 (GameBattleUnit.unitType: 2=他プレイヤーのユニット)
+	public enum CharaType {
+		MERCENARY = 2,
+	}
 	public static bool is_develop {
 		get {
 			// True only when type is exactly the debug flag, not when both flags are set.

@@ -183,6 +183,53 @@ public class GameValue
   static public readonly int effectPassiveAutoHpVal = 215;
   static public readonly int effectPassiveAutoMpVal = 216;
   static public readonly int effectRateDamage = 251;
+  // 状態効果のキー (GameBattleUnit.AddEffect)
+  public const int effectUnitStatusKeyId = 1;
+  public const int effectUnitStatusKeyTurn = 3;
+  public const int effectUnitStatusKeyValue = 4;
+  // バトルコマンド (GameBattleUnit.ActionCommandType)
+  public const int BATTLE_COMMAND_ATTACK = (int)GameBattleUnit.ActionCommandType.Attack;
+  public const int BATTLE_COMMAND_SKILL = (int)GameBattleUnit.ActionCommandType.Skill;
+  public const int BATTLE_COMMAND_ITEM = (int)GameBattleUnit.ActionCommandType.Item;
+  public const int BATTLE_COMMAND_GUARD = (int)GameBattleUnit.ActionCommandType.Guard;
+  public const int BATTLE_COMMAND_CHARGE = (int)GameBattleUnit.ActionCommandType.Charge;
+  // 必ず倒すチュートリアル
+  public const int TUTORIAL_ATTACK = TutorialType.BattleFirst;
+  public const int TUTORIAL_SKILL = TutorialType.BattleFour;
+  public const int OPTION_EFFECT_OFF = 1;
+  // バトルイベント (GameBattleEvent.actionId)
+  public const int UNIT_DISPLAY_TEXT = 0;
+  public const int UNIT_NONE_TEXT = 1;
+  public const int UNIT_ADD_WAIT = 2;
+  public const int UNIT_ADD_EFFECT = 3;
+  public const int UNIT_UPDATE_RIGHT_NOW_UNIT = 4;
+  public const int UNIT_PLAY_SE = 5;
+  public const int UNIT_UPDATE_RIGHT_NOW_UNIT_DEAD = 6;
+  public const int UNIT_UPDATE_UNIT_DAMAGE_BLINK = 7;
+  public const int UNIT_UPDATE_UNIT_DAMAGE_SHAKE = 8;
+  public const int UNIT_UPDATE_UNIT_ACTION = 9;
+  public const int UNIT_UPDATE_UNIT_ATTACK = 10;
+  public const int UNIT_PLAY_DAMAGE_EFFECT = 11;
+  public const int UNIT_REMOVE_UNIT_ST_EFFECT = 12;
+  public const int UNIT_PLAY_UNIT_ST_EFFECT = 13;
+  public const int UNIT_PLAY_ST_EFFECT = 14;
+  public const int UNIT_DAMAGE_ACTION_DEPTH_RESET = 15;
+  public const int UNIT_UPDATE_ASYNC_MP = 16;
+  public const int UNIT_UPDATE_SCORE = 17;
+  public const int UNIT_PLAY_POSITION_UP = 18;
+  public const int UNIT_PLAY_POSITION_DOWN = 19;
+  public const int UNIT_ALL_SHAKE_EFFECT = 20;
+  public const int UNIT_PLAY_CUTIN_EFFECT = 21;
+  public const int UNIT_DISPLEY_SKILL_BALLOON = 22;
+  public const int UNIT_ACTION_END = 23;
+  public const int UNIT_ENEMY_TARGET_SELECT = 24;
+  public const int UNIT_ACTION_FOR_DAMAGE = 25;
+  public const int UNIT_ACTION_FOR_HEAL = 26;
+  public const int UNIT_ACTION_FOR_HEAL_MP = 27;
+  public const int UNIT_ACTION_FOR_REVIVE = 28;
+  public const int UNIT_ACTION_FOR_DEAD = 29;
+  public const int UNIT_ACTION_FOR_EXECUTE_EFFECT = 30;
+  public const int UNIT_UPDATE_RIGHT_NOW_UNIT_EFFECT_ALL = 32;
 
   static private readonly string masterSaveFilePath= "master_data.txt";
   static private readonly string masterSaveDirectory = GameDefine.DataPath;
@@ -625,6 +672,7 @@ public class GameValue
   public enum UnitContents
   {
     None = 0,
+    Empty = None,
     PartyEdit = 1,
     List = 2,
     Sell = 3,
@@ -634,6 +682,56 @@ public class GameValue
     SkillMaterialList = 7,
     EvolutionBase = 8,
     CristalList = 9,
+  }
+
+  // 状態効果ダメージの表示属性 (無属性の灰色)
+  public enum ActionTypeExcuteEffect
+  {
+    Effect = 0,
+  }
+
+  // 状態効果タイプ (MasterEffectStatusModel.type)
+  public static class StatusType
+  {
+    public const int ABNORMAL = 3;
+  }
+
+  // 道具の効果タイプ (MasterEffectModel.type)
+  public static class Command
+  {
+    public const int MAGIC = 7;
+    public const int SKILL = 8;
+    public const int SPECIAL = 9;
+  }
+
+  // 効果対象 (MasterEffectModel.TargetType)
+  public static class Target
+  {
+    public const int ALLY_ALL = (int)MasterEffectModel.TargetType.PlayerAll;
+  }
+
+  public static class BattleResult
+  {
+    public const int coop_lose = (int)BaseBattleController.ResultType.Lose;
+  }
+
+  // 表示深度
+  public static class Layer
+  {
+    public const int warning = 0;
+    public const int base_const = 1;
+    public const int quest_guide = GameUIDefine.DepthReleaseWorldWindow;
+    public const int quest_go = GameUIDefine.DepthArenaConfirm;
+    public const int confirm = GameUIDefine.DepthItemConfirm;
+    public const int window_const = 3500;
+    public const int app_check = GameUIDefine.DepthMaintenanceWindow;
+    public const int maintenance_check = GameUIDefine.DepthMaintenanceWindow;
+    public const int maintenance_open = GameUIDefine.DepthMaintenanceWindow;
+    public const int fade = 9001;
+    public const int warning_high = 10000;
+    public const int neccesary_confirm = 30000;
+    public const int name_change = 35000;
+    public const int warning_top = 50000;
   }
 
   public enum UnitMode

@@ -30,4 +30,16 @@ public static class InfoGachaType
 	public const int SpecialTicket = 5; //スペシャルチケットガチャ
     public const int Coin = 6;          //コインガチャ（無償）
     public const int FrindPoint = 8;    //ふれンドガチャ
+    // GachaTopAction のタブとその一覧: キャラ=コイン(NEW)、ウーバー=チケット、フレンド=フレンドポイント
+    public const int CHARACTOR = NewCoin;
+    public const int PRICE = PayCoin;
+    public const int KNIGHT = Coin;
+    public const int UBER = Ticket;
+    public const int SPECIAL = SpecialTicket;
+    public const int FRIEND = FrindPoint;
+    public const int SCOUT = Gold;
+    public const int PREMIUM = 9;
+    public const int XFES = 10;
+    public const int PICKUP = 11;
+    public const int MAGIC = 12;
 }

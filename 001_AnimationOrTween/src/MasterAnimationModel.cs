@@ -37,6 +37,12 @@ public class MasterAnimationModel : CommonModel
     public int mode { get { return jsonObject.GetInt("mode"); }}
     public string json { get { return jsonObject.GetString("json"); }}
 
+    // mode 1 は animActions で再生する旧形式 (EffectAction.Execute)
+    public static class AnimType
+    {
+        public const int OLD = 1;
+    }
+
     /// <summary>
     /// One step of an animation. A clone may point at a reference event whose start time is added
     /// to its own.

@@ -23,6 +23,15 @@ public class MasterMissionModel : CommonModel
     /// </summary>
     public static UnityEvent callbackMissionRecieve = new UnityEvent();
 
+    // カテゴリー (OrderListAction: 1:イベント 2:スタンダード 3:チュートリアル 4:デイリー)
+    public static class Priority
+    {
+        public const int UNIT = 1;
+        public const int NORMAL = 2;
+        public const int BEGINNER = 3;
+        public const int DAILY = 4;
+    }
+
     //Find
     public static MasterMissionModel Find(System.Predicate<MasterMissionModel> match)
     {

@@ -37,6 +37,24 @@ public class MasterSkillModel : CommonSkillModel {
 	}
 	//---------------- end of static -----------------//
 
+	// 効果モード (MasterEffectModel.mode, GameWord: 1=特技 2=呪文 3=パッシブ)
+	public enum ModeType {
+		SP = 1,
+		MAGIC = 2,
+		PASSIVE = 3,
+	}
+
+	// 効果タイプ (MasterEffectModel.type, GameBattleCal.Damage: 2=魔法 3=ブレス 6=回復魔法 7=回復)
+	public enum TypeType {
+		MAGIC = 2,
+		BREATH = 3,
+		HP_HEAL = 6,
+		HP_HEAL_SP = 7,
+		ATTACK_HEAL = 10,
+		KILL_HEAL = 11,
+		KILL_HEAL_LIMIT = 12,
+	}
+
 	// 専用武器ID
 	private int? _googWeapon = null;
 	public int goodWeapon { get {

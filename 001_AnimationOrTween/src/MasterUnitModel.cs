@@ -12,6 +12,16 @@ public class MasterUnitModel : CommonModel {
   private MasterSkillModel _passiveSkill;
   private MasterSkillModel _inhermitSkill;
 
+  // レア度 (MasterDefineModel: USER_UNIT_LEVEL_MAX_RARE_1..6)
+  public enum RareType {
+    B = 1,
+    A = 2,
+    S = 3,
+    SS = 4,
+    SSS = 5,
+    GOLD = 6,
+  }
+
   public MasterUnitModel(object jsonString) {
     jsonObject = new JsonObject(jsonString);
   }

@@ -27,6 +27,20 @@ public class MasterWorldModel : CommonModel {
     public const int GUERRILLA2 = 7;
     public const int ALWAYS_SHOW = 8;
   }
+  // 開催条件 (DefineConditionType と同じ値。鍵・チケットのワールドは常時表示)
+  public enum CONDITION_TYPE {
+    IS_EVENT = DefineConditionType.TIME,
+    IS_DAILY = DefineConditionType.WEEK,
+    IS_GUERRILLA = DefineConditionType.GUERRILLA1,
+    IS_GUERRILLA_EX = DefineConditionType.GUERRILLA2,
+    IS_NUM_KEY_QUEST = DefineConditionType.ALWAYS_SHOW,
+  }
+  public enum ConditionType {
+    AnyItem = DefineConditionType.ALWAYS_SHOW,
+  }
+  static public class EntryConditionType {
+    public const int ItemTicket = DefineConditionType.ALWAYS_SHOW;
+  }
   public MasterWorldModel(object jsonString) {
     jsonObject = new JsonObject(jsonString);
   }

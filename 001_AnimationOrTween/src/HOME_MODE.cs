@@ -1,0 +1,7 @@
+/// <summary>
+/// ホームバナーの表示場所 (InfoHomeBannerModel.placeType)
+/// </summary>
+public enum HOME_MODE
+{
+	NORMAL = 1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// アイコンのアイテムID
+/// </summary>
+public static class IconType
+{
+	public const int MONEY = GameUIDefine.SpriteIconGold;
+}

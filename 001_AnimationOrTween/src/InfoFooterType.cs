@@ -1,0 +1,7 @@
+/// <summary>
+/// フッターの選択タブ (CommonAction.GetFooterType)
+/// </summary>
+public enum InfoFooterType
+{
+	GACHA = FooterType.Gacha,
+}

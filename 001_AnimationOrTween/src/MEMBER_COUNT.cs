@@ -1,0 +1,7 @@
+/// <summary>
+/// パーティのメンバー番号
+/// </summary>
+public enum MEMBER_COUNT
+{
+	LEADER = 1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 選択するワールド
+/// </summary>
+public enum SELECT_WORLD
+{
+	NORMAL = MasterWorldModel.DefineType.NORMAL,
+}
