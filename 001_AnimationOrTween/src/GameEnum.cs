@@ -9,9 +9,9 @@ public class GameEnum
 		ARMS_TYPE_NONE = 0,
 	}
 
-	// 町の開放条件 (MasterTownModel.needType: 3 はダンジョンID)
+	// 町の開放条件 (MasterTownModel.needType)
 	public enum COND_CATEGORY2
 	{
-		CATEGORY2_DUNGEON_RANK = 3,
+		CATEGORY2_DUNGEON_RANK = TownNeedType.DungeonClear,
 	}
 }

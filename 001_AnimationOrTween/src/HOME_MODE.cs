@@ -3,5 +3,5 @@
 /// </summary>
 public enum HOME_MODE
 {
-	NORMAL = 1,
+	NORMAL = InfoHomeBannerPlaceType.Home,
 }

@@ -23,13 +23,13 @@ public class MasterMissionModel : CommonModel
     /// </summary>
     public static UnityEvent callbackMissionRecieve = new UnityEvent();
 
-    // カテゴリー (OrderListAction: 1:イベント 2:スタンダード 3:チュートリアル 4:デイリー)
+    // カテゴリー (MissionCategory)
     public static class Priority
     {
-        public const int UNIT = 1;
-        public const int NORMAL = 2;
-        public const int BEGINNER = 3;
-        public const int DAILY = 4;
+        public const int NORMAL = MissionCategory.Normal;
+        public const int UNIT = MissionCategory.Special;
+        public const int DAILY = MissionCategory.Daily;
+        public const int BEGINNER = MissionCategory.Event;
     }
 
     //Find

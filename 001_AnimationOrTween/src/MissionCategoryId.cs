@@ -1,10 +1,10 @@
 /// <summary>
-/// ミッションのカテゴリー (OrderListAction: 1:イベント 2:スタンダード 3:チュートリアル 4:デイリー)
+/// ミッションのカテゴリー (MissionCategory)
 /// </summary>
 public enum MissionCategoryId
 {
-	EVENT = 1,
-	NORMAL = 2,
-	ACHIVEMENT = 3,
-	DAILY = 4,
+	NORMAL = MissionCategory.Normal,
+	ACHIVEMENT = MissionCategory.Special,
+	DAILY = MissionCategory.Daily,
+	EVENT = MissionCategory.Event,
 }
