@@ -23,6 +23,15 @@ public class MasterMissionModel : CommonModel
     /// </summary>
     public static UnityEvent callbackMissionRecieve = new UnityEvent();
 
+    // カテゴリー (MissionCategory)
+    public static class Priority
+    {
+        public const int NORMAL = MissionCategory.Normal;
+        public const int UNIT = MissionCategory.Special;
+        public const int DAILY = MissionCategory.Daily;
+        public const int BEGINNER = MissionCategory.Event;
+    }
+
     //Find
     public static MasterMissionModel Find(System.Predicate<MasterMissionModel> match)
     {
