@@ -16,7 +16,7 @@ public class ArenaController : CommonController
 		
 		yield return null;
 		
-		ArenaTopAction.Create(GameCore.instance.Main);
+		ArenaTopAction.Create(GameCore.instance.Main, 1);
 		
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		
@@ -163,7 +163,7 @@ public class ArenaController : CommonController
 		
 		yield return null;
 		
-		ArenaTradeListAction.Create(GameCore.instance.Main);
+		ArenaTradeListAction.Create(GameCore.instance.Main, 1);
 		
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
@@ -323,7 +323,7 @@ public class ArenaController : CommonController
 		
 		// Any previous screen is cleared by Refresh before this point, and the list is built one
 		// frame before its scroll is set up.
-		var main = ArenaRivalAction.Create(GameCore.instance.Main);
+		var main = ArenaRivalAction.Create(GameCore.instance.Main, 1);
 		
 		yield return null;
 		
@@ -354,7 +354,7 @@ public class ArenaController : CommonController
 		
 		yield return null;
 		
-		var main = ArenaRankSelectAction.Create(GameCore.instance.Main);
+		var main = ArenaRankSelectAction.Create(GameCore.instance.Main, 1);
 
 		yield return null;
 		
@@ -621,7 +621,7 @@ public class ArenaController : CommonController
 		
 		yield return null;
 		
-		ArenaChallengeInfoAction.Create(GameCore.instance.Main);
+		ArenaChallengeInfoAction.Create(GameCore.instance.Main, 1);
 		
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		
@@ -797,7 +797,7 @@ public class ArenaController : CommonController
 
 		yield return null;
 		
-		var battleAction = BattleAction.Create(GameCore.instance.Main);
+		var battleAction = BattleAction.Create(GameCore.instance.Main, 1);
 		var act = battleAction.GetComponent<BattleAction>();
 		
 		// Arena battles always start in auto mode with battleTactics set to 2, which overwrites

@@ -59,7 +59,7 @@ public class BattleUnionController : CommonController {
     yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
     GameCore.instance.Refresh();
     yield return null;
-    CoopListAction.Create(GameCore.instance.Main, selectType);
+    CoopListAction.Create(GameCore.instance.Main, selectType, 1);
     SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
     yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
     // On the first co-op visit the tutorial takes over, and it re-enables input itself.

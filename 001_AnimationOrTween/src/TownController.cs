@@ -13,7 +13,7 @@ public class TownController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		TownTopAction.Create(GameCore.instance.Main);
+		TownTopAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		// First() is started without being awaited, so Top() returns while the first-access
@@ -76,7 +76,7 @@ public class TownController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		TownGoodsListAction.Create(GameCore.instance.Main);
+		TownGoodsListAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
@@ -88,7 +88,7 @@ public class TownController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		ComposeItemListAction.Create(GameCore.instance.Main);
+		ComposeItemListAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
@@ -100,7 +100,7 @@ public class TownController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		ItemHavePageAction.Create(GameCore.instance.Main);
+		ItemHavePageAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
@@ -116,7 +116,7 @@ public class TownController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		ItemSellPageAction.Create(GameCore.instance.Main);
+		ItemSellPageAction.Create(GameCore.instance.Main, 1);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
 		GameCore.instance.ActiveClick(true);

@@ -254,7 +254,7 @@ public class TutorialController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		GameObject title = HomeMainAction.Create(GameCore.instance.Main);
+		GameObject title = HomeMainAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return 0;
 		title.GetComponent<HomeMainAction>().UpdateUI(true);

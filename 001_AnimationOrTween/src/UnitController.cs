@@ -8,7 +8,7 @@ public class UnitController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		UnitTopAction.Create(GameCore.instance.Main);
+		UnitTopAction.Create(GameCore.instance.Main, 1);
 		SoundManager.Instance.PlayBGM(GameValue.bgmMenu);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
@@ -20,7 +20,7 @@ public class UnitController : CommonController {
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeStart(9001));
 		GameCore.instance.Refresh(false);
 		yield return 0;
-		UnitPageListAction.Create(GameCore.instance.Main);
+		UnitPageListAction.Create(GameCore.instance.Main, 1);
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
 		
 		GameCore.instance.ActiveClick(true);
