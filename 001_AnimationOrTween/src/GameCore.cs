@@ -237,7 +237,7 @@ public class GameCore : MonoBehaviour {
 	}
 
 	//	指定したアトラスをメモリ内にキャッシュする
-	public GameObject CreateAtlas(string name, bool isNonDelete) {
+	public GameObject CreateAtlas(string name, bool isNonDelete = false) {
 		// An atlas already cached is returned as is, ignoring isNonDelete.
 		GameObject atlasObj = CacheTextureManager.Instance.GetCacheObject(name);
 		if (atlasObj != null) {
@@ -261,7 +261,7 @@ public class GameCore : MonoBehaviour {
 		return cacheObject;
 	}
 
-	public UIAtlas CreateUIAtlas(string name, bool isNonDelete) {
+	public UIAtlas CreateUIAtlas(string name, bool isNonDelete = false) {
 		GameObject atlasObj = CreateAtlas(name, isNonDelete);
 		if (atlasObj != null) {
 			return atlasObj.GetComponent<UIAtlas>();

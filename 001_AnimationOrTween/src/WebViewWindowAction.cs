@@ -16,7 +16,7 @@ public class WebViewWindowAction : CommonWindowAction
 	/// <summary>
 	/// 呼び出し
 	/// </summary>
-	public static GameObject Create(GameObject parent, string title, string detail, string url, int depth)
+	public static GameObject Create(GameObject parent, string title, string detail, string url, int depth = 30000)
 	{
 		Debug.Log(url);
 		GameObject obj = GameView.CreatePanel("Network/NetworkInfo", parent, depth);
