@@ -218,9 +218,9 @@ public class BattleUnionController : CommonController {
     act.UpdateTurnUI();
     act.UpdateScore();
     act.UpdateStartPhaseAge();
-    act.UpdateListForAttackAndSkill();
+    act.UpdateListForAttackAndSkill(null);
     if (BaseGameBattle.CheckAppearEnemy()) {
-      act.UpdateAlphaByEnemyPanel();
+      act.UpdateAlphaByEnemyPanel(1f);
       BaseGameBattle.PlayBgm();
       yield return null;
       act.UpdateGetUI();

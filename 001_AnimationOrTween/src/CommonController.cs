@@ -45,7 +45,7 @@ public class CommonController : MonoBehaviour {
 		return false;
 	}
 
-	protected void WarningError(int addDepth = 0, GameApi gameApi = null){
+	protected static void WarningError(int addDepth = 0, GameApi gameApi = null){
 		string optionStr = string.Empty;
 		if(gameApi != null) {
 			optionStr = gameApi.result;

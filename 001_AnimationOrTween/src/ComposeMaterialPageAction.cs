@@ -255,7 +255,7 @@ public class ComposeMaterialPageAction : UnitPageCommonAction
 
     public override GameObject CreateData(int id, int index)
     {
-        GameObject obj = ComposeMaterialDollAction.Create(GetUnitPanel(index), id);
+        GameObject obj = ComposeMaterialDollAction.Create(GetUnitPanel(index), id, 0, 0);
         obj.name = "Unit" + index;
         return obj;
     }

@@ -57,7 +57,7 @@ public class PartyEditPageListAction : UnitPageCommonAction {
 	}
 	
 	public override GameObject CreateData(int id, int index) {
-		GameObject ret = PartyEditDollAction.Create(GetUnitPanel(index), id);
+		GameObject ret = PartyEditDollAction.Create(GetUnitPanel(index), id, 0, 0);
 		ret.name = "Unit" + index;
 		return ret;
 	}

@@ -38,7 +38,7 @@ public class SkillBasePageAction : UnitPageCommonAction
 
     public override GameObject CreateData(int id, int index)
     {
-        var obj = SkillBaseDollAction.Create(GetUnitPanel(index), id);
+        var obj = SkillBaseDollAction.Create(GetUnitPanel(index), id, 0, 0);
         obj.name = "Unit" + index;
         return obj;
     }

@@ -32,7 +32,7 @@ public class SkillMaterialPageAction : UnitPageCommonAction
 
     public override GameObject CreateData(int id, int index)
     {
-        var obj = SkillMaterialDollAction.Create(GetUnitPanel(index), id);
+        var obj = SkillMaterialDollAction.Create(GetUnitPanel(index), id, 0, 0);
         obj.name = "Unit" + index;
         return obj;
     }
