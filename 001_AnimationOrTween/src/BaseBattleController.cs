@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using SERIALIZABLE = System.SerializableAttribute;
-using generalwindow;
 using XUPorterJSON;
 
 

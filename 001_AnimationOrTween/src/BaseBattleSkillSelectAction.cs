@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameCore;
-using GameSkillMethod.BattleEffect;
     
 /// <summary>
 /// Battle command button that can show a normal attack, a skill or an item; its callbacks are set

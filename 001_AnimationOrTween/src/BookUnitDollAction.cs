@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCore;
 
 /// <summary>
 /// Catalogue icon for a master unit, labelled by its book ID.

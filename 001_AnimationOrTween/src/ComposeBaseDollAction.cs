@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 /// <summary>
 /// Tile for the base unit on the fusion screen; it is shown active only while the unit can be

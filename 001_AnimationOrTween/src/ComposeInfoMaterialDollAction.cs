@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 /// <summary>
 /// Tile for the units on the fusion material info screen.

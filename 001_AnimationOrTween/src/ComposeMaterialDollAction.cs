@@ -1,5 +1,3 @@
-using manager;
-using wu;
 
 /// <summary>
 /// Tile for a candidate fusion material. Lookup and unit come from SellDollAction.

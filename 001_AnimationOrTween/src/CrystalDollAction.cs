@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 /// <summary>
 /// Tile on the crystal conversion screen.

@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 /// <summary>
 /// General-purpose unit tile that caches its model lookup.

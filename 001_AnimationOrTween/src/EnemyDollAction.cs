@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 /// <summary>
 /// Tile for an enemy from the master data. It never shows a bonus value or a status tag.

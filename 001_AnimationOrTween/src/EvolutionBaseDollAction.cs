@@ -1,7 +1,4 @@
-using manager;
-using master;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Tile for the base unit on the evolution screen.

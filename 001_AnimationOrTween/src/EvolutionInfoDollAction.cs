@@ -1,7 +1,4 @@
-using manager;
-using master;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Preview tile showing the unit after evolution: level 1, with the evolved rank.

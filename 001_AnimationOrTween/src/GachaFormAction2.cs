@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameCore;
 
 /// <summary>
 /// One draw row used on the friend tab, built from a single draw rather than a frame of banners and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameCore;
 
 /// <summary>
 /// One framed block on the top screen: a title, rotating banners, and one row per draw in the

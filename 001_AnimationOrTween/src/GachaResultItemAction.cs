@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameCore;
 
 /// <summary>
 /// Result list of items won, built on the shared unit list screen.

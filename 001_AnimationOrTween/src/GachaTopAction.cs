@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCore;
 using System.Collections.Generic;
 /// <summary>
 /// Gacha list screen with three tabs; each tab shows one or more draw types.

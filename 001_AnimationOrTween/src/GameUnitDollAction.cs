@@ -1,6 +1,4 @@
-using manager;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Tile for an in-game unit model with full stats. It has no favourite mark.

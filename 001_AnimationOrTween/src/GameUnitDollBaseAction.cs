@@ -1,6 +1,4 @@
-using manager;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Base tile for GameUnitModel. It shows only the portrait, with every label and the rank cleared.

@@ -1,6 +1,4 @@
-using manager;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Tile for a helper unit. Here id is an index into GameUnitModel.GetHelpers(), not a unit id.

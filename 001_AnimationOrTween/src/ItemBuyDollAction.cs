@@ -1,6 +1,3 @@
-using manager;
-using master;
-using wu;
 
 public class ItemBuyDollAction : UnitDollAction
 {

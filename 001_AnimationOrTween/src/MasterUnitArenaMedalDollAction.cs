@@ -1,7 +1,4 @@
-using manager;
-using master;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Variant of the master-unit tile fixed at level 1 with the rank shown.
@@ -27,7 +24,7 @@ public class MasterUnitArenaMedalDollAction : MasterUnitDollAction
 		Favorite.SetActive(false);
 		buttonObject.GetComponent<UIDragScrollView>().enabled = true;
 		// Only the sprite and frame are set; no face is created.
-		SetSpriteUnitAndFrame(unit, createFace: false);
+		SetSpriteUnitAndFrame(unit, isSetColor: false);
 		UnitRank.gameObject.SetActive(true);
 	}
 }

@@ -1,7 +1,4 @@
-using manager;
-using master;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Tile built from a master unit definition instead of an owned unit.
@@ -16,7 +13,7 @@ public class MasterUnitDollAction : UnitDollAction
 	/// </summary>
 	private bool activeUnitColor = true;
 
-	public static GameObject Create(GameObject parent, MasterUnitModel unit, int x, int y)
+	public static GameObject Create(GameObject parent, MasterUnitModel unit, int x = 0, int y = 0)
 	{
 		GameObject gameObject = GameView.CreateParts("Unit/UnitDoll", parent);
 		gameObject.AddComponent<MasterUnitDollAction>();
@@ -66,7 +63,7 @@ public class MasterUnitDollAction : UnitDollAction
 		Favorite.SetActive(false);
 		if (unit != null)
 		{
-			SetSpriteUnitAndFrame(unit, createFace: false);
+			SetSpriteUnitAndFrame(unit, isSetColor: false);
 		}
 		// The rank starts hidden; ShowRank turns it on.
 		UnitRank.gameObject.SetActive(false);

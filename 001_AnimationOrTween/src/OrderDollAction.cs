@@ -1,7 +1,4 @@
-using manager;
-using master;
 using UnityEngine;
-using wu;
 
 /// <summary>
 /// Tile for a unit from the master data. When isShow is false, the portrait is drawn as a black

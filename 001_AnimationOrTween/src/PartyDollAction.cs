@@ -1,5 +1,3 @@
-using manager;
-using wu;
 
 /// <summary>
 /// Tile for party slots, using a cached unit lookup.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameCore;
 
 /// <summary>
 /// Drives a fixed row of skill slots: slot i shows the i-th skill, and slots beyond the skill count

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCore;
 
 /// <summary>
 /// Writes six stat labels; any label left unassigned is skipped, so a layout may show only some

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCore;
 
 /// <summary>
 /// Rename popup for one user unit; closing on the NG button goes through ActionClose.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCore;
 
 /// <summary>
 /// Detail page for one unit; unit holds either a UserUnitModel or a GameUnitModel, and
