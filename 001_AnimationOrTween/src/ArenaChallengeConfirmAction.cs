@@ -60,6 +60,6 @@ public class ArenaChallengeConfirmAction : CommonWindowAction {
 			return;
 		}
 		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<ArenaController>().RankBattle());
-		base.Destroy(this.gameObject);
+		Destroy(this.gameObject);
 	}
 }

@@ -53,6 +53,6 @@ public class ArenaConfirmAction : DungeonConfirmAction {
 			return;
 		}
 		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<ArenaController>().RankBattle());
-		base.Destroy(this.gameObject);
+		Destroy(this.gameObject);
 	}
 }

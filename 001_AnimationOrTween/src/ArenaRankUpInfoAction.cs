@@ -89,6 +89,6 @@ public class ArenaRankUpInfoAction : CommonWindowAction {
 			return;
 		}
 		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<ArenaController>().RankUpBattle());
-		base.Destroy(this.gameObject);
+		Destroy(this.gameObject);
 	}
 }

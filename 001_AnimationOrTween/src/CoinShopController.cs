@@ -80,7 +80,7 @@ public class CoinShopController : CommonController {
 		WarningAction.CreateSingle("確認", masterShop.detail + "\n\nを購入しました！", "閉じる", 3600);
 		// This is called without a null check, so a callback must be registered before Execute
 		// runs.
-		MasterItemShopModel.callbackItemExecuteEnd();
+		MasterItemShopModel.callbackItemExecuteEnd.Invoke();
 		yield return null;
 		GameCore.instance.ActiveClick(true);
 	}

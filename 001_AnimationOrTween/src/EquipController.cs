@@ -171,7 +171,7 @@ public class EquipController : CommonController
 		if (UserUnitModel.callbackEquipChange != null) {
 			// Optional hook so the list screen can show the changed gear when the user goes back
 			// to it.
-			UserUnitModel.callbackEquipChange();
+			UserUnitModel.callbackEquipChange.Invoke();
 		}
 		// waiting for process
 		yield return null;

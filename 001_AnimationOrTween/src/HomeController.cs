@@ -165,7 +165,7 @@ public class HomeController : CommonController {
 
 		// This callback runs after both data updates, so whatever it triggers sees the new mission
 		// state.
-		MasterMissionModel.callbackMissionRecieve();
+		MasterMissionModel.callbackMissionRecieve.Invoke();
 
 		GameCore.instance.ActiveClick (true);
 	}

@@ -94,7 +94,7 @@ public class UnitController : CommonController {
 		// The detail screen instance is used without a null check here, unlike in FavoriteEquip.
 		UserUnitDetailAction.instance.UpdateUnitFavorite();
 		// Lets an open list update the unit's marker, if a listener is registered.
-		if (UserUnitModel.callbackFavorite != null) UserUnitModel.callbackFavorite(userUnit);
+		if (UserUnitModel.callbackFavorite != null) UserUnitModel.callbackFavorite.Invoke(userUnit);
 		
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
@@ -123,7 +123,7 @@ public class UnitController : CommonController {
 		yield return 0;
 		
 		if (UserUnitDetailAction.instance != null) UserUnitDetailAction.instance.SetEquipFavorite();
-		if (UserUnitModel.callbackFavorite != null) UserUnitModel.callbackFavorite(userUnit);
+		if (UserUnitModel.callbackFavorite != null) UserUnitModel.callbackFavorite.Invoke(userUnit);
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
 	}
