@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using BattleUnitModel = GameBattleUnit;
 
 /// <summary>
 /// Base for the dungeon lobby screen. It draws the quest path from the open quests, shows the

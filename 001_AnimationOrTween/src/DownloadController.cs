@@ -54,6 +54,7 @@ public partial class DownloadController : CommonController
 
 		// api バージョン　新規かどうかのチェック
 		GameValue.SetDataForMaster(result);
+		GameValue.masterData = result;
 
 		//--------------------------------------
 		// 次へ URLチェック

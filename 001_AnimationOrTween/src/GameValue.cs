@@ -535,7 +535,7 @@ public class GameValue
       if (jsonObject == null) { continue; }
       DebugTrace.Log("LoadDataForAllMaster:" + WWW.EscapeURL( CustomString.EncryptString(m.name) ));
       // Dictionary.Add throws if two version entries share the same name.
-      jsonData.Add(m.name, jsonObject);
+      jsonData.Add(m.name, jsonObject.GetObject());
       yield return null;
     }
     jsonObject = new JsonObject(jsonData);

@@ -19,6 +19,11 @@ public class InfoTableVersionModel : CommonModel
 		return list.Find( match );
 	}
 
+	public static List<InfoTableVersionModel> GetList()
+	{
+		return list;
+	}
+
 	public static List<InfoTableVersionModel> FindAll( Predicate<InfoTableVersionModel> match )
 	{
 		return list.FindAll( match );
@@ -77,5 +82,18 @@ public class InfoTableVersionModel : CommonModel
 		{
 			return this.jsonObject.GetInt( "type" );
 		}
+	}
+
+	/// <summary>
+	/// 保存済みのテーブルより新しいか（保存したバージョンは端末に記録する）
+	/// </summary>
+	public bool CheckNewVersion()
+	{
+		return version > LoadInt( "table_version_" + name, -1 );
+	}
+
+	public void SaveVersion()
+	{
+		SaveInt( "table_version_" + name, version );
 	}
 }

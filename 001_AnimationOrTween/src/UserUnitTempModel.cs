@@ -48,7 +48,7 @@ public class UserUnitTempModel : CommonUnitModel
 			var list = new List<MasterSkillModel>();
 			// The field holds comma-separated skill ids. A new list is built on every read, and
 			// ids with no matching master skill are skipped.
-			foreach(var skillstr in jsonObject.GetString("add_sklls").Split(',')){
+			foreach(var skillstr in jsonObject.GetString("add_skills").Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)){
 				var skill = MasterSkillModel.Find(x => x.id == int.Parse(skillstr));
 				if (skill != null) 
 				{
