@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+public class BattleTurnTests
+{
+	GameBattleUnit hero, healer;
+	List<GameBattleUnit> slimes = new List<GameBattleUnit>();
+
+	// Player units from user JSON (勇者 knows 火炎斬り twice and 旋風斬り, the healer ヒール),
+	// enemies from a rival's arena units, all on master JSON.
+	public BattleTurnTests()
+	{
+		ModelTestScene.Build();
+		GameValue.SetDataForMaster(new JsonObject(ModelTestScene.Data("battle_master.json")));
+		GameValue.SetDataForUser(new JsonObject(ModelTestScene.Data("battle_user.json")));
+		BaseGameBattle.BattleDataRefresh();
+		hero = new GameBattleUnit(UserUnitModel.Find(x => x.id == 1), 1);
+		healer = new GameBattleUnit(UserUnitModel.Find(x => x.id == 2), 2);
+		int member = 1;
+		foreach (object raw in new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()) {
+			slimes.Add(new GameBattleUnit(new GameUnitModel(raw), member++, true, true));
+		}
+	}
+
+	static void Skill(GameBattleUnit unit, int target, int skillId)
+	{
+		unit.ResetCommand();
+		unit.SetCommand((int)GameBattleUnit.ActionCommandType.Skill, target, skillId);
+		new BattleCommandProcess(unit).ExecuteCommandAction();
+	}
+
+	[Fact]
+	public void SkillTurnDealsFormulaDamageWithPlusAndElement()
+	{
+		GameBattleUnit slime = slimes[1];
+		GameSkillModel fire = hero.battleGameSkills.Find(x => x.masterSkill.id == 301);
+		Assert.Equal(2, fire.count);
+		Assert.Equal(1, fire.plus);
+
+		Skill(hero, slime.id, 301);
+
+		// Type 1: ((atk/3 - def/6) * value/50 + value/2) * random 0.90..1.09, then +10% for the
+		// second copy (floored) and +50% for fire on wood (rounded up).
+		float raw = (hero.battleAtk / 3f - slime.battleDef / 6f) * 2f + 50f;
+		int low = (int)Math.Ceiling(Math.Floor(Math.Floor(raw * 0.9f) * 1.1f) * 1.5f);
+		int high = (int)Math.Ceiling(Math.Floor(Math.Ceiling(raw * 1.09f) * 1.1f) * 1.5f);
+		Assert.InRange(slime.hp - slime.nowHp, low, high);
+		Assert.Equal(slimes[0].hp, slimes[0].nowHp);
+		Assert.Equal(slimes[2].hp, slimes[2].nowHp);
+	}
+
+	[Fact]
+	public void AllEnemySkillHitsEveryLivingEnemyOnly()
+	{
+		slimes[2].SetHp(0);
+		Skill(hero, -1, 302);
+
+		Assert.True(slimes[0].nowHp < slimes[0].hp);
+		Assert.True(slimes[1].nowHp < slimes[1].hp);
+		Assert.Equal(0, slimes[2].nowHp);
+		Assert.Equal(hero.hp, hero.nowHp);
+	}
+
+	[Fact]
+	public void EnemySkillFromArenaJsonTargetsThePlayerSide()
+	{
+		GameCommandModel command = new GameCommandModel(slimes[1], (int)GameBattleUnit.ActionCommandType.Skill, -1, 301);
+		List<GameBattleUnit> targets = command.DrawTargets(slimes[1]);
+
+		Assert.Single(targets);
+		Assert.True(targets[0].isPlayer);
+		Assert.Equal("ライバル", new GameUnitModel(new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()[0]).playerName);
+	}
+
+	[Fact]
+	public void HealWithoutTargetPicksTheMostHurtAllyAndAttackTheChosenEnemy()
+	{
+		hero.SetHp(hero.hp / 2);
+		GameCommandModel heal = new GameCommandModel(healer, (int)GameBattleUnit.ActionCommandType.Skill, -1, 303);
+		Assert.Equal(new[] { hero }, heal.DrawTargets(healer).ToArray());
+
+		GameCommandModel attack = new GameCommandModel(hero, (int)GameBattleUnit.ActionCommandType.Attack, slimes[2].id, -1);
+		Assert.Equal(new[] { slimes[2] }, attack.DrawTargets(hero).ToArray());
+		Assert.Null(attack.gameSkill);
+		Assert.Equal(hero.element, attack.element);
+	}
+}
