@@ -12,7 +12,7 @@ public class MasterDataTests
 		DownloadController download = GameCore.instance.LoadC<DownloadController>();
 		download.StartCoroutine(download.MasterData());
 		Engine.Run(100, () => GameValue.allMasterDataLoadEnd);
-		download.StopAllCoroutines();
+		GameCore.instance.StopAllCoroutines();
 	}
 
 	static void Clean()
