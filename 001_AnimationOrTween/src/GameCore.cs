@@ -39,7 +39,8 @@ public class GameCore : MonoBehaviour {
 		ActiveNowLoad(false);
 		Application.targetFrameRate = 60 ;
 		QualitySettings.vSyncCount = 0 ;
-		GameApi.url = GameDefine.ApiUrl;
+		// A url set before Init (by the start, from its setting) is kept.
+		if (string.IsNullOrEmpty(GameApi.url)) GameApi.url = GameDefine.ApiUrl;
         Time.timeScale = GetDefaultGameSpeed() ;
         // ログ
         if (!GameDefine.is_develop && !GameDefine.is_DevelopAndRelease)

@@ -21,6 +21,13 @@ public class GameServer
 
 	public string Url { get; private set; }
 
+	/// <summary>The port setting: the given argument, else GAME_SERVER_PORT, else 8765.</summary>
+	public static int Port(string arg = null)
+	{
+		string port = string.IsNullOrEmpty(arg) ? Environment.GetEnvironmentVariable("GAME_SERVER_PORT") : arg;
+		return string.IsNullOrEmpty(port) ? 8765 : int.Parse(port);
+	}
+
 	public string Start(int port)
 	{
 		Url = "http://127.0.0.1:" + port + "/";
