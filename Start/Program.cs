@@ -6,7 +6,8 @@ static class Program
 {
 	/// <summary>
 	/// Settings: GAME_API_URL (the server; without it the server stand-in runs in this process on
-	/// GAME_SERVER_PORT or 8765) and the frame count (first argument or GAME_FRAMES, default 600).
+	/// GAME_SERVER_PORT or 8765) and the frame count (first argument or GAME_FRAMES, default 900).
+	/// Runs until nothing is left to run or the frames are done; exits 1 if the game logged an error.
 	/// </summary>
 	static int Main(string[] args)
 	{
@@ -17,13 +18,19 @@ static class Program
 			server = new GameServer();
 			url = server.Start(GameServer.Port());
 		}
+		int errors = 0;
+		Application.logMessageReceived += (text, stack, type) => {
+			if (type == LogType.Error || type == LogType.Exception) errors++;
+			// The release build turns the game's console log off in GameCore.Init; the start still shows it.
+			if (!Debug.logger.logEnabled) Console.WriteLine((type == LogType.Log ? "" : type + ": ") + text + (stack == "" ? "" : "\n" + stack));
+		};
 		GameApi.url = url;
 		Scene.Build();
-		int ran = Engine.Run(string.IsNullOrEmpty(frames) ? 600 : int.Parse(frames));
-		Console.WriteLine("start: " + ran + " frames run");
+		int ran = Engine.Run(string.IsNullOrEmpty(frames) ? 900 : int.Parse(frames));
+		Console.WriteLine("start: " + ran + " frames, " + (Engine.IsIdle ? "nothing left to run" : "frame limit") + ", " + errors + " errors");
 		if (server != null) {
 			server.Stop();
 		}
-		return 0;
+		return errors == 0 ? 0 : 1;
 	}
 }

@@ -36,9 +36,9 @@ public static class Scene
 
 	static Type GameType(string name)
 	{
-		Type type = Type.GetType(name + ", Assembly-CSharp");
+		Type type = Type.GetType(name + ", Assembly-CSharp") ?? Type.GetType(name + ", Stubs");
 		if (type == null) {
-			throw new TypeLoadException(name + " is not in the game's build yet");
+			throw new TypeLoadException(name + " is not in the build yet");
 		}
 		return type;
 	}
