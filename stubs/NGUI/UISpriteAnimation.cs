@@ -35,7 +35,7 @@ public class UISpriteAnimation : MonoBehaviour
 		}
 	}
 
-	void SetFrame()
+	protected void SetFrame()
 	{
 		mSprite.spriteName = mNames[mIndex];
 		if (snap) mSprite.MakePixelPerfect();

@@ -4,5 +4,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
+		public int renderQueue = -1;
 	}
 }
