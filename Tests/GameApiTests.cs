@@ -69,7 +69,7 @@ public class GameApiTests : IDisposable
 			api.AddParam("name", "勇者 & co=1");
 			api.AddParam("scene", "ignored");
 			RunToEnd(api);
-			Assert.True(answered.Wait(5000));
+			Assert.True(((IAsyncResult)answered).AsyncWaitHandle.WaitOne(5000));
 			Assert.True(api.isDone);
 			Assert.False(api.isError);
 			Assert.Equal("POST application/x-www-form-urlencoded scene=user/data_load v=" + GameDefine.app_version + " name=勇者 & co=1", api.result);

@@ -8,6 +8,8 @@ public class GoogleIABManager : MonoBehaviour
 	const string NotSupported = "billing not supported (stand-in)";
 	const int BillingUnavailable = 3;
 
+	// the game subscribes to these; an unpaid store never raises them
+#pragma warning disable CS0067
 	public static event Action billingSupportedEvent;
 	public static event Action<string> billingNotSupportedEvent;
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
@@ -17,6 +19,7 @@ public class GoogleIABManager : MonoBehaviour
 	public static event Action<string, int> purchaseFailedEvent;
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
+#pragma warning restore CS0067
 
 	static readonly Queue<Action> answers = new Queue<Action>();
 	static GoogleIABManager instance;
