@@ -38,14 +38,22 @@ public class BattleTurnTests
 		Assert.Equal(2, fire.count);
 		Assert.Equal(1, fire.plus);
 
-		Skill(hero, slime.id, 301);
-
 		// Type 1: ((atk/3 - def/6) * value/50 + value/2) * random 0.90..1.09, then +10% for the
-		// second copy (floored) and +50% for fire on wood (rounded up).
+		// second copy (floored) and +50% for fire on wood (rounded up). Over 20 turns some hit
+		// must also pass what the damage could reach without the second copy.
 		float raw = (hero.battleAtk / 3f - slime.battleDef / 6f) * 2f + 50f;
 		int low = (int)Math.Ceiling(Math.Floor(Math.Floor(raw * 0.9f) * 1.1f) * 1.5f);
 		int high = (int)Math.Ceiling(Math.Floor(Math.Ceiling(raw * 1.09f) * 1.1f) * 1.5f);
-		Assert.InRange(slime.hp - slime.nowHp, low, high);
+		int highWithoutPlus = (int)Math.Ceiling(Math.Ceiling(raw * 1.09f) * 1.5f);
+		int max = 0;
+		for (int i = 0; i < 20; i++) {
+			slime.SetHp(slime.hp);
+			Skill(hero, slime.id, 301);
+			int lost = slime.hp - slime.nowHp;
+			Assert.InRange(lost, low, high);
+			max = Math.Max(max, lost);
+		}
+		Assert.True(max > highWithoutPlus);
 		Assert.Equal(slimes[0].hp, slimes[0].nowHp);
 		Assert.Equal(slimes[2].hp, slimes[2].nowHp);
 	}

@@ -15,16 +15,10 @@ public class MasterDataTests
 		GameCore.instance.StopAllCoroutines();
 	}
 
-	static void Clean()
-	{
-		ModelTestScene.Build();
-		if (System.IO.Directory.Exists(GameDefine.DataPath)) System.IO.Directory.Delete(GameDefine.DataPath, true);
-	}
-
 	[Fact]
 	public void ChangedTablesAreSavedAndTheOthersLoadedFromSavedFiles()
 	{
-		Clean();
+		ModelTestScene.Build();
 		// 前回の起動：両方のテーブルを受け取って保存
 		RunMasterData("{\"status\":true," + Versions.Replace("\"version\":2", "\"version\":1") + ","
 			+ "\"master_item\":[{\"id\":1,\"name\":\"やくそう\"}],\"master_skill\":[{\"id\":10,\"name\":\"ファイア\"}]}");
@@ -44,7 +38,7 @@ public class MasterDataTests
 	[Fact]
 	public void WithoutAnswerOrSavedFilesTheTablesStayAsTheyAre()
 	{
-		Clean();
+		ModelTestScene.Build();
 		GameValue.SetDataForMaster(new JsonObject("{\"master_item\":[{\"id\":5,\"name\":\"旧\"}]}"));
 		InfoTableVersionModel.Set(new JsonObject("[{\"name\":\"master_item\",\"version\":1}]").GetObject());
 

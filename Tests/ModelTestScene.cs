@@ -2,26 +2,18 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-// The part of the main scene the model tests need: GameCore (its Start, which opens the title,
-// is kept from running) with Controllers, and the GameManager singleton.
+// The start's scene for the model tests, with GameCore's Start (which opens the title) kept from
+// running, so only the coroutines a test starts run on the frame loop.
 static class ModelTestScene
 {
 	public static void Build()
 	{
 		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		if (Directory.Exists(GameDefine.DataPath)) Directory.Delete(GameDefine.DataPath, true);
 		GameApi.url = "http://127.0.0.1:9/";
-		GameObject core = new GameObject("GameCore");
-		new GameObject("Controllers").transform.SetParent(core.transform);
-		new GameObject("Main").transform.SetParent(core.transform);
-		GameCore gameCore = core.AddComponent<GameCore>();
-		Assert(GameCore.instance == gameCore);
-		gameCore.enabled = false;
-		new GameObject("GameManager").AddComponent<GameManager>();
-	}
-
-	static void Assert(bool ok)
-	{
-		if (!ok) throw new System.InvalidOperationException("scene");
+		Scene.Build();
+		GameCore.instance.enabled = false;
 	}
 
 	public static string Data(string name, [CallerFilePath] string src = "")
