@@ -9,21 +9,48 @@ using UnityEngine;
 // own Start (which opens the title) is kept from running, so only the flows a test starts run.
 public abstract class ServerScene : IDisposable
 {
-	protected readonly GameServer server = new GameServer();
+	protected GameServer server = new GameServer();
+	bool served;
 
 	protected ServerScene()
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		if (Directory.Exists(GameDefine.DataPath)) Directory.Delete(GameDefine.DataPath, true);
+		GameApi.url = server.Start(FreePort());
+		Scene.Build();
+		GameCore.instance.enabled = false;
+		GameCore.instance.Init();
+	}
+
+	static int FreePort()
+	{
 		var free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
-		GameApi.url = server.Start(port);
-		Scene.Build();
-		GameCore.instance.enabled = false;
-		GameCore.instance.Init();
+		return port;
+	}
+
+	/// <summary>Answers a scene with the given JSON from now on: the server moves to a copy of its data holding it.</summary>
+	protected void Serve(string scene, string json)
+	{
+		string copy = Path.Combine(Application.temporaryCachePath, "served");
+		if (!served) {
+			string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+			if (Directory.Exists(copy)) Directory.Delete(copy, true);
+			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories)) {
+				Directory.CreateDirectory(Path.GetDirectoryName(copy + file.Substring(data.Length)));
+				File.Copy(file, copy + file.Substring(data.Length));
+			}
+			server.Stop();
+			server = new GameServer(copy);
+			GameApi.url = server.Start(FreePort());
+			served = true;
+		}
+		string path = Path.Combine(copy, scene + ".json");
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.WriteAllText(path, json);
 	}
 
 	public virtual void Dispose()
