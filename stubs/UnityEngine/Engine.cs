@@ -17,6 +17,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		internal static int pendingHttp;
+		// counts Resets, so a request still in flight from before one is not waited for after it
+		internal static int world;
 
 		/// <summary>No coroutine, pending HTTP request, pending Start or pending destroy is left.</summary>
 		public static bool IsIdle
@@ -73,6 +75,8 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroys.Clear();
 			PlayerPrefs.ClearMemory();
+			world++;
+			pendingHttp = 0;
 			SceneManagement.SceneManager.Reset();
 			Time.Reset();
 		}

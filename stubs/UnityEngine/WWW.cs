@@ -15,6 +15,7 @@ namespace UnityEngine
 		volatile float received;
 		byte[] body = new byte[0];
 		string failure;
+		readonly int world = Engine.world;
 
 		public WWW(string url) : this(url, (byte[])null) { }
 
@@ -84,7 +85,7 @@ namespace UnityEngine
 				received = 1f;
 				done = true;
 			}
-			Interlocked.Decrement(ref Engine.pendingHttp);
+			if (world == Engine.world) Interlocked.Decrement(ref Engine.pendingHttp);
 		}
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
