@@ -11,6 +11,10 @@ public class TutorialTests : ServerScene
 		// GameStoryManager hides the UI's root while a story plays
 		GameCore.instance.gameObject.AddComponent<UIRoot>();
 		LoadUser();
+		// the login's own flow goes on after the user is made: let it end, then clear its screens
+		Engine.Run(3000);
+		CustomGameObject.AllClearChild(GameCore.instance.Main);
+		Engine.Step();
 	}
 
 	Dictionary<string, string> Sent(string scene)
