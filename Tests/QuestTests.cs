@@ -1,0 +1,186 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+// Quests and dungeons: the world controller's flows, the battle they start and its end.
+public class QuestTests : BattleFlowScene
+{
+	// The helper list, then the confirm's start: dungeon/begin, the lobby opens the first section's
+	// quest and battle/execute starts its battle (whose screen has no prefab here).
+	void EnterWithHelper()
+	{
+		Run(C<WorldController>().Helper());
+		GameValue.selectDungeon = 101;
+		GameValue.selectHelper = 0;
+		Run(C<WorldController>().Execute(), () => BaseGameBattle.isNormalBattle && Shown<BattleAction>());
+	}
+
+	static JsonObject SentSave(System.Collections.Generic.Dictionary<string, string> form)
+	{
+		return new JsonObject(form["dummy3"].DecryptString());
+	}
+
+	[Fact]
+	public void EnteringADungeonWithAHelperStartsItsFirstSectionsBattle()
+	{
+		EnterWithHelper();
+
+		var begin = Sent("dungeon/begin")[0];
+		Assert.Equal(new[] { "101", "501", "1", "1" }, new[] { begin["master_dungeon_id"], begin["user_unit_temp_id"], begin["party_number"], begin["use_ap_stone_flag"] });
+		Assert.Equal(101, UserModel.myUser.dungeonNowId);
+		var execute = Sent("battle/execute")[0];
+		Assert.Equal("1011", execute["master_quest_id"]);
+		Assert.Equal("1", execute["select_number"]);
+		Assert.Equal(1011, UserModel.myUser.questNowId);
+		// the party of two and the helper; two waves from the quest's troops
+		Assert.Equal(new[] { 1, 2, 501 }, BaseGameBattle.GetUnitByPlayersAndHelper().ConvertAll(x => x.masterId).ToArray());
+		Assert.Equal(2, BaseGameBattle.phaseMax);
+		Assert.Equal("bg_2", BaseGameBattle.battleBg);
+		Assert.Empty(GameUnitModel.GetHelpers());
+	}
+
+	[Fact]
+	public void TheHelperListAsksTheServerOnlyOnce()
+	{
+		Run(C<WorldController>().Helper());
+		Run(C<WorldController>().Helper());
+
+		Assert.Single(Sent("battle/helpers"));
+		Assert.Equal("フレンド", GameUnitModel.GetHelpers()[0].playerName);
+		Assert.True(Shown<HelperListAction>());
+	}
+
+	[Fact]
+	public void WithoutTheServerTheStartOffersARetryAndGoesNoFurther()
+	{
+		GameApi.url = "http://127.0.0.1:9/";
+		GameValue.selectDungeon = 101;
+		Run(C<WorldController>().Execute());
+
+		Assert.Equal(GameRetry.RetryStatus.WorldExecute, GameRetry.retryStatus);
+		Assert.True(Shown<RetryWindowAction>());
+		Assert.False(UserModel.myUser.isDungeon);
+	}
+
+	[Fact]
+	public void WinningSendsTheBattlePastItsLastPhase()
+	{
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win), () => Sent("battle/result").Count > 0);
+
+		JsonObject flags = new JsonObject(SentSave(Sent("battle/result")[0]).GetString("1"));
+		Assert.Equal(3, flags.GetInt("20"));
+		Assert.Equal(3, new JsonObject(SentSave(Sent("battle/result")[0]).GetString("3")).GetList().Count);
+	}
+
+	[Fact]
+	public void LosingAppliesTheAnswerAndGoesHome()
+	{
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Lose), () => Sent("user/check_total_login").Count > 0);
+
+		Assert.False(UserModel.myUser.isQuest);
+		Assert.Equal(2, UserModel.myUser.dungeonNowSection);
+	}
+
+	[Fact]
+	public void ReserveReviveRefillsTheDeadAndConfirmsTheRevive()
+	{
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		GameBattleUnit dead = BaseGameBattle.GetUnitByPlayers()[1];
+		dead.SetHp(0);
+		Run(C<BattleController>().ReserveRevive(), () => Sent("battle/revive").Count > 0);
+
+		Assert.Single(Sent("battle/reserve_revive"));
+		Assert.Equal(dead.hp, dead.nowHp);
+		Assert.Equal(1, UserModel.myUser.dungeonContinueCount);
+	}
+
+	[Fact]
+	public void DungeonEndKeepsTheDungeonTheAnswerClears()
+	{
+		EnterWithHelper();
+		Run(C<DungeonController>().End(), () => Shown<DungeonResultAction>());
+
+		Assert.Equal(101, GameWorld.lastChallengeDungeon.id);
+		Assert.Same(GameWorld.lastChallengeDungeon, DungeonResultAction.masterDungeon);
+		Assert.False(UserModel.myUser.isDungeon);
+		Assert.True(UserDungeonModel.Find(x => x.masterDungeonId == 101).isClear);
+	}
+
+	[Fact]
+	public void RouteGoesBackToTheDungeonsWorld()
+	{
+		GameWorld.lastChallengeDungeon = MasterDungeonModel.Find(x => x.id == 101);
+		GameValue.selectWorld = 0;
+		Run(C<DungeonController>().Route(), () => Shown<DungeonListAction>());
+
+		Assert.Equal(1, GameValue.selectWorld);
+	}
+
+	[Fact]
+	public void BattleEndLeavesEveryBattle()
+	{
+		EnterWithHelper();
+		Run(C<UserController>().BattleEnd());
+
+		Assert.Single(Sent("user/battle_end"));
+		Assert.False(UserModel.myUser.isQuest);
+		Assert.False(UserModel.myUser.isDungeon);
+		Assert.True(Shown<WarningAction>());
+	}
+
+	[Fact]
+	public void UsingAnItemAppliesTheItemsAndShowsTheMessage()
+	{
+		Run(C<WorldController>().ItemUsed(1));
+
+		Assert.Equal("1", Sent("item/use_for_user")[0]["master_item_id"]);
+		Assert.Equal(2, UserItemModel.Find(x => x.masterItemId == 1).count);
+		Assert.True(Shown<CommonMessageAction>());
+	}
+
+	[Fact]
+	public void WatchingAStoryAppliesTheAnswer()
+	{
+		Run(C<WorldController>().PlayStory(101, "story", "start"));
+
+		Assert.Equal("101", Sent("dungeon/watch_story")[0]["master_dungeon_id"]);
+		Assert.NotNull(UserDungeonModel.Find(x => x.masterDungeonId == 101));
+	}
+
+	[Fact]
+	public void CrossQuestTransferAddsTheStones()
+	{
+		Run(C<CrossQuestController>().Execute("id 1", "pw"));
+
+		Assert.Equal("id+1", Sent("convert/convert_other")[0]["game_id"]);
+		Assert.Equal(55, UserModel.myUser.gameCoin);
+		Assert.True(Shown<WarningAction>());
+	}
+
+	[Fact]
+	public void TheScreensOpenOnMain()
+	{
+		GameValue.selectWorld = 1;
+		Opens<WorldListAction>(C<WorldController>().NormalWorld());
+		Opens<WorldEventListAction>(C<WorldController>().EventWorld());
+		Opens<DungeonListAction>(C<WorldController>().Dungeon());
+		Opens<DungeonConfirmAction>(C<WorldController>().DungeonConfirm());
+		Opens<RecoveryApConfirmAction>(C<WorldController>().RecoveryApConfirm(MasterDungeonModel.Find(x => x.id == 101)));
+		Opens<DungeonInfoWindowAction>(C<DungeonController>().Info(101));
+		Opens<DungeonEndAction>(C<DungeonController>().EndConfirm());
+		Opens<ReviveCheckConfirmAction>(C<BattleController>().ConfirmRevive());
+		Opens<ReviveConfirmAction>(C<BattleController>().ConfirmReserveRevive());
+		Opens<ConvertCqInfoAction>(C<CrossQuestController>().Info());
+	}
+
+	void Opens<T>(IEnumerator flow) where T : Component
+	{
+		Run(flow, () => Shown<T>(), 300);
+		Assert.True(Shown<T>(), typeof(T).Name);
+	}
+}
