@@ -52,7 +52,7 @@ public class BaseGameBattleInit
 		}
 	}
 
-	protected List<MasterEnemyModel> troop
+	protected virtual List<MasterEnemyModel> troop
 	{
 		get
 		{

@@ -36,6 +36,11 @@ public class GameBattleInitChallenge : BaseGameBattleInit
 		}
 	}
 
+	// 敵は腕試しの兵団から
+	protected override List<MasterEnemyModel> troop {
+		get { return this.arenaTroopChallenge; }
+	}
+
 	public override void Init ()
 	{
 		if (BaseGameBattle.CheckInit ()) {
