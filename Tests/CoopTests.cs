@@ -80,6 +80,22 @@ public class CoopTests : BattleFlowScene
 	}
 
 	[Fact]
+	public void DamageToTheEnemiesIsSentMergedPerEnemy()
+	{
+		StartCoop();
+		BaseGameBattle.battleSaves.Clear();
+		var enemies = BaseGameBattle.GetUnitByEnemies();
+		enemies[0].ExecuteDamageHp(100);
+		enemies[0].ExecuteDamageHp(50);
+		enemies[1].ExecuteDamageHp(30);
+		Run(BaseGameBattle.AsyncBattleSave());
+
+		Assert.Equal("[{\"type\":1,\"id\":1,\"is_enemy\":1,\"value\":150},{\"type\":1,\"id\":2,\"is_enemy\":1,\"value\":30}]",
+			WWW.UnEscapeURL(Sent("battle_server/execute")[0]["data"]).DecryptString());
+		Assert.Empty(BaseGameBattle.battleSaves);
+	}
+
+	[Fact]
 	public void EndingLeavesTheRoomAndReopensTheList()
 	{
 		StartCoop();
