@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The unit jobs (sell, compose, evolution, skill, crystal, equip, party, unit detail) through their
+// controllers, against the server stand-in. The screens they hand on to NRE on the blank prefabs.
+public class UnitTests : ServerScene
+{
+	public UnitTests()
+	{
+		LoadUser();
+		// the login chain runs on to the title's warning (no user/check_total_login answer): let it end, clear it
+		Engine.Run(3000);
+		GameCore.instance.Refresh(false);
+		const string unit = "\"user_id\":1,\"master_unit_id\":1,\"now_user_job_id\":1,\"base_user_job_id\":1,";
+		GameValue.SetDataForUser(new JsonObject("{\"user_unit\":[{\"id\":11," + unit + "\"lv\":5,\"exp\":40},"
+			+ "{\"id\":12," + unit + "\"lv\":1},{\"id\":13," + unit + "\"lv\":1}],"
+			+ "\"user_job\":[{\"id\":1,\"user_id\":1,\"master_job_id\":1,\"level\":1}],"
+			+ "\"user_party\":[{\"id\":1,\"user_id\":1,\"number\":1,\"member_1\":11,\"member_2\":12}]}"));
+		GameValue.SetDataForMaster(new JsonObject("{\"master_job_chara\":[{\"id\":1}]}"));
+		GameValue.selectList = new List<int>();
+		GameValue.selectParty = 1;
+	}
+
+	Dictionary<string, string> Sent(string scene)
+	{
+		return server.Requests.FindLast(x => x["scene"] == scene);
+	}
+
+	static bool Shown<T>()
+	{
+		return GameCore.instance.Main.GetComponentInChildren<T>() != null;
+	}
+
+	static List<int> UnitIds()
+	{
+		return UserUnitModel.GetAllUnits().ConvertAll(x => x.id);
+	}
+
+	static UserUnitModel Unit(int id)
+	{
+		return UserUnitModel.Find(x => x.id == id);
+	}
+
+	[Fact]
+	public void SellingRemovesTheUnitsAndTakesTheServersMoney()
+	{
+		GameValue.selectList = new List<int> { 12, 13 };
+		Run(GameCore.instance.LoadC<UnitSellController>().Execute(), Shown<UnitSellPageAction>);
+
+		Assert.Equal("12", Sent("unit/sell")["user_unit_id_1"]);
+		Assert.Equal("13", Sent("unit/sell")["user_unit_id_2"]);
+		Assert.Equal(new List<int> { 11 }, UnitIds());
+		Assert.Equal(3500, UserModel.myUser.gameMoney);
+		Assert.Empty(GameValue.selectList);
+	}
+
+	[Fact]
+	public void ComposingAppliesTheServersResultUnitAndKeepsTheOldOneForTheResult()
+	{
+		GameValue.selectUserUnitId = 11;
+		GameValue.selectList = new List<int> { 12, 13 };
+		Run(GameCore.instance.LoadC<ComposeController>().Execute(), Shown<ComposeExecuteAction>);
+
+		Assert.Equal("11", Sent("compose_unit/execute")["user_unit_id"]);
+		Assert.Equal("13", Sent("compose_unit/execute")["material_id_2"]);
+		Assert.Equal(new List<int> { 11 }, UnitIds());
+		Assert.Equal(8, Unit(11).lv);
+		Assert.Equal(5, GameValue.tempUnit.lv);
+		Assert.Equal((int)ComposeController.SelectBaseType.Compose, GameValue.selectType);
+		Assert.Equal(800, UserModel.myUser.gameMoney);
+	}
+
+	[Fact]
+	public void EvolvingSendsTheUnitsRecipeAndAppliesTheEvolvedUnit()
+	{
+		GameValue.SetDataForMaster(new JsonObject("{\"master_unit_evolution\":[{\"id\":7,\"master_unit_id\":1,\"evolution_unit_id\":2}]}"));
+		GameValue.selectUserUnitId = 11;
+		GameValue.selectList = new List<int> { 101 };
+		Run(GameCore.instance.LoadC<EvolutionController>().Execute(), Shown<EvolutionExecuteAction>);
+
+		Assert.Equal("7", Sent("evolution/execute")["master_unit_evolution_id"]);
+		Assert.Equal("101", Sent("evolution/execute")["master_skill_id_0"]);
+		Assert.Equal(2, Unit(11).masterUnitId);
+	}
+
+	[Fact]
+	public void ExtendingASkillUsesUpTheMaterialAndSetsTheSkill()
+	{
+		GameValue.selectUserUnitId = 11;
+		GameValue.selectMaterial = 12;
+		GameValue.selectList = new List<int> { 101 };
+		Run(GameCore.instance.LoadC<SkillController>().ExecuteExtend(), () => Sent("skill/extend") != null && Unit(12) == null);
+
+		Assert.Equal("12", Sent("skill/extend")["material_id"]);
+		Assert.Equal("101", Sent("skill/extend")["master_skill_id_0"]);
+		Assert.Equal(101, UserUnitSkillModel.Find(x => x.userUnitId == 11).masterSkillId);
+		Assert.Equal(500, UserModel.myUser.gameMoney);
+	}
+
+	[Fact]
+	public void CrystallizingTakesTheUnitAwayAndEquippingACrystalSetsIt()
+	{
+		Run(GameCore.instance.LoadC<CrystalController>().Execute(Unit(12)), () => Unit(12) == null);
+		Assert.Equal("12", Sent("trans/execute")["user_unit_id"]);
+		Assert.Equal(1, UserUnitBookModel.Find(x => x.masterUnitId == 1).transCount);
+
+		UserUnitModel unit = Unit(11);
+		Run(GameCore.instance.LoadC<CrystalController>().Equip(unit, 1), () => unit.crystal == 1);
+		Assert.Equal("1", Sent("unit/crystal")["crystal"]);
+	}
+
+	[Fact]
+	public void EquippingSendsFiveSlotsAndReloadsTheUnitsEquipment()
+	{
+		GameValue.SetDataForMaster(new JsonObject("{\"master_item\":[{\"id\":2,\"name\":\"剣\",\"category\":4,\"value\":7}]}"));
+		UserUnitModel unit = Unit(11);
+		int changes = 0;
+		UnityEngine.Events.UnityAction count = () => changes++;
+		UserUnitModel.callbackEquipChange.AddListener(count);
+		Run(GameCore.instance.LoadC<EquipController>().Execute(unit, 31));
+		UserUnitModel.callbackEquipChange.RemoveListener(count);
+
+		Assert.Equal(new[] { "31", "-1", "-1", "-1", "-1" }, new List<int> { 1, 2, 3, 4, 5 }.ConvertAll(i => Sent("equip/execute")["equip_" + i]).ToArray());
+		Assert.Equal(2, unit.equip_1.id);
+		Assert.Equal(7, unit.equipAtk);
+		Assert.Equal(1, changes);
+	}
+
+	[Fact]
+	public void APartyChangeIsSentWithTheChosenUnitAndTheServersPartyApplied()
+	{
+		Run(GameCore.instance.LoadC<PartyController>().UpdateParty(Unit(13), 3));
+
+		Assert.Equal("1", Sent("unit/update_party")["number"]);
+		Assert.Equal("3", Sent("unit/update_party")["member"]);
+		Assert.Equal("13", Sent("unit/update_party")["user_unit_id"]);
+		Assert.Equal(11, UserPartyModel.GetNowSelect().GetMemeber(2).id);
+	}
+
+	[Fact]
+	public void ChoosingAUnitOfTheSamePartyOnThePartyPageSwapsTheTwoSlots()
+	{
+		Run(GameCore.instance.LoadC<PartyController>().Edit(), () => PartyEditPageListAction.instance != null);
+		// slot 2 (unit 12) is open, and unit 11 from slot 1 is chosen
+		GameValue.selectValue = 2;
+		server.Requests.Clear();
+		PartyEditPageListAction.instance.ActionUnitSelect(Unit(11));
+		Engine.Run(3000, () => server.Requests.Count == 3 && Engine.IsIdle);
+
+		Assert.Equal(new[] { "2:0", "1:12", "2:11" }, server.Requests.ConvertAll(x => x["member"] + ":" + x["user_unit_id"]).ToArray());
+	}
+
+	[Fact]
+	public void ProtectingTheEquipmentAndRenamingApplyOnceTheServerAccepts()
+	{
+		UserUnitModel unit = Unit(11);
+		Run(GameCore.instance.LoadC<UnitController>().FavoriteEquip(unit));
+		Assert.Equal(2, unit.favoriteEquip);
+		Assert.Equal("11", Sent("unit/favorite_equip")["user_unit_id"]);
+
+		Run(GameCore.instance.LoadC<UnitController>().Rename(unit, "勇者 A"), () => unit.name == "勇者 A");
+		Assert.Equal(WWW.EscapeURL("勇者 A"), Sent("unit/rename")["name"]);
+	}
+
+	[Fact]
+	public void AFailedPartyUpdateShowsTheErrorAndKeepsTheParty()
+	{
+		server.Stop();
+		Run(GameCore.instance.LoadC<PartyController>().UpdateParty(Unit(13), 1), () => CustomGameObject.FindChild(GameCore.instance.Main, "WindowWarning") != null);
+
+		Assert.Equal(11, UserPartyModel.GetNowSelect().GetMemeber(1).id);
+	}
+}
