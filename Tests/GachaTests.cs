@@ -74,7 +74,7 @@ public class GachaTests : ServerScene
 	[Fact]
 	public void AFailedDrawShowsTheErrorAndChangesNothing()
 	{
-		server.Stop();
+		GameApi.url = "http://127.0.0.1:1/";
 		GameValue.selectInfoGachaId = 5;
 		Run(GameCore.instance.LoadC<GachaController>().Execute(10), Shown<WarningAction>);
 

@@ -17,7 +17,7 @@ public class UnitTests : ServerScene
 			+ "{\"id\":12," + unit + "\"lv\":1},{\"id\":13," + unit + "\"lv\":1}],"
 			+ "\"user_job\":[{\"id\":1,\"user_id\":1,\"master_job_id\":1,\"level\":1}],"
 			+ "\"user_party\":[{\"id\":1,\"user_id\":1,\"number\":1,\"member_1\":11,\"member_2\":12}]}"));
-		GameValue.SetDataForMaster(new JsonObject("{\"master_job_chara\":[{\"id\":1}]}"));
+		GameValue.SetDataForMaster(new JsonObject("{\"master_job_chara\":[{\"id\":1}],\"master_item\":[{\"id\":2,\"name\":\"剣\",\"category\":4,\"value\":7}]}"));
 		GameValue.selectList = new List<int>();
 		GameValue.selectParty = 1;
 	}
@@ -113,7 +113,6 @@ public class UnitTests : ServerScene
 	[Fact]
 	public void EquippingSendsFiveSlotsAndReloadsTheUnitsEquipment()
 	{
-		GameValue.SetDataForMaster(new JsonObject("{\"master_item\":[{\"id\":2,\"name\":\"剣\",\"category\":4,\"value\":7}]}"));
 		UserUnitModel unit = Unit(11);
 		int changes = 0;
 		UnityEngine.Events.UnityAction count = () => changes++;
@@ -166,9 +165,25 @@ public class UnitTests : ServerScene
 	[Fact]
 	public void AFailedPartyUpdateShowsTheErrorAndKeepsTheParty()
 	{
-		server.Stop();
-		Run(GameCore.instance.LoadC<PartyController>().UpdateParty(Unit(13), 1), () => CustomGameObject.FindChild(GameCore.instance.Main, "WindowWarning") != null);
+		GameApi.url = "http://127.0.0.1:1/";
+		Run(GameCore.instance.LoadC<PartyController>().UpdateParty(Unit(13), 1), Shown<WarningAction>);
 
 		Assert.Equal(11, UserPartyModel.GetNowSelect().GetMemeber(1).id);
+	}
+
+	[Fact]
+	public void AFailedEquipOpensTheRetryWindowWhichSendsItAgain()
+	{
+		string url = GameApi.url;
+		GameApi.url = "http://127.0.0.1:1/";
+		UserUnitModel unit = Unit(11);
+		Run(GameCore.instance.LoadC<EquipController>().Execute(unit, 31), Shown<RetryWindowAction>);
+		Assert.Null(Sent("equip/execute"));
+		Assert.Null(unit.equip_1);
+
+		GameApi.url = url;
+		GameCore.instance.Main.GetComponentInChildren<RetryWindowAction>().ActionOK();
+		Engine.Run(3000, () => unit.equip_1 != null);
+		Assert.Equal("31", Sent("equip/execute")["equip_1"]);
 	}
 }
