@@ -56,6 +56,18 @@ public class UnitTests : ServerScene
 	}
 
 	[Fact]
+	public void OnlyAFreeUnitCanBeChosenForSaleAndAtMostTen()
+	{
+		Assert.False(Unit(11).isSell);
+		Assert.True(Unit(13).isSell);
+		GameValue.selectList = new List<int> { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
+		Assert.False(Unit(13).isSell);
+		GameValue.selectList.Clear();
+		Unit(13).favorite = 2;
+		Assert.False(Unit(13).isSell);
+	}
+
+	[Fact]
 	public void ComposingAppliesTheServersResultUnitAndKeepsTheOldOneForTheResult()
 	{
 		GameValue.selectUserUnitId = 11;
@@ -69,6 +81,16 @@ public class UnitTests : ServerScene
 		Assert.Equal(5, GameValue.tempUnit.lv);
 		Assert.Equal((int)ComposeController.SelectBaseType.Compose, GameValue.selectType);
 		Assert.Equal(800, UserModel.myUser.gameMoney);
+	}
+
+	[Fact]
+	public void TheFirstVisitToCompositionIsToldToTheServerAndOpensItsTutorial()
+	{
+		Assert.True(UserModel.myUser.isFirstForCompose);
+		Run(GameCore.instance.LoadC<ComposeController>().First(), Shown<TutorialFirstAccessAction>);
+
+		Assert.Equal("compose", Sent("tutorial/first_access")["type"]);
+		Assert.False(UserModel.myUser.isFirstForCompose);
 	}
 
 	[Fact]
