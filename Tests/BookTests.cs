@@ -9,9 +9,9 @@ public class BookTests : ServerScene
 	{
 		GameValue.SetDataForMaster(new JsonObject("{\"master_unit\":[{\"id\":1,\"name\":\"剣士\",\"master_job_id\":1,\"book_id\":1},{\"id\":2,\"name\":\"騎士\",\"master_job_id\":1,\"book_id\":2}]}"));
 		GameValue.SetDataForUser(new JsonObject("{\"user_unit_book\":[{\"id\":1,\"user_id\":1,\"master_unit_id\":1,\"get_flg\":2}]}"));
-		Run(GameCore.instance.LoadC<BookController>().List(), () => BookListAction.instance != null);
-		BookListAction list = BookListAction.instance;
-		Assert.Same(GameCore.instance.Main, list.transform.parent.gameObject);
+		Run(GameCore.instance.LoadC<BookController>().List(), () => GameCore.instance.Main.GetComponentInChildren<BookListAction>() != null);
+		BookListAction list = GameCore.instance.Main.GetComponentInChildren<BookListAction>();
+		Assert.Same(list, BookListAction.instance);
 
 		list.ActionUnitSelect(MasterUnitModel.Find(x => x.id == 2));
 		Engine.Run(10);

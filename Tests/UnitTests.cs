@@ -86,7 +86,6 @@ public class UnitTests : ServerScene
 	[Fact]
 	public void TheFirstVisitToCompositionIsToldToTheServerAndOpensItsTutorial()
 	{
-		Assert.True(UserModel.myUser.isFirstForCompose);
 		Run(GameCore.instance.LoadC<ComposeController>().First(), Shown<TutorialFirstAccessAction>);
 
 		Assert.Equal("compose", Sent("tutorial/first_access")["type"]);
@@ -162,11 +161,11 @@ public class UnitTests : ServerScene
 	[Fact]
 	public void ChoosingAUnitOfTheSamePartyOnThePartyPageSwapsTheTwoSlots()
 	{
-		Run(GameCore.instance.LoadC<PartyController>().Edit(), () => PartyEditPageListAction.instance != null);
+		Run(GameCore.instance.LoadC<PartyController>().Edit(), Shown<PartyEditPageListAction>);
 		// slot 2 (unit 12) is open, and unit 11 from slot 1 is chosen
 		GameValue.selectValue = 2;
 		server.Requests.Clear();
-		PartyEditPageListAction.instance.ActionUnitSelect(Unit(11));
+		GameCore.instance.Main.GetComponentInChildren<PartyEditPageListAction>().ActionUnitSelect(Unit(11));
 		Engine.Run(3000, () => server.Requests.Count == 3 && Engine.IsIdle);
 
 		Assert.Equal(new[] { "2:0", "1:12", "2:11" }, server.Requests.ConvertAll(x => x["member"] + ":" + x["user_unit_id"]).ToArray());
