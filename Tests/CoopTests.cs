@@ -62,7 +62,7 @@ public class CoopTests : BattleFlowScene
 		Assert.Equal("21", Sent("battle_server/entry")[0]["room_id"]);
 		Assert.Equal(2, UserModel.myUser.coopHelpMode);
 
-		Run(C<BattleUnionController>().Execute(CoopGameHistoryModel.Find(x => x.id == 12)), () => Sent("battle_server/retry").Count > 0 && Shown<BattleAction>());
+		Run(C<BattleUnionController>().Execute(CoopGameHistoryModel.Find(x => x.id == 12)), () => Sent("battle_server/retry").Count > 0 && BaseGameBattle.battleMode == 50);
 		Assert.Equal("12", Sent("battle_server/retry")[0]["room_id"]);
 		Assert.True(BaseGameBattle.isCoopBattle);
 	}
