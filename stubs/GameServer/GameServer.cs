@@ -13,6 +13,8 @@ public class GameServer
 	static readonly string[] encrypted = { "game/download", "gacha/info_data", "admin/get_master_animation_list", "convert/convert_other", "convert/game_convert" };
 	readonly string dataPath;
 	HttpListener listener;
+	/// <summary>The forms POSTed so far, in order.</summary>
+	public readonly List<Dictionary<string, string>> Requests = new List<Dictionary<string, string>>();
 
 	public GameServer(string dataPath = null)
 	{
@@ -59,7 +61,9 @@ public class GameServer
 			body = reader.ReadToEnd();
 		}
 		string scene;
-		Form(body).TryGetValue("scene", out scene);
+		Dictionary<string, string> form = Form(body);
+		lock (Requests) Requests.Add(form);
+		form.TryGetValue("scene", out scene);
 		string text = Read(scene);
 		Console.WriteLine("[server] " + scene + (text == null ? " -> status false" : string.Empty));
 		if (text == null) {
