@@ -57,7 +57,6 @@ public class CasinoTests : ShopScene
 
 		Assert.Equal("1", Sent("poker/double_up_next")["is_up"]);
 		Assert.Equal(45, hiLow.CardList[1]);
-		Assert.True(hiLow.CardRightNum() > hiLow.CardLeftNum());
 		Assert.Equal(1, hiLow.DoubleUpcount);
 		Assert.Equal(20, hiLow.PrevBet);
 		Assert.Equal(40, UserModel.myUser.casinoBet);

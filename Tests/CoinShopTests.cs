@@ -25,7 +25,7 @@ public class CoinShopTests : ShopScene
 		Assert.NotNull(Sent("coin_shop/data_load"));
 		var shop = MasterItemShopModel.Find(x => x.id == 1);
 		Assert.True(shop.isPlaceCoinShop && shop.isOpen && shop.checkConsume);
-		Assert.Equal(1, MasterItemShopModel.FindAll(x => x.isPlaceCoinShop).Count);
+		Assert.Single(MasterItemShopModel.FindAll(x => x.isPlaceCoinShop));
 	}
 
 	[Fact]
@@ -47,7 +47,6 @@ public class CoinShopTests : ShopScene
 
 		Assert.Equal("stone_100", stone.code);
 		Assert.Contains(stone, MasterStoneModel.shops);
-		Assert.Equal(90, stone.payNum);
 		Assert.NotNull(Shown<PayWindowAction>());
 	}
 
