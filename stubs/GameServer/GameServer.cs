@@ -23,6 +23,9 @@ public class GameServer
 
 	public string Url { get; private set; }
 
+	/// <summary>The forms POSTed so far, oldest first.</summary>
+	public readonly List<Dictionary<string, string>> Requests = new List<Dictionary<string, string>>();
+
 	/// <summary>The port setting: the given argument, else GAME_SERVER_PORT, else 8765.</summary>
 	public static int Port(string arg = null)
 	{
