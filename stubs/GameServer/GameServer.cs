@@ -13,8 +13,6 @@ public class GameServer
 	static readonly string[] encrypted = { "game/download", "gacha/info_data", "admin/get_master_animation_list", "convert/convert_other", "convert/game_convert" };
 	readonly string dataPath;
 	HttpListener listener;
-	/// <summary>The forms POSTed so far, in order.</summary>
-	public readonly List<Dictionary<string, string>> Requests = new List<Dictionary<string, string>>();
 
 	public GameServer(string dataPath = null)
 	{
