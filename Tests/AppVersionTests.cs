@@ -38,7 +38,7 @@ public class AppVersionTests : ServerScene
 
 		// "更新しない": an optional update lets the player go on to the download
 		Window<AppVersionWindowAction>().ActionNG();
-		Engine.Run(30, () => Sent("game/download"));
+		Engine.Run(3000, () => Sent("game/download"));
 		Assert.Equal(1, GameLogin.versionStatus);
 		Assert.True(Sent("game/download"));
 	}

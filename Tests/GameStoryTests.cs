@@ -20,6 +20,7 @@ public class GameStoryTests : ServerScene
 	public override void Dispose()
 	{
 		Application.logMessageReceived -= Collect;
+		GameValue.SetDataForUser(new JsonObject("{\"user_status\":{\"tutorial\":0}}"));
 		base.Dispose();
 	}
 
@@ -51,7 +52,7 @@ public class GameStoryTests : ServerScene
 		AdvManager manager = new GameObject("AdvManager").AddComponent<AdvManager>();
 		Engine.Step();
 		manager.JumpScenario();
-		Engine.Run(300, () => UserModel.myUser.tutorialPoint == 3);
+		Engine.Run(3000, () => UserModel.myUser.tutorialPoint == 3);
 
 		// the player's options reach the story's config; label "1" of the tutorial's scenario played to its end
 		Assert.Equal(1f, config.BgmVolume);

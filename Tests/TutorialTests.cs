@@ -17,6 +17,13 @@ public class TutorialTests : ServerScene
 		Engine.Step();
 	}
 
+	// the models are static: later tests get a user out of the tutorial
+	public override void Dispose()
+	{
+		SetTutorial(0);
+		base.Dispose();
+	}
+
 	Dictionary<string, string> Sent(string scene)
 	{
 		return server.Requests.FindLast(r => r["scene"] == scene);
@@ -24,7 +31,8 @@ public class TutorialTests : ServerScene
 
 	static void SetTutorial(int point)
 	{
-		GameValue.SetDataForUser(new JsonObject("{\"user_status\":{\"name\":\"テスト\",\"tutorial\":" + point + "}}"));
+		// no quest or dungeon under way (the models are static: earlier tests may have left one)
+		GameValue.SetDataForUser(new JsonObject("{\"user_status\":{\"name\":\"テスト\",\"tutorial\":" + point + "},\"user_quest_action\":{},\"user_dungeon_action\":{}}"));
 	}
 
 	[Fact]
