@@ -21,6 +21,9 @@ public class GameServer
 
 	public string Url { get; private set; }
 
+	/// <summary>The forms POSTed so far, oldest first.</summary>
+	public readonly List<Dictionary<string, string>> Requests = new List<Dictionary<string, string>>();
+
 	/// <summary>The port setting: the given argument, else GAME_SERVER_PORT, else 8765.</summary>
 	public static int Port(string arg = null)
 	{
@@ -59,7 +62,9 @@ public class GameServer
 			body = reader.ReadToEnd();
 		}
 		string scene;
-		Form(body).TryGetValue("scene", out scene);
+		Dictionary<string, string> form = Form(body);
+		lock (Requests) Requests.Add(form);
+		form.TryGetValue("scene", out scene);
 		string text = Read(scene);
 		Console.WriteLine("[server] " + scene + (text == null ? " -> status false" : string.Empty));
 		if (text == null) {
