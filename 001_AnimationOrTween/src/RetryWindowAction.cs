@@ -142,7 +142,7 @@ public class RetryWindowAction : CommonWindowAction
 		}
 		else if(GameRetry.retryStatus == GameRetry.RetryStatus.HomeOrderDataLoad)
 		{
-			GameCore.instance.StartCoroutine(GameCore.instance.LoadC<HomeController>().OrderDataLoad(1));
+			GameCore.instance.StartCoroutine(GameCore.instance.LoadC<HomeController>().OrderDataLoad(GameRetry.type));
 		}
 		else if(GameRetry.retryStatus == GameRetry.RetryStatus.WorldHelper)
 		{
