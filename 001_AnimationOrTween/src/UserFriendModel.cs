@@ -113,9 +113,8 @@ public class UserFriendModel : CommonModel
 	public UserUnitTempModel userUnitTemp {
 		get { 
 			if (_userUnitTemp == null) {
-				// The nested object is serialized back to JSON text because UserUnitTempModel is
-				// built from a string.
-				_userUnitTemp = new UserUnitTempModel (Json.Serialize (jsonObject.GetObject ("unit")));
+				// UserUnitTempModel wraps the parsed object as it is (as UserUnitTempModel.Set does).
+				_userUnitTemp = new UserUnitTempModel (jsonObject.GetObject ("unit"));
 			}
 			return _userUnitTemp;
 		}
