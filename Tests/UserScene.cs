@@ -34,7 +34,7 @@ public abstract class UserScene : ServerScene
 	protected void Serve(params string[] sceneAndJson)
 	{
 		string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-		string copy = Path.Combine(Application.temporaryCachePath, "served");
+		string copy = Path.Combine(Application.temporaryCachePath, "answers");
 		if (Directory.Exists(copy)) Directory.Delete(copy, true);
 		foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories)) {
 			Directory.CreateDirectory(Path.GetDirectoryName(copy + file.Substring(data.Length)));
