@@ -51,7 +51,7 @@ public class HomeTests : UserScene
 		Assert.True(UserFlagModel.IsGetStoreReviewReward());
 		Assert.Equal(10, UserModel.myUser.gameFreeCoin);
 
-		server.Requests.Clear();
+		lock (server.Requests) server.Requests.Clear();
 		Run(GameCore.instance.LoadC<HomeController>().StoreReviewReward(2));
 		Assert.Null(Sent("game/get_store_review_reward"));
 	}

@@ -19,7 +19,7 @@ public abstract class UserScene : ServerScene
 		Engine.Run(3000, () => GameValue.allMasterDataLoadEnd);
 		GameCore.instance.StopAllCoroutines();
 		Engine.Run(3000, () => Sent("user/check_total_login") != null);
-		server.Requests.Clear();
+		lock (server.Requests) server.Requests.Clear();
 		CustomGameObject.AllClearChild(GameCore.instance.Main);
 		Engine.Step();
 	}
