@@ -1,37 +1,13 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The login path through the game's own controllers, on the start's scene, against the game
-// server's stand-in started here.
-public class LoginTests : IDisposable
+// The login path through the game's own controllers, against the game server's stand-in.
+public class LoginTests : ServerScene
 {
-	readonly GameServer server = new GameServer();
-
-	public LoginTests()
-	{
-		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		if (Directory.Exists(GameDefine.DataPath)) Directory.Delete(GameDefine.DataPath, true);
-		GameApi.url = server.Start(8766);
-		Scene.Build();
-		// GameCore.Start: Init, then MainController.Confirm opens the title
-		Engine.Step();
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		server.Stop();
-	}
-
 	[Fact]
 	public void CreatingAUserLoadsItsData()
 	{
-		UserModel.myUser.SetUser(null);
-		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UserController>().Create());
-		Engine.Run(3000, () => UserModel.myUser.userId == 1);
+		LoadUser();
 
 		Assert.Equal("standin0001", UserModel.myUser.gameKey);
 		Assert.Equal(1, UserModel.myUser.userId);
@@ -44,10 +20,8 @@ public class LoginTests : IDisposable
 	{
 		GameValue.SetDataForMaster(new JsonObject("{\"master_unit\":[],\"master_define_list\":[],\"master_level\":[]}"));
 		GameValue.allMasterDataLoadEnd = false;
-		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<DownloadController>().Execute());
-		Engine.Run(3000, () => GameValue.allMasterDataLoadEnd);
+		Run(GameCore.instance.LoadC<DownloadController>().Execute(), () => GameValue.allMasterDataLoadEnd);
 
-		Assert.True(GameValue.allMasterDataLoadEnd);
 		Assert.Equal("剣士", MasterUnitModel.Find(x => x.id == 1).name);
 		Assert.Equal(300, MasterDefineModel.GetApChargeTime());
 		Assert.Equal(11, MasterLevelModel.Find(x => x.level == 2).ap);
@@ -59,8 +33,7 @@ public class LoginTests : IDisposable
 	public void AnAnswerWithStatusFalseOpensTheBackToTitleWarning()
 	{
 		// the stand-in has no user/check_total_login, so it answers {"status":false}
-		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UserController>().Login());
-		Engine.Run(3000);
+		Run(GameCore.instance.LoadC<UserController>().Login());
 
 		Assert.NotNull(CustomGameObject.FindChild(GameCore.instance.Main, "WindowWarning"));
 	}
