@@ -1,5 +1,4 @@
 // The start: the main scene's root objects, made as the game's code finds them (by name, path and Instance).
-using System;
 using UnityEngine;
 
 public static class Scene
@@ -7,8 +6,8 @@ public static class Scene
 	static readonly string[] coreChildren = { "Main", "Fix", "Front", "ACamera", "Controllers", "PanelObjects" };
 
 	/// <summary>
-	/// Makes GameCore with its children and the singletons; their components are found by type
-	/// name, as the engine does when it loads a scene.
+	/// GameCore with its children (ACamera holding the camera ClickManager reads) and the
+	/// singletons; GameManager's Awake needs its LocalNotificationObject beside it.
 	/// </summary>
 	public static GameObject Build()
 	{
@@ -17,29 +16,14 @@ public static class Scene
 			new GameObject(name).transform.SetParent(core.transform);
 		}
 		core.transform.Find("ACamera").gameObject.AddComponent<Camera>();
-		Root("GameManager", "LocalNotificationObject", "GameManager");
-		Root("SoundManager", "SoundManager");
-		Root("CacheTextureManager", "CacheTextureManager");
-		Root("ClickManager", "ClickManager");
-		Root("GameStoryManager", "GameStoryManager");
-		core.AddComponent(GameType("GameCore"));
+		GameObject manager = new GameObject("GameManager");
+		manager.AddComponent<LocalNotificationObject>();
+		manager.AddComponent<GameManager>();
+		new GameObject("SoundManager").AddComponent<SoundManager>();
+		new GameObject("CacheTextureManager").AddComponent<CacheTextureManager>();
+		new GameObject("ClickManager").AddComponent<ClickManager>();
+		new GameObject("GameStoryManager").AddComponent<GameStoryManager>();
+		core.AddComponent<GameCore>();
 		return core;
-	}
-
-	static void Root(string name, params string[] components)
-	{
-		GameObject obj = new GameObject(name);
-		foreach (string component in components) {
-			obj.AddComponent(GameType(component));
-		}
-	}
-
-	static Type GameType(string name)
-	{
-		Type type = Type.GetType(name + ", Assembly-CSharp") ?? Type.GetType(name + ", Stubs");
-		if (type == null) {
-			throw new TypeLoadException(name + " is not in the build yet");
-		}
-		return type;
 	}
 }
