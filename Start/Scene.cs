@@ -16,6 +16,8 @@ public static class Scene
 			new GameObject(name).transform.SetParent(core.transform);
 		}
 		core.transform.Find("ACamera").gameObject.AddComponent<Camera>();
+		// NGUI's root of the screens, which GameStoryManager hides while a story plays
+		core.AddComponent<UIRoot>();
 		GameObject manager = new GameObject("GameManager");
 		manager.AddComponent<LocalNotificationObject>();
 		manager.AddComponent<GameManager>();

@@ -13,7 +13,6 @@ public class GameStoryTests : ServerScene
 
 	public GameStoryTests()
 	{
-		GameCore.instance.gameObject.AddComponent<UIRoot>();
 		Application.logMessageReceived += Collect;
 	}
 

@@ -8,8 +8,6 @@ public class TutorialTests : ServerScene
 {
 	public TutorialTests()
 	{
-		// GameStoryManager hides the UI's root while a story plays
-		GameCore.instance.gameObject.AddComponent<UIRoot>();
 		LoadUser();
 		// the login's own flow goes on after the user is made: let it end, then clear its screens
 		Engine.Run(3000);
