@@ -30,11 +30,13 @@ public class LoginTests : ServerScene
 	}
 
 	[Fact]
-	public void AnAnswerWithStatusFalseOpensTheBackToTitleWarning()
+	public void AUserDataAnswerWithStatusFalseOpensTheWarningAndLoadsNothing()
 	{
-		// the stand-in has no user/check_total_login, so it answers {"status":false}
-		Run(GameCore.instance.LoadC<UserController>().Login());
+		UserModel.myUser.SetUser(null);
+		Serve("user/data_load", "{\"status\":false,\"user\":{\"id\":2}}");
+		Run(GameCore.instance.LoadC<UserController>().DataLoad());
 
 		Assert.NotNull(CustomGameObject.FindChild(GameCore.instance.Main, "WindowWarning"));
+		Assert.Equal(0, UserModel.myUser.userId);
 	}
 }
