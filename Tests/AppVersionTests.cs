@@ -13,11 +13,6 @@ public class AppVersionTests : ServerScene
 		base.Dispose();
 	}
 
-	bool Sent(string scene)
-	{
-		return server.Requests.Exists(r => r["scene"] == scene);
-	}
-
 	T Window<T>() where T : Component
 	{
 		GameObject window = CustomGameObject.FindChild(GameCore.instance.Main, "WindowWarning");
@@ -34,13 +29,13 @@ public class AppVersionTests : ServerScene
 		Assert.Equal(2, GameLogin.versionStatus);
 		Assert.Equal("market://details", GameLogin.updateUrl);
 		Assert.Null(Window<MaintenanceWindowAction>());
-		Assert.False(Sent("game/download"));
+		Assert.Null(Sent("game/download"));
 
 		// "更新しない": an optional update lets the player go on to the download
 		Window<AppVersionWindowAction>().ActionNG();
-		Engine.Run(3000, () => Sent("game/download"));
+		Engine.Run(3000, () => Sent("game/download") != null);
 		Assert.Equal(1, GameLogin.versionStatus);
-		Assert.True(Sent("game/download"));
+		Assert.NotNull(Sent("game/download"));
 	}
 
 	[Fact]
@@ -52,6 +47,6 @@ public class AppVersionTests : ServerScene
 
 		Assert.Equal("臨時メンテナンス", GameLogin.maintenanceTitle);
 		Assert.NotNull(Window<MaintenanceWindowAction>());
-		Assert.False(Sent("game/download"));
+		Assert.Null(Sent("game/download"));
 	}
 }

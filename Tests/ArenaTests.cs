@@ -22,7 +22,7 @@ public class ArenaTests : BattleFlowScene
 		Run(C<ArenaController>().Top(), () => Shown<ArenaTopAction>());
 		Run(C<ArenaController>().First());
 
-		Assert.Equal("arena", Sent("tutorial/first_access")[0]["type"]);
+		Assert.Equal("arena", SentAll("tutorial/first_access")[0]["type"]);
 		Assert.False(UserModel.myUser.isFirstForArena);
 		Assert.True(Shown<TutorialFirstAccessAction>());
 	}
@@ -32,8 +32,8 @@ public class ArenaTests : BattleFlowScene
 	{
 		StartRankBattle();
 
-		Assert.Equal("2", Sent("battle/rival")[0]["rank"]);
-		var execute = Sent("battle/arena_execute")[0];
+		Assert.Equal("2", SentAll("battle/rival")[0]["rank"]);
+		var execute = SentAll("battle/arena_execute")[0];
 		Assert.Equal(new[] { "1", "1", "9", "1", "9" }, new[] { execute["select_number"], execute["type"], execute["rival_id"], execute["rival_type"], execute["rival_user_id"] });
 		Assert.True(BaseGameBattle.isRankBattle);
 		Assert.Equal("ライバル", BaseGameBattle.enemyDisplayName);
@@ -48,7 +48,7 @@ public class ArenaTests : BattleFlowScene
 		GameValue.selectRival = new JsonObject("{\"id\":\"9\"}");
 		Run(C<ArenaController>().RankBattle());
 
-		Assert.Empty(Sent("battle/arena_execute"));
+		Assert.Empty(SentAll("battle/arena_execute"));
 		Assert.True(Shown<WarningAction>());
 	}
 
@@ -70,7 +70,7 @@ public class ArenaTests : BattleFlowScene
 	{
 		Run(C<ArenaController>().LoadRivals(3), () => Shown<ArenaRivalAction>());
 
-		Assert.Equal("3", Sent("battle/rivals")[0]["rank"]);
+		Assert.Equal("3", SentAll("battle/rivals")[0]["rank"]);
 		Assert.Equal(2, GameValue.Rivals.GetList().Count);
 	}
 
@@ -79,12 +79,12 @@ public class ArenaTests : BattleFlowScene
 	{
 		Run(C<ArenaController>().RankUpBattleInfo(), () => Shown<ArenaRankUpInfoAction>());
 		Run(C<ArenaController>().RankUpBattle());
-		Assert.Empty(Sent("battle/arena_execute"));
+		Assert.Empty(SentAll("battle/arena_execute"));
 
 		SetRank("\"rank\":1,\"now_point\":100");
-		Run(C<ArenaController>().RankUpBattle(), () => Sent("battle/arena_execute").Count > 0);
-		Assert.Equal("2", Sent("battle/arena_execute")[0]["type"]);
-		Assert.False(Sent("battle/arena_execute")[0].ContainsKey("rival_id"));
+		Run(C<ArenaController>().RankUpBattle(), () => SentAll("battle/arena_execute").Count > 0);
+		Assert.Equal("2", SentAll("battle/arena_execute")[0]["type"]);
+		Assert.False(SentAll("battle/arena_execute")[0].ContainsKey("rival_id"));
 	}
 
 	[Fact]
@@ -93,7 +93,7 @@ public class ArenaTests : BattleFlowScene
 		Run(C<ArenaController>().LoadMedal(), () => Shown<ArenaTradeListAction>());
 		Run(C<ArenaController>().TradeExecute(MasterArenaTradeMedalModel.Find(x => x.id == 1), 2));
 
-		Assert.Equal("2", Sent("arena/trade_medal")[0]["count"]);
+		Assert.Equal("2", SentAll("arena/trade_medal")[0]["count"]);
 		Assert.Equal(4, UserModel.myUser.arenaMedal);
 	}
 
@@ -112,7 +112,7 @@ public class ArenaTests : BattleFlowScene
 	{
 		Run(C<ArenaController>().Challenge(2), () => Shown<BattleAction>());
 
-		Assert.Equal("2", Sent("challenge/execute")[0]["difficulty"]);
+		Assert.Equal("2", SentAll("challenge/execute")[0]["difficulty"]);
 		Assert.Equal(100, GameChallenge.battleWinBonus);
 		Assert.True(BaseGameBattle.isChallengeBattle);
 		Assert.Equal(2, BaseGameBattle.phaseMax);
@@ -125,8 +125,8 @@ public class ArenaTests : BattleFlowScene
 		Run(C<ArenaController>().Challenge(1), () => Shown<BattleAction>());
 		BattleAction.Instance = null;
 		BaseGameBattle.score = 1200;
-		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win), () => Sent("challenge/result").Count > 0);
-		Assert.Equal("1200", Sent("challenge/result")[0]["score"]);
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win), () => SentAll("challenge/result").Count > 0);
+		Assert.Equal("1200", SentAll("challenge/result")[0]["score"]);
 
 		Run(C<ArenaController>().End(), () => Shown<ArenaChallengeInfoAction>());
 		Assert.False(UserModel.myUser.isChallengeBattle);

@@ -29,7 +29,7 @@ public abstract class BattleFlowScene : ServerScene
 	}
 
 	/// <summary>The forms sent for a scene, oldest first.</summary>
-	protected List<Dictionary<string, string>> Sent(string scene)
+	protected List<Dictionary<string, string>> SentAll(string scene)
 	{
 		lock (server.Requests) return server.Requests.Where(x => x["scene"] == scene).ToList();
 	}

@@ -34,7 +34,7 @@ public class CoopTests : BattleFlowScene
 		JsonObject found = null;
 		Run(C<BattleUnionController>().SearchRoom("1234", x => found = (JsonObject)x));
 
-		Assert.Equal("1234", Sent("battle_server/search_room")[0]["key"]);
+		Assert.Equal("1234", SentAll("battle_server/search_room")[0]["key"]);
 		Assert.Equal(22, new CoopGameHelpModel(found.GetList("game_help2")[0]).id);
 	}
 
@@ -44,7 +44,7 @@ public class CoopTests : BattleFlowScene
 		var coop = new CoopMasterEventModel(new JsonObject("{\"id\":1,\"troops\":\"201_999_201\",\"bg\":3}").GetObject());
 		Run(C<BattleUnionController>().Execute(coop), () => Shown<BattleAction>());
 
-		var begin = Sent("battle_server/begin")[0];
+		var begin = SentAll("battle_server/begin")[0];
 		Assert.Equal("1", begin["coop_master_event_id"]);
 		int hp = MasterEnemyModel.Find(x => x.id == 201).fixedHp;
 		Assert.Equal("[{\"id\":1,\"max_hp\":" + hp + "},{\"id\":2,\"max_hp\":" + hp + "}]", WWW.UnEscapeURL(begin["data"]).DecryptString());
@@ -59,11 +59,11 @@ public class CoopTests : BattleFlowScene
 	{
 		LoadList();
 		Run(C<BattleUnionController>().Execute(CoopGameHelpModel.Find(x => x.id == 21)), () => Shown<BattleAction>());
-		Assert.Equal("21", Sent("battle_server/entry")[0]["room_id"]);
+		Assert.Equal("21", SentAll("battle_server/entry")[0]["room_id"]);
 		Assert.Equal(2, UserModel.myUser.coopHelpMode);
 
-		Run(C<BattleUnionController>().Execute(CoopGameHistoryModel.Find(x => x.id == 12)), () => Sent("battle_server/retry").Count > 0 && BaseGameBattle.battleMode == 50);
-		Assert.Equal("12", Sent("battle_server/retry")[0]["room_id"]);
+		Run(C<BattleUnionController>().Execute(CoopGameHistoryModel.Find(x => x.id == 12)), () => SentAll("battle_server/retry").Count > 0 && BaseGameBattle.battleMode == 50);
+		Assert.Equal("12", SentAll("battle_server/retry")[0]["room_id"]);
 		Assert.True(BaseGameBattle.isCoopBattle);
 	}
 
@@ -74,7 +74,7 @@ public class CoopTests : BattleFlowScene
 		JsonObject synced = null;
 		Run(BaseGameBattle.AsyncBattleServer(x => synced = (JsonObject)x), () => synced != null);
 
-		Assert.Single(Sent("battle_server/async"));
+		Assert.Single(SentAll("battle_server/async"));
 		Assert.Equal(2, synced.GetList("enemies_status").Count);
 		Assert.Equal(0, UserModel.myUser.coopHelpMode);
 	}
@@ -91,7 +91,7 @@ public class CoopTests : BattleFlowScene
 		Run(BaseGameBattle.AsyncBattleSave());
 
 		Assert.Equal("[{\"type\":1,\"id\":1,\"is_enemy\":1,\"value\":150},{\"type\":1,\"id\":2,\"is_enemy\":1,\"value\":30}]",
-			WWW.UnEscapeURL(Sent("battle_server/execute")[0]["data"]).DecryptString());
+			WWW.UnEscapeURL(SentAll("battle_server/execute")[0]["data"]).DecryptString());
 		Assert.Empty(BaseGameBattle.battleSaves);
 	}
 
@@ -100,9 +100,9 @@ public class CoopTests : BattleFlowScene
 	{
 		StartCoop();
 		BattleAction.Instance = null;
-		Run(C<BattleUnionController>().End(), () => Sent("battle_server/data_load").Count > 0);
+		Run(C<BattleUnionController>().End(), () => SentAll("battle_server/data_load").Count > 0);
 
-		Assert.Single(Sent("battle_server/end"));
+		Assert.Single(SentAll("battle_server/end"));
 		Assert.False(UserModel.myUser.isCoop);
 	}
 
@@ -111,7 +111,7 @@ public class CoopTests : BattleFlowScene
 	{
 		Run(C<BattleUnionController>().ExecuteSendHelp(2, 31));
 
-		var help = Sent("battle_server/send_help")[0];
+		var help = SentAll("battle_server/send_help")[0];
 		Assert.Equal(new[] { "2", "31" }, new[] { help["type"], help["room_id"] });
 		Assert.True(Shown<WarningAction>());
 	}
@@ -124,7 +124,7 @@ public class CoopTests : BattleFlowScene
 		Run(C<BattleUnionController>().AddMessage("よろしく", x => answers++));
 
 		Assert.Equal(2, answers);
-		Assert.Equal("よろしく", Sent("battle_server/add_message")[0]["message"]);
+		Assert.Equal("よろしく", SentAll("battle_server/add_message")[0]["message"]);
 		Assert.Equal(5, UserModel.myUser.coopNowCp);
 	}
 
@@ -133,7 +133,7 @@ public class CoopTests : BattleFlowScene
 	{
 		Run(C<BattleUnionController>().AfterResult(1, 31), () => Shown<CoopResultAction>());
 
-		Assert.Equal("31", Sent("battle_server/result")[0]["room_id"]);
+		Assert.Equal("31", SentAll("battle_server/result")[0]["room_id"]);
 		Assert.False(UserModel.myUser.isCoop);
 	}
 
@@ -142,7 +142,7 @@ public class CoopTests : BattleFlowScene
 	{
 		Run(C<BattleUnionController>().First());
 
-		Assert.Equal("coop", Sent("tutorial/first_access")[0]["type"]);
+		Assert.Equal("coop", SentAll("tutorial/first_access")[0]["type"]);
 		Assert.False(UserModel.myUser.isFirstForCoop);
 		Assert.True(Shown<TutorialFirstAccessAction>());
 	}

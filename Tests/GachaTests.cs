@@ -15,11 +15,6 @@ public class GachaTests : ServerScene
 		UserGachaModel.Set(new JsonObject("[]").GetObject());
 	}
 
-	Dictionary<string, string> Sent(string scene)
-	{
-		return server.Requests.FindLast(x => x["scene"] == scene);
-	}
-
 	static bool Shown<T>()
 	{
 		return GameCore.instance.Main.GetComponentInChildren<T>() != null;

@@ -25,10 +25,10 @@ public class QuestTests : BattleFlowScene
 	{
 		EnterWithHelper();
 
-		var begin = Sent("dungeon/begin")[0];
+		var begin = SentAll("dungeon/begin")[0];
 		Assert.Equal(new[] { "101", "501", "1", "1" }, new[] { begin["master_dungeon_id"], begin["user_unit_temp_id"], begin["party_number"], begin["use_ap_stone_flag"] });
 		Assert.Equal(101, UserModel.myUser.dungeonNowId);
-		var execute = Sent("battle/execute")[0];
+		var execute = SentAll("battle/execute")[0];
 		Assert.Equal("1011", execute["master_quest_id"]);
 		Assert.Equal("1", execute["select_number"]);
 		Assert.Equal(1011, UserModel.myUser.questNowId);
@@ -45,7 +45,7 @@ public class QuestTests : BattleFlowScene
 		Run(C<WorldController>().Helper());
 		Run(C<WorldController>().Helper());
 
-		Assert.Single(Sent("battle/helpers"));
+		Assert.Single(SentAll("battle/helpers"));
 		Assert.Equal("フレンド", GameUnitModel.GetHelpers()[0].playerName);
 		Assert.True(Shown<HelperListAction>());
 	}
@@ -67,11 +67,11 @@ public class QuestTests : BattleFlowScene
 	{
 		EnterWithHelper();
 		BattleAction.Instance = null;
-		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win), () => Sent("battle/result").Count > 0);
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win), () => SentAll("battle/result").Count > 0);
 
-		JsonObject flags = new JsonObject(SentSave(Sent("battle/result")[0]).GetString("1"));
+		JsonObject flags = new JsonObject(SentSave(SentAll("battle/result")[0]).GetString("1"));
 		Assert.Equal(3, flags.GetInt("20"));
-		Assert.Equal(3, new JsonObject(SentSave(Sent("battle/result")[0]).GetString("3")).GetList().Count);
+		Assert.Equal(3, new JsonObject(SentSave(SentAll("battle/result")[0]).GetString("3")).GetList().Count);
 	}
 
 	[Fact]
@@ -79,7 +79,7 @@ public class QuestTests : BattleFlowScene
 	{
 		EnterWithHelper();
 		BattleAction.Instance = null;
-		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Lose), () => Sent("user/check_total_login").Count > 0);
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Lose), () => SentAll("user/check_total_login").Count > 0);
 
 		Assert.False(UserModel.myUser.isQuest);
 		Assert.Equal(2, UserModel.myUser.dungeonNowSection);
@@ -92,9 +92,9 @@ public class QuestTests : BattleFlowScene
 		BattleAction.Instance = null;
 		GameBattleUnit dead = BaseGameBattle.GetUnitByPlayers()[1];
 		dead.SetHp(0);
-		Run(C<BattleController>().ReserveRevive(), () => Sent("battle/revive").Count > 0);
+		Run(C<BattleController>().ReserveRevive(), () => SentAll("battle/revive").Count > 0);
 
-		Assert.Single(Sent("battle/reserve_revive"));
+		Assert.Single(SentAll("battle/reserve_revive"));
 		Assert.Equal(dead.hp, dead.nowHp);
 		Assert.Equal(1, UserModel.myUser.dungeonContinueCount);
 	}
@@ -127,7 +127,7 @@ public class QuestTests : BattleFlowScene
 		EnterWithHelper();
 		Run(C<UserController>().BattleEnd());
 
-		Assert.Single(Sent("user/battle_end"));
+		Assert.Single(SentAll("user/battle_end"));
 		Assert.False(UserModel.myUser.isQuest);
 		Assert.False(UserModel.myUser.isDungeon);
 		Assert.True(Shown<WarningAction>());
@@ -138,7 +138,7 @@ public class QuestTests : BattleFlowScene
 	{
 		Run(C<WorldController>().ItemUsed(1));
 
-		Assert.Equal("1", Sent("item/use_for_user")[0]["master_item_id"]);
+		Assert.Equal("1", SentAll("item/use_for_user")[0]["master_item_id"]);
 		Assert.Equal(2, UserItemModel.Find(x => x.masterItemId == 1).count);
 		Assert.True(Shown<CommonMessageAction>());
 	}
@@ -148,7 +148,7 @@ public class QuestTests : BattleFlowScene
 	{
 		Run(C<WorldController>().PlayStory(101, "story", "start"));
 
-		Assert.Equal("101", Sent("dungeon/watch_story")[0]["master_dungeon_id"]);
+		Assert.Equal("101", SentAll("dungeon/watch_story")[0]["master_dungeon_id"]);
 		Assert.NotNull(UserDungeonModel.Find(x => x.masterDungeonId == 101));
 	}
 
@@ -157,7 +157,7 @@ public class QuestTests : BattleFlowScene
 	{
 		Run(C<CrossQuestController>().Execute("id 1", "pw"));
 
-		Assert.Equal("id+1", Sent("convert/convert_other")[0]["game_id"]);
+		Assert.Equal("id+1", SentAll("convert/convert_other")[0]["game_id"]);
 		Assert.Equal(55, UserModel.myUser.gameCoin);
 		Assert.True(Shown<WarningAction>());
 	}

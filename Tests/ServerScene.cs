@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -51,6 +52,12 @@ public abstract class ServerScene : IDisposable
 		string path = Path.Combine(copy, scene + ".json");
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllText(path, json);
+	}
+
+	/// <summary>The last form the flow POSTed with this scene, or null.</summary>
+	protected Dictionary<string, string> Sent(string scene)
+	{
+		lock (server.Requests) return server.Requests.FindLast(x => x["scene"] == scene);
 	}
 
 	public virtual void Dispose()

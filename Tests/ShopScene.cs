@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-
 // The start's scene with the stand-in's user logged in and the title's own flow after the login
 // stopped, so only the shop, coin shop and casino flows a test starts run.
 public abstract class ShopScene : ServerScene
@@ -10,12 +7,6 @@ public abstract class ShopScene : ServerScene
 		LoadUser();
 		GameCore.instance.StopAllCoroutines();
 		server.Requests.Clear();
-	}
-
-	/// <summary>The last form the flow sent for the scene, or null.</summary>
-	protected Dictionary<string, string> Sent(string scene)
-	{
-		lock (server.Requests) return server.Requests.LastOrDefault(r => r["scene"] == scene);
 	}
 
 	/// <summary>The screen or window of type T the flow left in Main, or null.</summary>

@@ -22,11 +22,6 @@ public class TutorialTests : ServerScene
 		base.Dispose();
 	}
 
-	Dictionary<string, string> Sent(string scene)
-	{
-		return server.Requests.FindLast(r => r["scene"] == scene);
-	}
-
 	static void SetTutorial(int point)
 	{
 		// no quest or dungeon under way (the models are static: earlier tests may have left one)

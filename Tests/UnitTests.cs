@@ -22,11 +22,6 @@ public class UnitTests : ServerScene
 		GameValue.selectParty = 1;
 	}
 
-	Dictionary<string, string> Sent(string scene)
-	{
-		return server.Requests.FindLast(x => x["scene"] == scene);
-	}
-
 	static bool Shown<T>()
 	{
 		return GameCore.instance.Main.GetComponentInChildren<T>() != null;
