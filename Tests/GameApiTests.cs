@@ -18,15 +18,6 @@ public class GameApiTests : IDisposable
 
 	public void Dispose() { Engine.Reset(); GameApi.url = string.Empty; }
 
-	static int FreePort()
-	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
 	// Runs api.Execute nested in a coroutine of a scene object, as the controllers do, until the chain ends.
 	static int RunToEnd(GameApi api)
 	{
@@ -46,7 +37,7 @@ public class GameApiTests : IDisposable
 	[Fact]
 	public void ExecutePostsTheFormAndReadsTheAnswer()
 	{
-		int port = FreePort();
+		int port = ServerScene.FreePort();
 		var server = new HttpListener();
 		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		server.Start();
@@ -83,7 +74,7 @@ public class GameApiTests : IDisposable
 	[Fact]
 	public void ExecuteWithNothingListeningEndsWithTheError()
 	{
-		GameApi.url = "http://127.0.0.1:" + FreePort() + "/api";
+		GameApi.url = "http://127.0.0.1:" + ServerScene.FreePort() + "/api";
 		var api = new GameApi();
 		api.AddParam("scene", "user/data_load");
 		RunToEnd(api);

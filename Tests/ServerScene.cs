@@ -24,7 +24,7 @@ public abstract class ServerScene : IDisposable
 		GameCore.instance.Init();
 	}
 
-	static int FreePort()
+	internal static int FreePort()
 	{
 		var free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
