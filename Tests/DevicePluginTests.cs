@@ -48,7 +48,7 @@ public class DevicePluginTests : ServerScene
 
 		Assert.Contains("Partytrack.start " + GameDefine.party_track_id + " (stand-in)", log);
 		Assert.Contains("Partytrack.sendEvent " + GameDefine.party_track_regist_id + " (stand-in)", log);
-		// the stand-in's device reports SDK level 0: Facebook needs 16 (Android 4.1)
-		Assert.False(GamePlugin.isFacebookInit);
+		// the device's API level passes Facebook's 16 (Android 4.1): its init is reached
+		Assert.Contains("FB.Init (stand-in)", log);
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.AndroidJavaObject. Plain: there is no Android runtime here, so a call only logs
-// (once per class and method) and answers the default value; a Java object asked for is a blank AndroidJavaObject of this kind.
+// (once per class and method) and answers the default value (but the device's API level, SDK_INT); a Java object asked for is a blank AndroidJavaObject of this kind.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +28,15 @@ namespace UnityEngine
 
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>("static call", methodName); }
 
-		public T GetStatic<T>(string fieldName) { return Answer<T>("static field", fieldName); }
+		public T GetStatic<T>(string fieldName)
+		{
+			// the device's API level: $UNITY_ANDROID_SDK_INT, else a current one
+			if (className == "android.os.Build$VERSION" && fieldName == "SDK_INT") {
+				int level;
+				return (T)(object)(int.TryParse(Environment.GetEnvironmentVariable("UNITY_ANDROID_SDK_INT"), out level) ? level : 36);
+			}
+			return Answer<T>("static field", fieldName);
+		}
 
 		public void Dispose() { }
 	}
