@@ -147,4 +147,14 @@ public class ArenaTests : BattleFlowScene
 		Run(flow, () => Shown<T>(), 300);
 		Assert.True(Shown<T>(), typeof(T).Name);
 	}
+
+	[Fact]
+	public void AReloadedRankTableHasItsOwnTopRank()
+	{
+		SetRank("\"rank\":2,\"now_point\":200");
+		Assert.True(MasterArenaBattleRankModel.IsLastArenaBattleRankAndPoint());
+		GameValue.SetDataForMaster(new JsonObject("{\"master_arena_battle_rank\":[{\"id\":1,\"rank\":1},{\"id\":2,\"rank\":2,\"need_point\":200},{\"id\":3,\"rank\":3,\"need_point\":300}]}"));
+
+		Assert.False(MasterArenaBattleRankModel.IsLastArenaBattleRankAndPoint());
+	}
 }

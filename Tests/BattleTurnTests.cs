@@ -93,4 +93,27 @@ public class BattleTurnTests
 		Assert.Null(attack.gameSkill);
 		Assert.Equal(hero.element, attack.element);
 	}
+
+	[Fact]
+	public void AChallengeScoresAWeakHitWithTheWeakBonus()
+	{
+		GameChallenge.SetOption(JsonObject.JsonDecode("{\"12\":1,\"13\":0.5}"));
+		Skill(hero, slimes[1].id, 301);
+		GameChallenge.SetOption(JsonObject.JsonDecode("{}"));
+
+		int damage = slimes[1].hp - slimes[1].nowHp;
+		Assert.Equal(damage + (int)(damage * 0.5f), BaseGameBattle.score);
+	}
+
+	[Fact]
+	public void TheBattleKeepsItsLargestHitOnAnEnemy()
+	{
+		// a rival's slime on the player's side hits far weaker than the hero
+		var weakling = new GameBattleUnit(new GameUnitModel(new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()[1]), 3);
+		Skill(hero, slimes[1].id, 301);
+		Skill(weakling, slimes[0].id, 301);
+
+		Assert.True(slimes[0].hp - slimes[0].nowHp < slimes[1].hp - slimes[1].nowHp);
+		Assert.Equal(slimes[1].hp - slimes[1].nowHp, BaseGameBattle.maxDamage);
+	}
 }

@@ -21,4 +21,14 @@ public class BookTests : ServerScene
 		Engine.Run(10);
 		Assert.NotNull(GameCore.instance.Main.GetComponentInChildren<BookUnitWindowAction>());
 	}
+
+	[Fact]
+	public void UnitsOfALaterDownloadJoinTheBook()
+	{
+		GameValue.SetDataForMaster(new JsonObject("{\"master_unit\":[{\"id\":1,\"book_id\":1}]}"));
+		Assert.Single(MasterUnitModel.GetBookList());
+		GameValue.SetDataForMaster(new JsonObject("{\"master_unit\":[{\"id\":1,\"book_id\":1},{\"id\":107,\"book_id\":6}]}"));
+
+		Assert.Equal(new[] { 1, 107 }, MasterUnitModel.GetBookList().ConvertAll(x => x.id).ToArray());
+	}
 }

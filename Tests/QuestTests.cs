@@ -183,4 +183,14 @@ public class QuestTests : BattleFlowScene
 		Run(flow, () => Shown<T>(), 300);
 		Assert.True(Shown<T>(), typeof(T).Name);
 	}
+
+	[Fact]
+	public void AWorldsClearQuestOpensTheWorldThatWaitsOnIt()
+	{
+		// 7 and 8 are open; 12 (NORMAL2) waits on world 8, whose clear is quest 8011
+		GameValue.SetDataForMaster(new JsonObject("{\"master_world\":[{\"id\":7,\"type\":1,\"condition_type\":2},{\"id\":8,\"type\":1,\"condition_type\":2,\"clear_id\":8011},{\"id\":12,\"type\":1,\"condition_type\":3,\"condition_id\":8}]}"));
+		GameValue.SetDataForUser(new JsonObject("{\"user_quest\":[{\"id\":1,\"master_quest_id\":8011,\"clear\":1}]}"));
+
+		Assert.Equal(new[] { 12, 8, 7 }, MasterWorldModel.GetOpens().ConvertAll(x => x.id).ToArray());
+	}
 }

@@ -202,4 +202,44 @@ public class UnitTests : ServerScene
 		Engine.Run(3000, () => unit.equip_1 != null);
 		Assert.Equal("31", Sent("equip/execute")["equip_1"]);
 	}
+
+	[Fact]
+	public void ExactlyTheGoldEvolvesWithTheEvolvedUnitsFixedSkill()
+	{
+		GameValue.SetDataForMaster(new JsonObject("{\"master_define_list\":[{\"key\":\"EVOLUTION_UNIT_CONSUME_1\",\"value\":\"1000\"}],"
+			+ "\"master_job\":[{\"id\":1,\"rare\":1,\"max_level\":20},{\"id\":4,\"max_level\":20}],\"master_unit\":[{\"id\":101,\"master_job_id\":1},{\"id\":104,\"master_job_id\":4}],"
+			+ "\"master_skill\":[{\"id\":201},{\"id\":203}],\"master_job_skill\":[{\"master_job_id\":1,\"lv\":1,\"master_skill_id\":201,\"is_not_inherit\":1},{\"master_job_id\":4,\"lv\":1,\"master_skill_id\":203,\"is_not_inherit\":1}],"
+			+ "\"master_unit_evolution\":[{\"id\":7,\"master_unit_id\":101,\"evolution_unit_id\":104}]}"));
+		// the user has 1000 gold
+		GameValue.SetDataForUser(new JsonObject("{\"user_unit\":[{\"id\":11,\"user_id\":1,\"master_unit_id\":101,\"now_user_job_id\":1,\"base_user_job_id\":1,\"lv\":20}]}"));
+		GameValue.selectUserUnitId = 11;
+		Run(GameCore.instance.LoadC<EvolutionController>().Info(), Shown<EvolutionInfoAction>);
+
+		GameCore.instance.Main.GetComponentInChildren<EvolutionInfoAction>().ActionEvol();
+		Assert.Equal(new List<int> { 203 }, GameValue.selectList);
+	}
+
+	[Fact]
+	public void TheUnitDetailsRenameButtonOpensTheRenameWindow()
+	{
+		// the detail screen's prefab with its rename button, asleep as an asset is
+		GameObject prefab = Resources.Load<GameObject>("UI/Unit/UnitDetail_New");
+		GameObject button = prefab;
+		foreach (string name in new[] { "Main", "TopAnchor", "TopPanel", "RenameButton" }) {
+			var child = new GameObject(name);
+			child.transform.SetParent(button.transform);
+			button = child;
+		}
+		CustomGameObject.FindChild(prefab, "Main").SetActive(false);
+		button.AddComponent<ButtonAction>();
+		Run(GameCore.instance.LoadC<UnitController>().Detail(Unit(12)), Shown<UserUnitDetailAction>);
+		Object.DestroyImmediate(CustomGameObject.FindChild(prefab, "Main"));
+
+		GameObject main = CustomGameObject.FindChild(UserUnitDetailAction.instance.gameObject, "Main");
+		main.SetActive(true);
+		Engine.Step();
+		UICamera.Notify(CustomGameObject.FindChild(main, "TopAnchor/TopPanel/RenameButton"), "OnClick", null);
+		Engine.Run(300, Shown<UnitRenameAction>);
+		Assert.True(Shown<UnitRenameAction>());
+	}
 }

@@ -555,11 +555,9 @@ public class BattleCommandProcess
 									GameBattleEvent.AddUpdateScore(BaseGameBattle.score, damageScore, "弱点ボーナス");
 								}
 
-								// 最小ダメージを記録
-								if (BaseGameBattle.maxDamage > damage)
+								// 最大ダメージを記録
+								if (BaseGameBattle.maxDamage < damage)
 								{
-									// Despite its name, maxDamage keeps the smallest damage dealt
-									// to an enemy, because it is replaced only by lower values.
 									BaseGameBattle.maxDamage = damage;
 								}
 							}

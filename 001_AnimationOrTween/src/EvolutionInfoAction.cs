@@ -172,12 +172,9 @@ public class EvolutionInfoAction : CommonUIAction
 		}
 	}
 
-	/// <summary>
-	/// Uses a strict comparison, so having exactly the required gold counts as too little.
-	/// </summary>
 	public bool IsEvolutionGold ()
 	{
-		return userUnit.evolutionUnitConsumeGold < UserModel.myUser.gameMoney;
+		return UserModel.myUser.gameMoney >= userUnit.evolutionUnitConsumeGold;
 	}
 
 	void UpdateSt(GameObject obj, int before, int after)
@@ -214,7 +211,7 @@ public class EvolutionInfoAction : CommonUIAction
 	List<MasterSkillModel> baseNowSkills {
 		get { 
 			var skills = new List<MasterSkillModel>();
-			skills.Add(evol.masterUnit.inhermitSkill);
+			skills.Add(evol.evolutionUnit.inhermitSkill);
 			var baseSkills = userUnit.validDupSkills;
 			baseSkills = baseSkills.FindAll(x=>x.isEnableSkillExtend && !x.isNotInherit);
 			skills.AddRange(baseSkills);

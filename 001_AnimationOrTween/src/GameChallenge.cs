@@ -41,12 +41,9 @@ public class GameChallenge {
 		}
 	}
 	
-	/// <summary>
-	/// Reads the same key, "12", as normalDamageBonus, so both always return the same value.
-	/// </summary>
 	public static float weakDamageBonus{
 				get {
-			return (option == null) ? 0: option.GetFloat("12");
+			return (option == null) ? 0: option.GetFloat("13");
 		}
 	}
 

@@ -79,6 +79,7 @@ public class MasterArenaBattleRankModel : CommonModel
     public static void Set(object jsonString)
     {
         list = new List<MasterArenaBattleRankModel> ();
+        _lastArenaBattleRank = null;
         JsonObject j = new JsonObject (jsonString);
         if (j == null) return;
 
@@ -266,8 +267,7 @@ lose_point	int	敗北時のポイント減算
     // 最終アリーナランク
     public static MasterArenaBattleRankModel LastArenaBattleRank()
     {
-        // This is the last row in table order. It is cached across Set, so a reload still returns
-        // the old row.
+        // This is the last row in table order, cached until the next Set.
         if (_lastArenaBattleRank == null
             && !CustomList.IsEmpty(list))
         {

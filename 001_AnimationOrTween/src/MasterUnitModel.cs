@@ -36,8 +36,7 @@ public class MasterUnitModel : CommonModel {
     return list.FindAll(match);
   }
   /// <summary>
-  /// Cached once and never cleared, so a later Set keeps returning the book list built from the
-  /// earlier data.
+  /// Cached until the next Set.
   /// </summary>
   private static List<MasterUnitModel> books_ = null;
 
@@ -59,6 +58,7 @@ public class MasterUnitModel : CommonModel {
     // The list is replaced before parsing, so a failed parse leaves it empty rather than holding
     // stale entries.
     list = new List<MasterUnitModel>();
+    books_ = null;
     JsonObject jsonObject = new JsonObject(jsonString);
     if (jsonObject == null) return;
     List<object> array = jsonObject.GetList();

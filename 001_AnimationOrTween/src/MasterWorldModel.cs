@@ -291,9 +291,7 @@ public class MasterWorldModel : CommonModel {
   
   public bool isClear {
     get {
-      UserQuestModel uqm = null;
-      // uqm is never assigned, so this always returns false. As a result, NORMAL2 worlds that
-      // depend on another world stay closed.
+      UserQuestModel uqm = UserQuestModel.GetByMasterQuestId(clearId);
       return uqm != null && uqm.clear;
     }
   }

@@ -269,6 +269,7 @@ public class UserUnitDetailAction : UnitCommonAction
 		}
 		else{
 			GameView.UpdateButtonAction(EquipChangeButton, EquipChangeButtonAction);
+			GameView.UpdateButtonAction(CustomGameObject.FindChild(TopPanel, "RenameButton"), () => GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UnitController> ().RenameWindow((UserUnitModel)this.unit)));
 		}
 	}
 	
