@@ -93,4 +93,18 @@ public class BattleTurnTests
 		Assert.Null(attack.gameSkill);
 		Assert.Equal(hero.element, attack.element);
 	}
+
+	[Fact]
+	public void ADamageCommandsTurnEndsOnceItsEventsHavePlayed()
+	{
+		GameValue.SetDataForMaster(new JsonObject(@"{""master_animation"":[{""id"":0}]}"));
+		BattleEventProcess.ClearActiveEventProcess();
+		Skill(hero, slimes[1].id, 301);
+		BattleEventProcess process = new BattleEventProcess();
+		process.ExecuteBattleEventAction(BaseGameBattle.battleEvents);
+		UnityEngine.Engine.Run(400, () => !process.IsExecute && BattleEventProcess.isEndAllProcess);
+
+		Assert.False(process.IsExecute);
+		Assert.True(BattleEventProcess.isEndAllProcess);
+	}
 }

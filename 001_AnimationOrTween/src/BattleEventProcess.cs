@@ -60,6 +60,7 @@ public class BattleEventProcess
 		get
 		{
 			// True once every queued child process has been taken off the active list.
+			activeEventProcessList.RemoveAll(x => !x.IsExecute);
 			return activeEventProcessList.Count == 0;
 		}
 	}
