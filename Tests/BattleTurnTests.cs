@@ -107,4 +107,19 @@ public class BattleTurnTests
 		Assert.False(process.IsExecute);
 		Assert.True(BattleEventProcess.isEndAllProcess);
 	}
+
+	[Fact]
+	public void AGuardingUnitTakesHalfTheDamage()
+	{
+		Skill(slimes[1], hero.id, 301);
+		int open = hero.hp - hero.nowHp;
+		hero.SetHp(hero.hp);
+		hero.ResetCommand();
+		hero.SetCommand(GameValue.BATTLE_COMMAND_GUARD, -1, -1);
+		BaseGameBattle.ExecuteBattleUnitAction(hero);
+		Skill(slimes[1], hero.id, 301);
+
+		// each hit is random 0.90..1.09, so twice the halved hit stays within 3/4..4/3 of the open one
+		Assert.InRange((hero.hp - hero.nowHp) * 2, open * 3 / 4, open * 4 / 3);
+	}
 }

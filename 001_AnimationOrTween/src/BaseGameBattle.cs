@@ -865,6 +865,8 @@ public class BaseGameBattle
     public static void ExecuteBattleUnitAction(GameBattleUnit battleUnit)
     {
         BattleCommandProcess process = new BattleCommandProcess(battleUnit);
+        process.SetGuardToBattleUnit();
+        process.SetChargeToBattleUnit();
         process.ExecuteCommandAction();
     }
 
