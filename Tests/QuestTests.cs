@@ -183,4 +183,18 @@ public class QuestTests : BattleFlowScene
 		Run(flow, () => Shown<T>(), 300);
 		Assert.True(Shown<T>(), typeof(T).Name);
 	}
+
+	[Fact]
+	public void TwoBroughtPotionsWithOneUsedLeaveOneToUse()
+	{
+		GameValue.SetDataForMaster(new JsonObject(@"{""master_item"":[{""id"":1,""name"":""ポーション"",""battle_effect_id"":503}]}"));
+		GameValue.SetDataForUser(new JsonObject(@"{""user_item"":[{""id"":7,""master_item_id"":1,""count"":2}]}"));
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		// a living enemy, so the battle is not won and the item command runs
+		new GameBattleUnit(new GameUnitModel(new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()[0]), 1, true, true);
+		Run(C<BattleController>().ExecuteUseItem(1, BaseGameBattle.GetBattleItems()[0]));
+
+		Assert.Equal(1, BaseGameBattle.GetBattleItem(7).count);
+	}
 }

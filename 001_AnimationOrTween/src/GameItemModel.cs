@@ -36,16 +36,24 @@ public class GameItemModel
 		uses.Add(userItemId);
 	}
 
+	// 残っているユーザーアイテムID（使用1回につき持ち込み1つを除く）
+	private List<int> Remains()
+	{
+		List<int> remains = new List<int>(possibles);
+		uses.ForEach(x => remains.Remove(x));
+		return remains;
+	}
+
 	// 残り個数
 	public int count
 	{
-		get { return possibles.FindAll(x => !uses.Contains(x)).Count; }
+		get { return Remains().Count; }
 	}
 
 	// 次に使うユーザーアイテムID（無ければ -1）
 	public int GetSaveUserItemId()
 	{
-		int index = possibles.FindIndex(x => !uses.Contains(x));
-		return index < 0 ? -1 : possibles[index];
+		List<int> remains = Remains();
+		return remains.Count == 0 ? -1 : remains[0];
 	}
 }
