@@ -193,4 +193,18 @@ public class QuestTests : BattleFlowScene
 
 		Assert.Equal(new[] { 12, 8, 7 }, MasterWorldModel.GetOpens().ConvertAll(x => x.id).ToArray());
 	}
+
+	[Fact]
+	public void TwoBroughtPotionsWithOneUsedLeaveOneToUse()
+	{
+		GameValue.SetDataForMaster(new JsonObject(@"{""master_item"":[{""id"":1,""name"":""ポーション"",""battle_effect_id"":503}]}"));
+		GameValue.SetDataForUser(new JsonObject(@"{""user_item"":[{""id"":7,""master_item_id"":1,""count"":2}]}"));
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		// a living enemy (the blank battle screen stops the start before its waves), so the item command runs
+		new GameBattleUnit(new GameUnitModel(new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()[0]), 1, true, true);
+		Run(C<BattleController>().ExecuteUseItem(1, BaseGameBattle.GetBattleItems()[0]));
+
+		Assert.Equal(1, BaseGameBattle.GetBattleItem(7).count);
+	}
 }
