@@ -10,10 +10,10 @@ public class ArenaResultAction : CommonUIAction
 
 	private List<GameRewardModel> rewards = new List<GameRewardModel>();
 	/// <summary>
-	/// Starts true, so the button goes straight back to the top screen; only when false does the
-	/// first press skip the animations instead.
+	/// Starts false, so the first press skips the animations; once true, the button goes
+	/// straight back to the top screen.
 	/// </summary>
-	private bool isAfterSkip = true;
+	private bool isAfterSkip = false;
 
 	private int type;
 	private JsonObject json;
