@@ -1191,8 +1191,8 @@ public class BaseBattleAction : CommonAction
     {
         try
         {
-            DetailPanelAction.GetsItemValue.text = (unitCount + int.Parse(DetailPanelAction.GetsItemValue.text)).ToString();
-            DetailPanelAction.GetsUnitValue.text = (itemCount + int.Parse(DetailPanelAction.GetsUnitValue.text)).ToString();
+            DetailPanelAction.GetsItemValue.text = (itemCount + int.Parse(DetailPanelAction.GetsItemValue.text)).ToString();
+            DetailPanelAction.GetsUnitValue.text = (unitCount + int.Parse(DetailPanelAction.GetsUnitValue.text)).ToString();
             DetailPanelAction.GetsGoldValue.text = (goldCount + int.Parse(DetailPanelAction.GetsGoldValue.text)).ToString();
         }
         catch
@@ -1261,11 +1261,11 @@ public class BaseBattleAction : CommonAction
 
         UpdateAutoButton();
 
-        // Highlights the unit action whose array index equals selectPlayer.
+        // Highlights the unit action for selectPlayer (member 1 maps to array index 0).
         for (int i = 0; i < _battleUnitActions.Length; i++)
         {
             var unitAction = _battleUnitActions[i];
-            unitAction.UpdateCurrent(selectPlayer == i);
+            unitAction.UpdateCurrent(selectPlayer == i + 1);
         }
 
 
@@ -1869,6 +1869,7 @@ public class BaseBattleAction : CommonAction
         if (battlePlayerUnit == null)
         {
             NextPlayer();
+            return;
         }
 
         //プレイヤー行動前のエフェクト判定
