@@ -578,7 +578,7 @@ public class BaseDungeonLobbyAction : CommonAction {
         // A negative id means no user item is left to consume, so nothing is applied.
         int useId = item.GetSaveUserItemId();
         if (useId < 0) {
-            GameCore.instance.ActiveClick(false);
+            GameCore.instance.ActiveClick(true);
             yield break;
         }
         GameBattleUnit targetUnit = BaseGameBattle.GetUnitByPlayersAndHelper().Find(x => x.partyMember == member) as GameBattleUnit;
@@ -605,7 +605,7 @@ public class BaseDungeonLobbyAction : CommonAction {
                             // processed keep their changes, but the item is not marked as used or
                             // saved.
                             if (unit.isDead) {
-                                GameCore.instance.ActiveClick(false);
+                                GameCore.instance.ActiveClick(true);
                                 yield break;
                             }
                             // 与えるダメージを計算
@@ -620,7 +620,7 @@ public class BaseDungeonLobbyAction : CommonAction {
                         // MP回復
                         if (item.masterItem.value2 > 0) {
                             if (unit.isDead) {
-                                GameCore.instance.ActiveClick(false);
+                                GameCore.instance.ActiveClick(true);
                                 yield break;
                             }
                             // 与えるダメージを計算
