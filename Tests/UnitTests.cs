@@ -242,4 +242,29 @@ public class UnitTests : ServerScene
 		Engine.Run(300, Shown<UnitRenameAction>);
 		Assert.True(Shown<UnitRenameAction>());
 	}
+
+	[Fact]
+	public void PartyAutoEquipLeavesTheSlotsWithoutACandidateAsTheyAre()
+	{
+		// the window's prefab with the panels and title its Init sets
+		GameObject prefab = Resources.Load<GameObject>("UI/Window/AutoPartyEquip");
+		UIPanel root = prefab.AddComponent<UIPanel>();
+		GameObject panel = new GameObject("MainPanel");
+		panel.transform.SetParent(prefab.transform);
+		panel.AddComponent<UIPanel>();
+		GameObject window = new GameObject("Window");
+		window.transform.SetParent(panel.transform);
+		GameObject title = new GameObject("Title");
+		title.transform.SetParent(window.transform);
+		title.AddComponent<UILabel>();
+		GameValue.SetDataForMaster(new JsonObject("{\"master_job_equip\":[{\"id\":1,\"master_job_id\":1,\"item_type\":\"4_5_6_7_8\"}]}"));
+		Run(GameCore.instance.LoadC<EquipController>().Auto());
+		Object.DestroyImmediate(panel);
+		Object.DestroyImmediate(root);
+		GameCore.instance.Main.GetComponentInChildren<EquipPartyAutoWindowAction>().ActionOK();
+		Engine.Run(3000, () => Sent("equip/execute") != null);
+
+		// the user has no item to equip: every slot is sent unchanged (-1), none taken off (0)
+		Assert.Equal(new[] { "11", "-1", "-1", "-1", "-1", "-1" }, new List<string> { "user_unit_id", "equip_1", "equip_2", "equip_3", "equip_4", "equip_5" }.ConvertAll(k => Sent("equip/execute")[k]).ToArray());
+	}
 }

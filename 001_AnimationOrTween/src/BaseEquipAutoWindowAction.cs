@@ -200,12 +200,12 @@ public class BaseEquipAutoWindowAction : CommonWindowAction {
 		}
 
 		UserItemModel item = GetBestEquipItem(category, physical);
-		int itemId = item.id;
+		int itemId = item != null ? item.id : -1;
 		int[] itemIds = {-1, -1, -1, -1, -1};
 		// category 4 maps to slot 0. Slots set to -1 are the ones this call does not change.
 		int changeIndex = category - 4;
 		itemIds[changeIndex] = itemId;
-		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<EquipController>().Execute(unit, itemIds));
+		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<EquipController>().Execute(equipUnit, itemIds));
 	}
 
 	public IEnumerator UnitAllEquipChange(UserUnitModel equipUnit, EuquipAutoExecuteData data){
@@ -213,7 +213,7 @@ public class BaseEquipAutoWindowAction : CommonWindowAction {
 			yield break;
 		}
 		MasterItemModel[] equipItems = new MasterItemModel[4];
-		int[] equipIds = new int[4];
+		int[] equipIds = new int[] {-1, -1, -1, -1};
 		int[] sortTypes = data.GetItemSortType(this);
 		// The four gear slots are filled first, because the accessory score depends on them.
 		for(int i = 0; i < 4; i++) {
@@ -235,7 +235,13 @@ public class BaseEquipAutoWindowAction : CommonWindowAction {
 			}
 		}
 		int equip_5 = -1;
-		UserItemModel accesary = GetBestEquipItemAccesary(8, sortTypes[4], equipItems, data.isTargetAll);
+		UserItemModel accesary = null;
+		if(data.isTargetAll == false) {
+			accesary = CheckEnableEquipChange(unit, 8);
+		}
+		if(accesary == null) {
+			accesary = GetBestEquipItemAccesary(8, sortTypes[4], equipItems, data.isTargetAll);
+		}
 		if(accesary != null){
 			equip_5 = accesary.id;
 			exceptionItemList.Add(accesary);
@@ -249,6 +255,8 @@ public class BaseEquipAutoWindowAction : CommonWindowAction {
 	
 	public IEnumerator UnitAllEquipChange(UserUnitModel equipUnit, bool physical){
 		if(physical) {
+			equipAutoExeData.atkType = 3;
+			equipAutoExeData.defType = 2;
 		}else {
 			// Magical units rank gear by value2 (sort type 1) instead of the defaults.
 			equipAutoExeData.atkType = 1;
