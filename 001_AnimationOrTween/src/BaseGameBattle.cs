@@ -1050,7 +1050,7 @@ public class BaseGameBattle
                 continue;
             }
             if (temp["type"] == datas["type"] && temp["id"] == datas["id"] &&
-                temp["is_enemy"] == datas["is_enemy"])
+                temp["is_enemy"] == datas["is_enemy"] && temp.ContainsKey("value") && datas.ContainsKey("value"))
             {
                 temp["value"] += datas["value"];
                 battleSaves.Remove(datas);
