@@ -355,7 +355,7 @@ public class BattleCommandProcess
 							game_command.effectType == GameDefine.EFFECT_TYPE_DRAIN ||
 							game_command.effectType == GameDefine.EFFECT_TYPE_DAMAGE_HP_MP ||
 							game_command.effectType == GameDefine.EFFECT_TYPE_REAL_DAMAGE) ||
-						(game_command.masterEffect == null && game_command.masterSkill == null || game_command.masterItem == null)
+						(game_command.masterEffect == null && game_command.masterSkill == null && game_command.masterItem == null)
 						)
 					{
 						// かばう設定
