@@ -198,9 +198,10 @@ public class BattleStartPhaseProcess
         bgAnim.SetActive(true);
 
         TweenPosition twPos = bgAnim.GetComponent<TweenPosition>();
-        // Moves the sprite to the tween's start point before playing, because this tween is not
-        // reset the way scale and alpha are.
+        // Moves the sprite to the tween's start point and resets the tween before playing, the
+        // same way scale and alpha are reset.
         CustomGameObject.SetPosition(bgAnim, ref twPos.from);
+        twPos.ResetToBeginning();
         twPos.PlayForward();
         TweenScale twScale = bgAnim.GetComponent<TweenScale>();
         twScale.ResetToBeginning();
