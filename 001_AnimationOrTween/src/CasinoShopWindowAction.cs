@@ -166,7 +166,6 @@ public class CasinoShopWindowAction : PayWindowAction {
 	// 再生成.
 	public override void ReCreate ()
 	{
-		Destroy(this.gameObject);
 		this.UpdateListUI ();
 		SettingDetail(detail);
 	}
