@@ -65,7 +65,7 @@ public class CoinShopButtonAction : CommonObjectAction
         var end = XDate.GetUnixTime(end_time);
         var left = end - XDate.NowUnixTime;
 
-        if (left < 2592000)
+        if (left > 0 && left < 2592000)
         {
             s = "[ffff00]期間限定！ 残り" + XDate.GetTimeLeftText(end) + "[-]";
         }
