@@ -270,6 +270,9 @@ public class CommonHeaderAction : CommonAction {
 		else {
 			if (UiAction.onHeaderBacked != null) {
 				// Action
+				if (this.BackButton == null) {
+					return;
+				}
 				this.BackButton.SetActive(true);
 				GameView.UpdateButtonAction(this.BackButton, UiAction.onHeaderBacked);
 			}
