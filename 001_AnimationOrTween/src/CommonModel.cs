@@ -49,7 +49,7 @@ public class CommonModel
   {
     get
     {
-      return this.jsonObject.GetInt("user_job_id ");
+      return this.jsonObject.GetInt("user_job_id");
     }
   }
 
