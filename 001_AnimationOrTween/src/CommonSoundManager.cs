@@ -75,6 +75,9 @@ public class CommonSoundManager : SingletonMonoBehaviour<CommonSoundManager> {
 	/// </summary>
 	/// <param name="index"></param>
 	public void PlayBGM(string index, bool isLoop = true) {
+		if(!BGM.ContainsKey(index)) {
+			return;// クリップが存在しない場合は鳴らしません
+		}
 		//2重再生は抑止
 		if(BGMsource.clip == BGM[index]) {
 			return;// すでに再生しています
