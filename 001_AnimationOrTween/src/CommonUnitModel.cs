@@ -80,10 +80,9 @@ public class CommonUnitModel : CommonModel, InterfaceModel
 	public virtual MasterJobCharaModel masterJobChara
 	{
 		get {
-			// This getter and originJobChara read and fill the same static field with the record
-			// of id 1. Both therefore resolve to one record, looked up once and shared by every
-			// instance.
-			return _originJobChara = _originJobChara ?? MasterJobCharaModel.Find(x => x.id == 1);
+			// The support record is the one of the crystal unit's job. Without a crystal it falls
+			// back to the record of id 1 that originJobChara uses.
+			return (crystalJob != null ? crystalJob.masterJobChara : null) ?? originJobChara;
 		}
 	}
 	/// <summary>
