@@ -22,7 +22,7 @@ public class CoopHelpWindowAction : CommonWindowAction
 	{
 		// DestroyImmediate removes the old instance before the new one replaces the static
 		// reference, so two windows never coexist.
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 
 		GameObject	obj = GameView.CreatePanel("Coop/CoopHelpWindow", parent, depth);
 		instance = obj.AddComponent<CoopHelpWindowAction>();
@@ -35,7 +35,7 @@ public class CoopHelpWindowAction : CommonWindowAction
 
 	public	static	GameObject	Create(GameObject parent, CoopGameHistoryModel history, GameCore.Callback callback, int depth)
 	{
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 
 		GameObject	obj = GameView.CreatePanel("Coop/CoopHelpWindow", parent, depth);
 		instance = obj.AddComponent<CoopHelpWindowAction>();
