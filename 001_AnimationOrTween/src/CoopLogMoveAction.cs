@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CoopLogMoveAction : MonoBehaviour {
   /// <summary>
-  /// Static, so it is shared by all banners and only shrinks as banners finish in Update.
+  /// Static, so it is shared by all banners and shrinks as banners finish or are destroyed.
   /// </summary>
   static List<GameObject> logList = new List<GameObject>();
 
@@ -156,6 +156,10 @@ public class CoopLogMoveAction : MonoBehaviour {
       logList.Remove(gameObject);
       Destroy(gameObject);
     }
+  }
+
+  void OnDestroy(){
+    logList.Remove(gameObject);
   }
 
 }
