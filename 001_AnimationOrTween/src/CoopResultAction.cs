@@ -163,9 +163,8 @@ public class CoopResultAction : CommonAction
 			int id = 0;
 			if( userInfoList.Count > 0){
 				// Sorts by damageLastTime, newest first, so the player who dealt damage last comes
-				// first. The difference is cast to int, which keeps only the sign of a whole-unit
-				// gap. For example, 12.3 and 12.8 give (int)0.5 = 0 and count as equal.
-				userInfoList.Sort ((a, b) => { return ((int)(b.damageLastTime - a.damageLastTime)); });
+				// first.
+				userInfoList.Sort ((a, b) => { return b.damageLastTime.CompareTo (a.damageLastTime); });
 				id = userInfoList [0].userId;
 			}
 			return id;
