@@ -415,14 +415,14 @@ public static class CustomString
     /// <returns></returns>
     public static string RemoveBBCode(this string self)
     {
-        self = Regex.Replace(self, @"\[b\](.*)\[\/b\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[i\](.*)\[\/i\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[u\](.*)\[\/u\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[s\](.*)\[\/s\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[sub\](.*)\[\/sub\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[sup\](.*)\[\/sup\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[url=.*?\](.*)\[\/url\]", @"$1", OPTIONS);
-        self = Regex.Replace(self, @"\[[0-9a-f]{6}\](.*)\[\-\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[b\](.*?)\[\/b\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[i\](.*?)\[\/i\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[u\](.*?)\[\/u\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[s\](.*?)\[\/s\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[sub\](.*?)\[\/sub\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[sup\](.*?)\[\/sup\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[url=.*?\](.*?)\[\/url\]", @"$1", OPTIONS);
+        self = Regex.Replace(self, @"\[[0-9a-f]{6}\](.*?)\[\-\]", @"$1", OPTIONS);
         return self;
     }
 
