@@ -31,8 +31,8 @@ public class DebugIptestAction : CommonAction
 	{
 		UnityEngine.Object.DestroyImmediate(DebugUnitEditAction.instance);
 		GameObject gameObject = GameView.CreatePanel("Debug/UnitEdit", parent, depth);
-		DebugUnitEditAction.instance = gameObject.AddComponent<DebugUnitEditAction>();
-		DebugUnitEditAction.instance.UpdateUI();
+		DebugIptestAction action = gameObject.AddComponent<DebugIptestAction>();
+		action.UpdateUI();
 		return gameObject;
 	}
 
