@@ -117,8 +117,7 @@ public class EquipController : CommonController
 		// パラメーターを追加. 
 		gameApi.AddParam("scene", "equip/execute");
 		gameApi.AddParam("game_key", GameValue.gameKey);
-		// A null unit sends id 0, but ReloadEquipStatus later is called on userUnit with no check,
-		// so a null unit fails after a successful reply.
+		// A null unit sends id 0, and ReloadEquipStatus later is skipped for it.
 		gameApi.AddParam("user_unit_id", userUnit != null ? userUnit.id : 0);
 		gameApi.AddParam("equip_1", equip1);
 		gameApi.AddParam("equip_2", equip2);
@@ -154,7 +153,7 @@ public class EquipController : CommonController
 		
 		//------------
 		// ステータスを再ロード.
-		userUnit.ReloadEquipStatus();
+		if (userUnit != null) userUnit.ReloadEquipStatus();
 		// waiting for process
 		yield return null;
 		
