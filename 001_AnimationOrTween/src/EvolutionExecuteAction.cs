@@ -219,14 +219,18 @@ public class EvolutionExecuteAction : CommonAction
 		}
 		else
 		{
-			GameCore.instance.StartCoroutine(GameCore.instance.LoadC<EvolutionController>().Base());
-
 			// After the evolution base screen loads, the unit detail screen opens only when a unit
 			// was passed to Create.
-			if (userUnit != null)
-			{
-				GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UnitController>().Detail(userUnit));
-			}
+			GameCore.instance.StartCoroutine(LoadBaseThenDetail(userUnit));
+		}
+	}
+
+	private static IEnumerator LoadBaseThenDetail(UserUnitModel unit)
+	{
+		yield return GameCore.instance.StartCoroutine(GameCore.instance.LoadC<EvolutionController>().Base());
+		if (unit != null)
+		{
+			yield return GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UnitController>().Detail(unit));
 		}
 	}
 
