@@ -240,11 +240,12 @@ public class EvolutionExtendAction : CommonUIAction
 	}
 
 	/// <summary>
-	/// Maps a flat index to a section in blocks of three: 0-2 go to Objects01, 3-5 to Objects02,
-	/// and 6 and above to Objects03. With maxSkillSlot 3, index 4 lands in Objects02.
+	/// Maps a flat index to a section by the sizes of the lists in allSkills order: evolution
+	/// skills go to Objects01, current skills to Objects02, and job skills to Objects03.
 	/// </summary>
 	UIGrid GetGridSkill(int count){
-		int num = count / 3;
+		int first = evolutionJobSkills.Count;
+		int num = count < first ? 0 : (count < first + baseNowSkills.Count ? 1 : 2);
 		if (num == 0) {
 			return BaseSkillNowGrid;
 		}
