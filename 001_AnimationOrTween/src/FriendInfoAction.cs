@@ -90,8 +90,9 @@ public class FriendInfoAction : CommonAction {
   }
 
   public void UpdateNonButtonUI(object search) {
-    // Caches are not cleared here, so after the first call unit and text come from the earlier
-    // data until UpdateUI runs.
+    // Caches are cleared before the new data is stored so the getters rebuild from it.
+    this.jsonObject_ = null;
+    this.unit_ = null;
     this.search = search;
 
     CustomGameObject.FindChild(this.gameObject, "Frame")
