@@ -55,6 +55,7 @@ public class GachaResultItemAction : UnitCommonAction {
       if (item != null) {
         if (obj == null) {
           obj = CreateData(item.id, i);
+          lastData = obj;
         } else {
           var action = obj.GetComponent<ItemIconAction>();
           if (action != null) {
@@ -66,7 +67,7 @@ public class GachaResultItemAction : UnitCommonAction {
         obj.SetActive(true);
       }
     }
-    // The end position follows the last icon that already existed, not newly created ones.
+    // The end position follows the last icon, whether it already existed or was newly created.
     if (lastData != null) {
       UpdateEndPos(lastData);
     }
