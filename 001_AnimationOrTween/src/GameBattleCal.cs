@@ -188,8 +188,8 @@ public class GameBattleCal
 			float num = 1f + (float)gameCommand.gameSkill.plus * 0.1f;
 			damage = Mathf.FloorToInt((float)damage * num);
 		}
-		// Uses gameCommand.element even when gameCommand is null.
-		return GameBattleCal.DamageLate(unit, targetUnit, damage, gameCommand.element);
+		// Without a command no element applies, so the element rate is neutral.
+		return GameBattleCal.DamageLate(unit, targetUnit, damage, (gameCommand != null) ? gameCommand.element : 0);
 	}
 	
 	public static int DamageLate(GameBattleUnit unit, GameBattleUnit targetUnit, int damage, int element)
