@@ -132,7 +132,7 @@ public class GameBattleEffect {
 			int keyOfEffectId = effect [2];
 			int keyOfEffectValue = effect [GameValue.effectUnitStatusKeyValue];
 			MasterEffectStatusModel masterEffectStatusModel = MasterEffectStatusModel.Find(x => x.id == effect [GameValue.effectUnitStatusKeyId]);
-			string effectName = masterEffectStatusModel.displayName;
+			string effectName = masterEffectStatusModel != null ? masterEffectStatusModel.displayName : string.Empty;
 			// Poison damage is derived from current hp and the effect value, and the death flag is
 			// passed on after the damage is applied.
 			if (keyOfEffectId == GameValue.effectPoison) {
@@ -143,7 +143,7 @@ public class GameBattleEffect {
 			} else if (keyOfEffectId == GameValue.effectSleep) {
 				//睡眠
 				if (GameBattleCal.RandHit(keyOfEffectValue)) {
-					BaseGameBattle.AddUpdateText(unit.displayName + "の" + masterEffectStatusModel.displayName + "の効果が切れた");
+					BaseGameBattle.AddUpdateText(unit.displayName + "の" + effectName + "の効果が切れた");
 					unit.RemoveEffect(effect);
 				} else {
 					BaseGameBattle.AddUpdateText(unit.displayName + "は眠っている…");
@@ -238,7 +238,9 @@ public class GameBattleEffect {
 			// turn in place.
 			if (effect [GameValue.effectUnitStatusKeyTurn] - 1 < 1) {
 				MasterEffectStatusModel masterEffectStatusModel = MasterEffectStatusModel.Find(x => x.id == effect [GameValue.effectUnitStatusKeyId]);
-				BaseGameBattle.AddUpdateText(unit.displayName + "の" + masterEffectStatusModel.displayName + "の効果が切れた");
+				if (masterEffectStatusModel != null) {
+					BaseGameBattle.AddUpdateText(unit.displayName + "の" + masterEffectStatusModel.displayName + "の効果が切れた");
+				}
 				unit.RemoveEffect(effect);
 			} else {
 				effect [GameValue.effectUnitStatusKeyTurn] -= 1;
