@@ -425,13 +425,13 @@ public class GameBattleEvent
                 // null, and that case is handled last.
                 MasterEffectStatusModel nowMasterEffectStatus = MasterEffectStatusModel.Find(x => x.id == status[1]);
 
-                if (status[4] < 0 && value > 0)
+                if (nowMasterEffectStatus != null && status[4] < 0 && value > 0)
                 {
                     actions.Add(EventRemovePlayUnitStEffect(target, status));
                     actions.Add(EventDisplayText(target.displayName + "の" + nowMasterEffectStatus.displayName + "を打ち消した"));
                     actions.Add(EventWaitText());
                 }
-                else if (status[4] > 0 && value < 0)
+                else if (nowMasterEffectStatus != null && status[4] > 0 && value < 0)
                 {
                     actions.Add(EventRemovePlayUnitStEffect(target, status));
                     actions.Add(EventDisplayText(target.displayName + "の" + nowMasterEffectStatus.displayName + "を打ち消した"));
