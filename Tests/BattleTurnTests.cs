@@ -145,4 +145,20 @@ public class BattleTurnTests
 		// each hit is random 0.90..1.09, so twice the halved hit stays within 3/4..4/3 of the open one
 		Assert.InRange((hero.hp - hero.nowHp) * 2, open * 3 / 4, open * 4 / 3);
 	}
+
+	[Fact]
+	public void AnArenaEnemyWithoutSkillsAttacksAndItsSkillCanHitTheLastOfTwo()
+	{
+		var players = new List<GameBattleUnit> { hero, healer };
+		slimes[0].TacticsArena(players, hero.id, 1);
+		Assert.Equal((int)GameUnitModel.ActionType.ATTACK, slimes[0].commands[0][1]);
+
+		var targets = new HashSet<int>();
+		for (int i = 0; i < 100; i++) {
+			slimes[1].ResetCommand();
+			slimes[1].TacticsArena(players, hero.id, 1);
+			targets.Add(slimes[1].commands[0][2]);
+		}
+		Assert.Contains(healer.id, targets);
+	}
 }

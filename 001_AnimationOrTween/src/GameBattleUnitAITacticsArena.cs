@@ -73,8 +73,8 @@ public class GameBattleUnitAITacticsArena {
 			if ( masterSkills.Count < 1 ) {
 				target = -1;
 				// This branch only runs when selectSkill is null, which also means inhermitSkill
-				// is null here, so the .id read needs a non-null inhermitSkill.
-				_baseUnit.SetCommandForAuto( ( int )GameUnitModel.ActionType.SKILL, target, _baseUnit.masterUnit.inhermitSkill.id );
+				// is null here, so a normal attack is issued instead.
+				_baseUnit.SetCommandForAuto( ( int )GameUnitModel.ActionType.ATTACK, target, -1 );
 			}else{
 				_baseUnit.SetCommandForAuto( ( int )GameUnitModel.ActionType.SKILL, target, masterSkills[0].id );
 			}
@@ -206,16 +206,16 @@ public class GameBattleUnitAITacticsArena {
 	}
 
 	/// <summary>
-	/// Weights 100, 50, 30 and 20 favour the first units in the list. Slots from units.Count - 1
-	/// onwards are set to 0. With 3 units that gives 100, 50, 0, 0, so the last unit is never
-	/// picked. The four weights cover at most five units.
+	/// Weights 100, 50, 30 and 20 favour the first units in the list. Slots from units.Count
+	/// onwards are set to 0. With 3 units that gives 100, 50, 30, 0. The four weights cover at
+	/// most four units.
 	/// </summary>
 	private GameBattleUnit	RandomTarget( List<GameBattleUnit> units ) {
 		
 		int	sumWeight	= units.Count;
 		if ( sumWeight > 1 ) {
 			int[]	removeWeight	= ( int[] )weightUnits.Clone();
-			for ( int i = units.Count - 1; i < removeWeight.Length; i++ ) {
+			for ( int i = units.Count; i < removeWeight.Length; i++ ) {
 				removeWeight[i] = 0;
 			}
 
