@@ -25,7 +25,7 @@ public class GamePlugin
 			{
 				num = 0;
 			}
-#elif UNITY_IOS
+#else
 			int	num = 0;
 #endif
 			return num;
