@@ -201,8 +201,11 @@ public class HomeController : CommonController {
 		
         // エラーチェックとメンテナンスチェック
         JsonObject context = CheckErrorStatusAndMaintenance(gameApi);
-        // Errors return silently with input still locked. No warning is shown for this request.
+        // Errors (input is already unlocked) show a warning unless the server is in maintenance.
         if (context == null) {
+			if (!GameApi.isMaintenance) {
+				WarningAction.CreateSingle ("通信エラー", "報酬の受け取りに失敗しました", "閉じる", 10000);
+			}
 			yield break;
         }
 
