@@ -99,9 +99,8 @@ public class JsonNode : IDisposable, IEnumerable, IEnumerable<JsonNode> {
             }
         }
         else if(obj is IDictionary) {
-            // Enumerating a dictionary yields each entry as a DictionaryEntry, key and value
-            // together.
-            foreach(object o in (IDictionary)obj) {
+            // Only the values of the dictionary are enumerated; the keys are not included.
+            foreach(object o in ((IDictionary)obj).Values) {
                 yield return new JsonNode(o);
             }
         }
