@@ -35,6 +35,8 @@ public class JsonObject
 	protected void Init(object json)
 	{
         this.json = json;
+        dictJson = null;
+        get_int.Clear();
 	}
 	
 	public void SetJson(string json_text)
@@ -228,6 +230,7 @@ public class JsonObject
 
 	//float値を格納する
 	public void SetFloat(string key,float value){
+		get_int.Remove(key);
 		Dictionary<string,object> dict = GetDictionary();	
 		CustomDictionary.AddOrReplase<string,object>(dict ,key , value);
 		json = dict;
@@ -239,6 +242,7 @@ public class JsonObject
 		json = dict;
 	}
 	public void SetString(string key , string value){
+		get_int.Remove(key);
 		Dictionary<string,object> dict = GetDictionary();	
 		CustomDictionary.AddOrReplase<string,object>(dict ,key, value);
 		json = dict;
