@@ -114,7 +114,7 @@ public class LoginBonusWindowAction : CommonWindowAction {
 					scale.from = scale.to;
 					stamp.SetActive(true);
 				}
-				else
+				else if (openStamp == null)
 				{
 					openStamp = stamp;
 					openReward = reward;
