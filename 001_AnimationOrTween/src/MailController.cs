@@ -213,7 +213,7 @@ public class MailController : CommonController
 		JsonObject data = CheckErrorStatusAndMaintenance(gameApi, 0);
 		if (data == null)
 		{
-			// A failure exits silently and leaves clicks disabled.
+			// A failure exits silently; the check has already re-enabled clicks.
 			yield break;
 		}
 		
