@@ -18,7 +18,7 @@ public class MailListAction : CommonUIAction
 	{
 		// Only one list screen is kept. The previous instance is destroyed before the new panel is
 		// built and assigned.
-		DestroyImmediate(instance);
+		if(instance != null) DestroyImmediate(instance.gameObject);
 		GameObject obj = GameView.CreateUIPanel<MailListAction>("Mail/MailList", parent, -1);
 		instance = obj.GetComponent<MailListAction>();
 		obj.name = "MailList";
