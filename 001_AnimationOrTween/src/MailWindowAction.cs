@@ -15,7 +15,7 @@ public class MailWindowAction : CommonWindowAction
 	{
 		// Only one detail window is kept. The previous instance is destroyed before the new one is
 		// created.
-		DestroyImmediate(instance);
+		if(instance != null) DestroyImmediate(instance.gameObject);
 		GameObject obj = GameView.CreatePanel("Mail/MailDetail", parent, depth);
 		instance = obj.AddComponent<MailWindowAction>();
 		obj.GetComponent<MailWindowAction>().SettingDepth();
