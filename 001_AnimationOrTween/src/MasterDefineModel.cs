@@ -457,9 +457,9 @@ public class MasterDefineModel : CommonModel
 
     public static int GetFriendPointMax()
     {
-        // The key spelling here differs from the one GetMaxFrindPoint reads, so the two methods
-        // can return different values.
-        return GetValueToInt("MAX_RRIEND_POINT");
+        // The key here is the same one GetMaxFrindPoint reads, so the two methods
+        // return the same value.
+        return GetValueToInt("MAX_FRIEND_POINT");
     }
     public static int GetFriendPointByFriend()
     {
