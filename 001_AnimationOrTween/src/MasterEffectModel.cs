@@ -278,8 +278,8 @@ public class MasterEffectModel : CommonModel
     /// </summary>
     public bool IsTargetEnemy()
     {
-        // AllRandom counts as targeting enemies, but EnemyRandom does not.
-        if ((target == (int)TargetType.EnemySingle) || (target == (int)TargetType.EnemyAll) || (target == (int)TargetType.AllRandom))
+        // AllRandom and EnemyRandom count as targeting enemies.
+        if ((target == (int)TargetType.EnemySingle) || (target == (int)TargetType.EnemyAll) || (target == (int)TargetType.EnemyRandom) || (target == (int)TargetType.AllRandom))
         {
             return true;
         }
