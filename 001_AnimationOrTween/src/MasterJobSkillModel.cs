@@ -17,7 +17,7 @@ public class MasterJobSkillModel : CommonModel
     static List<MasterJobSkillModel> list = new List<MasterJobSkillModel>();
     /// <summary>
     /// The cache key joins job id, level and element, for example "12_5_3". Null results are cached
-    /// too, so a missing row is not searched again. Set does not clear this cache.
+    /// too, so a missing row is not searched again. Set clears this cache.
     /// </summary>
     static Dictionary<string, MasterSkillModel> cache = new Dictionary<string, MasterSkillModel>();
 
@@ -69,6 +69,7 @@ public class MasterJobSkillModel : CommonModel
     public static void Set(object jsonString)
     {
         list = new System.Collections.Generic.List<MasterJobSkillModel>();
+        cache.Clear();
         JsonObject obj = new JsonObject(jsonString);
         if (obj == null)
         {
