@@ -52,7 +52,7 @@ public class MasterOrderModel : CommonModel
     /// <summary>所属イベントマスターId</summary>
     public int masterEventId { get { return jsonObject.GetInt("master_event_id"); } }
     /// <summary>依頼報酬アイテムID</summary>
-    public int masterRewardId { get { return jsonObject.GetInt("masterRewardId"); } }
+    public int masterRewardId { get { return jsonObject.GetInt("master_reward_id"); } }
     /// <summary>条件種類</summary>
     public int conditionType { get { return jsonObject.GetInt("condition_type"); } }
     /// <summary>条件値</summary>
