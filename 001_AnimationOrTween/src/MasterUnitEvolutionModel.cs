@@ -44,7 +44,9 @@ public class MasterUnitEvolutionModel : CommonModel {
             return false;
         if (evole.item_id_4 > 0 && UserItemModel.GetItemsCount(evole.item_id_4) < evole.item_count_4)
             return false;
-        // Only slots 1 to 4 are checked here; slot 5 is not required by this check.
+        if (evole.item_id_5 > 0 && UserItemModel.GetItemsCount(evole.item_id_5) < evole.item_count_5)
+            return false;
+        // Slots 1 to 5 are all checked here.
         return true;
     }
 
