@@ -21,18 +21,28 @@ public class OrderDetailWindowAction : CommonWindowAction {
     isEnd = true;
   }
 
+  void OnDestroy() {
+    isEnd = true;
+  }
+
 
 
   static bool isMissionClearWindow = false;
   static List<int> nextList = new List<int>();
   public static void AddList(int missionId){
     nextList.Add(missionId);
-    // Normal missions are ordered before the others, then by ascending id; Find must return a
-    // mission for every queued id, or the comparison throws.
+    // Normal missions are ordered before the others, then by ascending id; ids without a mission
+    // are placed last.
     if(nextList.Count >= 2){      
       nextList.Sort((x,y)=>{
         var a = MasterMissionModel.Find(mas => mas.id == x);
         var b = MasterMissionModel.Find(mas => mas.id == y);
+        if(a == null || b == null){
+            if(a == b){
+                return x - y;
+            }
+            return a == null ? 1 : -1;
+        }
         if(a.isNormalMission != b.isNormalMission){
             return !a.isNormalMission ? 1 : -1;
         }
