@@ -32,7 +32,7 @@ public class PointListAction : CommonUIAction
     /// </summary>
     public static GameObject Create(GameObject parent, int depth)
     {
-        DestroyImmediate(instance);
+        if (instance != null) DestroyImmediate(instance.gameObject);
         var obj = GameView.CreateUIPanel<PointListAction>("CoinShop/CoinShopTop", parent, depth);
         instance = obj.GetComponent<PointListAction>();
         instance.InitDepth();
