@@ -335,7 +335,7 @@ public class QuestResultAction : CommonAction {
         // empty and no animation is queued.
         var lv = MasterLevelUnitModel.Find( ( x ) => x.level == unit.unitLv + 1 && x.rare == userUnit.rare );
         if ( lv != null && !userUnit.isMaxLv ) {
-            GameView.UpdateSlider( gage, userUnit.exp, lv.needExp );
+            GameView.UpdateSlider( gage, unit.unitBeforeExp, lv.needExp );
             // Each handle is kept so that Action2 can stop every running gauge animation before
             // the scene changes.
             stackCoroutine.Add( StartCoroutine( CorutineUnitExpGage( unit, lv, unitPos, userUnit, act ) ) );
@@ -354,8 +354,8 @@ public class QuestResultAction : CommonAction {
         yield return new WaitForSecondsRealtime( 0.1f );
 
         var gage = CustomGameObject.FindComponent< UISlider >( unitPos, "ExpBase" );
-        var exp = userUnit.exp + addUnitExp;
-        var nowExp = userUnit.exp;
+        var exp = unit.unitBeforeExp + addUnitExp;
+        var nowExp = unit.unitBeforeExp;
         var isLevelUp = false;
         float velocity = 0.0f;
 
@@ -384,7 +384,7 @@ public class QuestResultAction : CommonAction {
             // エフェクトを再生.
             CustomGameObject.FindChild( unitPos, "UnitLevelUp" ).SetActive( true );
 
-            var nowLv = userUnit.lv;
+            var nowLv = unit.unitBeforeLv;
             // Carries surplus experience through as many levels as it covers. For example, with 50
             // held, 1000 gained and 300 and 400 needed for the next two levels, 1050 becomes 750
             // and then 350, so the unit ends two levels up with 350 toward the third. The loop
@@ -653,7 +653,7 @@ public class QuestResultAction : CommonAction {
 
         // 表示.
         Selection4.SetActive( true );
-        Selection1.SetActive( true );
+        Selection1.SetActive( false );
 
         ButtonNext1.SetActive( false );
         ButtonNext2.SetActive( true );
