@@ -21,7 +21,7 @@ public class ShakePosition : MonoBehaviour
 
 	public void SetShakeEnd(Action act)
 	{
-		_shakeEnd += act;
+		_shakeEnd = act;
 	}
 
 	/// <summary>
