@@ -67,7 +67,7 @@ public class SkillController : CommonController
 		JsonObject data = CheckErrorStatusAndMaintenance(gameApi, 0);
 		if (data == null)
 		{
-			// Failure hides the overlay but leaves clicks blocked.
+			// Failure hides the overlay; the check has already released clicks.
 			GameCore.instance.ActiveNowLoad(false, "通信中...");
 			yield break;
 		}
