@@ -234,17 +234,16 @@ public class SkillExtendInfoAction : CommonUIAction
     }
 
     /// <summary>
-    /// Assumes three entries per section: indices 0-2 are current skills, 3-5 job skills, 6 and up
-    /// material.
+    /// Section bounds follow allSkills: current skills first, then job skills, then material.
     /// </summary>
     UIGrid GetGridSkill(int count)
     {
-        var index = count / 3;
-        if (index == 0)
+        var nowCount = baseNowSkills.Count;
+        if (count < nowCount)
         {
             return BaseSkillNowGrid;
         }
-        else if (index == 1)
+        else if (count < nowCount + baseJobSkills.Count)
         {
             return BaseSkillJobGrid;
         }
