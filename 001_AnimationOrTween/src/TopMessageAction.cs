@@ -64,6 +64,12 @@ public class TopMessageAction : MonoBehaviour
         }
 
         messages = result.GetListToString("message");
+        if (messages.Count == 0)
+        {
+            GameCore.instance.ActiveClick(true);
+            gameObject.SetActive(false);
+            yield break;
+        }
 
         yield return null;
 
@@ -76,7 +82,7 @@ public class TopMessageAction : MonoBehaviour
 
     void UpdateMessage()
     {
-        // This throws if the server returned an empty message list, because page 0 does not exist.
+        // ExecuteMessage returns early on an empty list, so page 0 exists here.
         labelText.text = messages[page];
         GameView.UpdateButtonAction(buttonObj, this.NextMessage, 1);
     }
