@@ -68,8 +68,8 @@ public class TutorialArrowAction : CommonAction
         }
 
         button.SetEnableButton(enable);
-        // The handler joins whichever delegate the button already has. If both are null, none is
-        // attached and the lock stays.
+        // The handler joins whichever delegate the button already has. If both are null, it is
+        // attached to callback, followed by the button's target method when it has one.
         if (setCallBack)
         {
             //コールバックをつける
@@ -80,6 +80,14 @@ public class TutorialArrowAction : CommonAction
             else if (button.callbackParam != null)
             {
                 button.callbackParam += OnButtonParam;
+            }
+            else
+            {
+                button.callback += OnButton;
+                if (button.targetName != string.Empty && button.targetMethod != string.Empty)
+                {
+                    button.callback += button.ReflectResult;
+                }
             }
         }
     }
