@@ -60,6 +60,17 @@ public class TutorialTests : ServerScene
 	}
 
 	[Fact]
+	public void AFailedBattleStepBeginsNoTutorialDungeon()
+	{
+		Serve("tutorial/next", "{\"status\":false}");
+		SetTutorial(3);
+		Run(GameCore.instance.LoadC<TutorialController>().TutorialBattleStart());
+
+		Assert.NotNull(Sent("tutorial/next"));
+		Assert.Null(Sent("dungeon/begin"));
+	}
+
+	[Fact]
 	public void TheBattleStepAdvancesOnTheServerBeforeTheTutorialDungeonBegins()
 	{
 		Serve("tutorial/next", "{\"status\":true,\"user_status\":{\"name\":\"テスト\",\"tutorial\":4}}");

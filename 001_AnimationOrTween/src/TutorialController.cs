@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class TutorialController : CommonController {
+	private bool nextSucceeded;
 	/// <summary>
 	/// Moves the tutorial on by one server step, then lets UserController.Route pick the next
 	/// screen.
@@ -21,6 +22,7 @@ public class TutorialController : CommonController {
 		
 		// There is no retry. Errors are shown at depth 3500.
 		JsonObject json = CheckErrorStatusAndMaintenance(api,GameRetry.RetryStatus.None,3500);
+		nextSucceeded = json != null;
 		if (json == null) {
 			// On failure only click input is restored, and the player stays on the current step.
 			GameCore.instance.ActiveClick(true);
@@ -201,7 +203,9 @@ public class TutorialController : CommonController {
 
 			// The tutorial step must advance on the server before dungeon/begin is called.
 			yield return StartCoroutine(Next());
-			yield return GameCore.instance.StartCoroutine(GameCore.instance.LoadC<TutorialController>().TutorialBattleStartNext());
+			if (nextSucceeded) {
+				yield return GameCore.instance.StartCoroutine(GameCore.instance.LoadC<TutorialController>().TutorialBattleStartNext());
+			}
 		}
 		
 		yield return GameCore.instance.StartCoroutine(GameCore.instance.FadeEnd());
