@@ -162,7 +162,7 @@ public class WorldController : CommonController
 		GameCore.instance.ActiveClick (false);
 
         System.DateTime dungeonDate = UserModel.myUser.GetLastDungeonDate;
-		if(dungeonDate.Day < XDate.NowDay)
+		if(dungeonDate.Date != XDate.NowDate.Date)
 		{
             UserModel.myUser.ClearHelperUserIdData();
 		}
