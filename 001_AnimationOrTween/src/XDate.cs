@@ -101,7 +101,7 @@ public class XDate {
 			day = NowDate.Day;
 			// Midnight at the start of the current server-based date.
 			var date = month.ToString("D2") + "/" + day.ToString("D2") + "/" + year.ToString("D4") + " 00:00:00";
-			return DateTime.Parse(date);
+			return DateTime.ParseExact(date, "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 
