@@ -59,9 +59,8 @@ public class AndroidStatusBar
         using (var activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
         using (var window = activity.Call<AndroidJavaObject>("getWindow"))
         {
-            // The mask equals the value, so only these bits are set. Bits from an earlier call
-            // stay set.
-            window.Call("setFlags", newStatusBarValue, newStatusBarValue);
+            // The mask covers both status bar bits, so the bit from an earlier call is cleared.
+            window.Call("setFlags", newStatusBarValue, VIEW_SYSTEM_UI_FLAG_LAYOUT_FULLSCREEN | VIEW_SYSTEM_UI_FLAG_IMMERSIVE);
         }
     }
 }
