@@ -27,7 +27,7 @@ public class BookListAction : UnitCommonAction
 	/// </summary>
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 		GameObject obj = GameView.CreateUIPanel<BookListAction>("Unit/UnitList", parent);
 		instance = obj.GetComponent<BookListAction>();
 		instance.UpdateUI();

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps a single static instance; the previous component is destroyed before a new list is
+/// Keeps a single static instance; the previous panel is destroyed before a new list is
 /// created.
 /// </summary>
 public class CoinListAction : CommonAction
@@ -11,7 +11,7 @@ public class CoinListAction : CommonAction
 
     public static GameObject Create(GameObject parent, int depth)
     {
-        DestroyImmediate(instance);
+        if (instance != null) DestroyImmediate(instance.gameObject);
         var go = GameView.CreatePanel("Coin/List", parent, depth);
         instance = go.AddComponent<CoinListAction>();
         instance.InitDepth();

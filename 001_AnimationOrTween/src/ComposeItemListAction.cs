@@ -15,9 +15,9 @@ public class ComposeItemListAction : BaseTownListAction {
 	public ComposeItemListAction () {}
 
 	public static GameObject Create (GameObject parent, int depth) {
-		// Removes the previous screen's component before the new panel becomes the static
+		// Removes the previous screen's panel before the new panel becomes the static
 		// instance.
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 		GameObject window = GameView.CreateUIPanel<ComposeItemListAction>("Town/TownList", parent, depth);
 		instance = window.GetComponent<ComposeItemListAction>();
 		window.GetComponent<ComposeItemListAction>().Init();

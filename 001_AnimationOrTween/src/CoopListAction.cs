@@ -17,7 +17,7 @@ public class CoopListAction : CommonUIAction {
   /// requested tab.
   /// </summary>
   public static GameObject Create(GameObject parent,int selectType,int depth){
-  	DestroyImmediate(instance);
+  	if (instance != null) DestroyImmediate(instance.gameObject);
     GameObject obj =  GameView.CreateUIPanel<CoopListAction> ("Coop/CoopList", parent, depth);
     instance = obj.GetComponent<CoopListAction>();
     obj.GetComponent<CoopListAction>().Init();

@@ -7,7 +7,7 @@ public class DebugPlaySoundAction : CommonAction
 
 	public static GameObject Create (GameObject parent, int depth)
 	{
-		UnityEngine.Object.DestroyImmediate(instance);
+		if (instance != null) UnityEngine.Object.DestroyImmediate(instance.gameObject);
 		GameObject gameObject = GameView.CreatePanel("Debug/PlaySound", parent, depth);
 		instance = gameObject.AddComponent<DebugPlaySoundAction>();
 		// Keeps the app running without focus so a sound keeps playing while the window is in the

@@ -30,7 +30,7 @@ public class DebugUnitEditAction : CommonAction
 	{
 		// Replaces any previous instance, so the static instance always points at the newest
 		// panel.
-		GameObject.DestroyImmediate (instance);
+		if (instance != null) GameObject.DestroyImmediate (instance.gameObject);
 		GameObject go = GameView.CreatePanel ("Debug/UnitEdit", parent, depth);
 		instance = go.AddComponent<DebugUnitEditAction> ();
 		instance.UpdateUI ();

@@ -11,9 +11,9 @@ public class DungeonLobbyAction : BaseDungeonLobbyAction
 
     public static GameObject Create(GameObject parent, int depth)
     {
-		// Drops the previous lobby component before a new one is stored, so the static field never
+		// Drops the previous lobby panel before a new one is stored, so the static field never
 		// points at a stale screen.
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 
 		GameObject gameObject = GameView.CreatePanel("Dungeon/Lobby", parent, depth);
 		instance = gameObject.AddComponent<DungeonLobbyAction>() as DungeonLobbyAction;
@@ -31,7 +31,7 @@ public class DungeonLobbyAction : BaseDungeonLobbyAction
     {
         // Same replacement rule as Create, but the object is built empty and left inactive instead
         // of being loaded as a panel.
-        DestroyImmediate(instance);
+        if (instance != null) DestroyImmediate(instance.gameObject);
 
         GameObject gameObject = new GameObject("Dungeon/Lobby");
         CustomGameObject.SetParent(gameObject, parent);

@@ -33,9 +33,8 @@ public class EquipInfoAction : CommonUIAction
 
 	public static GameObject Create(GameObject parent, int depth, UserUnitModel userUnit)
 	{
-		// DestroyImmediate is given the component, so only the previous EquipInfoAction component
-		// is removed, not its GameObject.
-		DestroyImmediate(instance);
+		// The previous EquipInfoAction's GameObject is removed with it, so two windows never stack.
+		if (instance != null) DestroyImmediate(instance.gameObject);
 
 		GameObject obj = GameView.CreateUIPanel<EquipInfoAction>("Equip/EquipInfo", parent, -1);
 

@@ -130,9 +130,9 @@ public class HomeMainAction : CommonUIAction {
 
 	public static GameObject Create(GameObject parent, int depth, float time = 0.3f)
 	{
-		// Destroys the previous instance's component before building a new panel, so instance
+		// Destroys the previous instance's panel before building a new one, so instance
 		// always refers to the latest home screen.
-		DestroyImmediate (instance);
+		if (instance != null) DestroyImmediate (instance.gameObject);
 		var obj = GameView.CreateUIPanel<HomeMainAction>("Home/Main_New", parent,-1);
 		instance = obj.GetComponent<HomeMainAction>();
 		obj.GetComponent<HomeMainAction>().Init ();

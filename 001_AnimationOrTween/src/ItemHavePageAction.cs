@@ -8,9 +8,9 @@ public class ItemHavePageAction : BaseTownPageAction
 
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		// Tears down the previous page's component before building a new panel, so the static
+		// Tears down the previous page's panel before building a new one, so the static
 		// instance only refers to the page just created.
-		UnityEngine.Object.DestroyImmediate(instance);
+		if (instance != null) UnityEngine.Object.DestroyImmediate(instance.gameObject);
 		GameObject gameObject = GameView.CreateUIPanel<ItemHavePageAction>("Town/TownPage", parent, depth);
 		instance = gameObject.GetComponent<ItemHavePageAction>();
 		gameObject.GetComponent<ItemHavePageAction>().Init();

@@ -8,7 +8,7 @@ public class ItemSellPageAction : BaseTownPageAction
 
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		UnityEngine.Object.DestroyImmediate(instance);
+		if (instance != null) UnityEngine.Object.DestroyImmediate(instance.gameObject);
 		GameObject gameObject = GameView.CreateUIPanel<ItemSellPageAction>("Town/TownPage", parent, depth);
 		instance = gameObject.GetComponent<ItemSellPageAction>();
 		gameObject.GetComponent<ItemSellPageAction>().Init();

@@ -7,9 +7,9 @@ public class PartyEditPageListAction : UnitPageCommonAction {
 	protected override string prefix { get { return "party_edit_page"; } }
 
 	public static GameObject Create(GameObject parent, int depth) {
-		// Destroys the previous instance's component before creating a new one, so instance always
+		// Destroys the previous instance's panel before creating a new one, so instance always
 		// points to the current page.
-		DestroyImmediate(instance);
+		if (instance != null) DestroyImmediate(instance.gameObject);
 		GameObject obj = GameView.CreateUIPanel<PartyEditPageListAction>("Unit/UnitPage",parent,-1);
 		instance = obj.GetComponent<PartyEditPageListAction>();
 		

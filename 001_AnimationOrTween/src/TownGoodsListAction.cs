@@ -8,7 +8,7 @@ public class TownGoodsListAction : BaseTownListAction
 
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		UnityEngine.Object.DestroyImmediate(instance);
+		if (instance != null) UnityEngine.Object.DestroyImmediate(instance.gameObject);
 		GameObject gameObject = GameView.CreateUIPanel<TownGoodsListAction>("Town/TownList", parent, depth);
 		instance = gameObject.GetComponent<TownGoodsListAction>();
 		gameObject.GetComponent<TownGoodsListAction>().Init();

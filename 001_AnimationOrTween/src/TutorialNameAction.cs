@@ -6,8 +6,8 @@ public class TutorialNameAction : CommonAction
     
     public static GameObject Create(GameObject parent, int depth) 
     { 
-        // Drops the previous component so the static instance refers to the newest name panel.
-        GameObject.DestroyImmediate(instance);
+        // Drops the previous panel so the static instance refers to the newest name panel.
+        if (instance != null) GameObject.DestroyImmediate(instance.gameObject);
         GameObject panel = GameView.CreatePanel("Tutorial/Name", parent, depth);
         instance = panel.AddComponent<TutorialNameAction>();
         panel.GetComponent<TutorialNameAction>().Init();

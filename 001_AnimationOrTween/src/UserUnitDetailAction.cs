@@ -110,7 +110,7 @@ public class UserUnitDetailAction : UnitCommonAction
 	bool isLockShow = true;
 
 	public static GameObject Create(GameObject parent, int depth, UserUnitModel userUnit, bool isLockShow = true){
-		DestroyImmediate (instance);
+		if (instance != null) DestroyImmediate (instance.gameObject);
 		
 		GameObject newObject = GameView.CreateUIPanel<UserUnitDetailAction>("Unit/UnitDetail_New", parent, -1);
 		instance = newObject.GetComponent<UserUnitDetailAction>();
@@ -123,7 +123,7 @@ public class UserUnitDetailAction : UnitCommonAction
 	}
 
 	public static GameObject Create(GameObject parent, int depth, GameUnitModel userUnit){
-		DestroyImmediate (instance);
+		if (instance != null) DestroyImmediate (instance.gameObject);
 		
 		GameObject newObject = GameView.CreateUIPanel<UserUnitDetailAction>("Unit/UnitDetail_New", parent, -1);
 		instance = newObject.GetComponent<UserUnitDetailAction>();
