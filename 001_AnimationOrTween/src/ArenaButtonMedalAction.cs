@@ -76,7 +76,7 @@ public class ArenaButtonMedalAction : CommonObjectAction {
     // Seconds left until end_time. 2592000 is 30 days (30 × 86400). The limited-time text appears
     // only when less than that remains.
     int number = XDate.GetUnixTime(end_time) - XDate.NowUnixTime;
-    if (number < 2592000) {
+    if (number > 0 && number < 2592000) {
       result = "[ffff00]" + "期間限定！ " + "残り" + XDate.GetTimeLeftText (number) + "[-]";
     }
     return result;

@@ -336,7 +336,7 @@ public class MasterStoneModel : CommonModel {
 		// shown; otherwise an empty string.
 		int endDateIntTime = XDate.GetUnixTime (endDate);
 		int sa = endDateIntTime - XDate.NowUnixTime;
-		if(sa < 60*60*24*30)
+		if(sa > 0 && sa < 60*60*24*30)
 		{
 			endDateTxt = "[ffff00]期間限定！ 残り" + XDate.GetTimeLeftText (endDateIntTime) + "[-]";
 		}
