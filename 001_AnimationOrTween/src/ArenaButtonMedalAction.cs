@@ -77,7 +77,7 @@ public class ArenaButtonMedalAction : CommonObjectAction {
     // only when less than that remains.
     int number = XDate.GetUnixTime(end_time) - XDate.NowUnixTime;
     if (number > 0 && number < 2592000) {
-      result = "[ffff00]" + "期間限定！ " + "残り" + XDate.GetTimeLeftText (number) + "[-]";
+      result = "[ffff00]" + "期間限定！ " + "残り" + XDate.GetTimeLeftText (XDate.GetUnixTime(end_time)) + "[-]";
     }
     return result;
   }
