@@ -284,8 +284,8 @@ public class BaseBattleController : CommonController {
         var eve = GameBattleEvent.EventEnd(unit);
         process.ExecuteBattleEventAction(BaseGameBattle.battleEvents, eve);
         GameCore.instance.ActiveClick(true);
-        // The end-of-event wait is skipped when isNonAttacEffectkWait is false, matching
-        // BattleEndWaitPhase.
+        // The end-of-event wait runs only when isNonAttacEffectkWait is false (行動非同期 OFF); by
+        // default (true) BattleEndWaitPhase starts without waiting for the events.
         if (SingletonMonoBehaviour<GameManager>.Instance.isNonAttacEffectkWait == false) {
             while(process.IsEnd == false) {
                 yield return null;
