@@ -58,14 +58,14 @@ public class GameBattleCal
 	
 	private static float SkillRate(int value)
 	{
-		float num = (float)value;
+		float rate = (float)value;
 		if (value != 0)
 		{
-			// A nonzero value of 50 gives 1.0; zero stays 0, so a zero value leaves only num7 in
+			// A nonzero value of 50 gives 1.0; zero stays 0, so a zero value leaves only flatBonus in
 			// the damage formula.
-			num = num / 100f * 2f;
+			rate = rate / 100f * 2f;
 		}
-		return num;
+		return rate;
 	}
 	
 	public static int Damage(GameBattleUnit unit, GameBattleUnit targetUnit, int value, MasterEffectModel masterEffect, bool isNegDefence)
@@ -75,94 +75,94 @@ public class GameBattleCal
 	
 	public static int Damage(GameBattleUnit unit, GameBattleUnit targetUnit, int value, MasterEffectModel masterEffect, bool isNegDefence, int type)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 1f;
-		float num4 = GameBattleCal.RandDamage();
-		float num5 = 1f;
-		float num6 = 1f;
-		float num7 = 0f;
-		float num8 = 1f;
-		float num9 = 0f;
+		float attack = 0f;
+		float defence = 0f;
+		float countAttackRate = 1f;
+		float randomRate = GameBattleCal.RandDamage();
+		float skillRate = 1f;
+		float extraRate = 1f;
+		float flatBonus = 0f;
+		float attackRate = 1f;
+		float defenceRate = 0f;
 		if (type == 1)
 		{
-			num = unit.battleAtk / 3f;
-			num2 = ((!isNegDefence) ? (targetUnit.battleDef / 6f) : 0f);
-			num5 = GameBattleCal.SkillRate(value);
-			num6 = 1f;
-			num7 = (float)value / 2f;
-			num3 = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
-			num8 = unit.attack1Rate;
-			num9 = targetUnit.defence1Rate;
+			attack = unit.battleAtk / 3f;
+			defence = ((!isNegDefence) ? (targetUnit.battleDef / 6f) : 0f);
+			skillRate = GameBattleCal.SkillRate(value);
+			extraRate = 1f;
+			flatBonus = (float)value / 2f;
+			countAttackRate = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
+			attackRate = unit.attack1Rate;
+			defenceRate = targetUnit.defence1Rate;
 		}
 		else if (type == 2)
 		{
-			num = unit.battleMat / 3f;
-			num2 = ((!isNegDefence) ? (targetUnit.battleMdf / 6f) : 0f);
-			num5 = GameBattleCal.SkillRate(value);
-			num6 = 1f;
-			num7 = (float)value / 2f;
-			num3 = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
-			num8 = unit.attack2Rate;
-			num9 = targetUnit.defence2Rate;
+			attack = unit.battleMat / 3f;
+			defence = ((!isNegDefence) ? (targetUnit.battleMdf / 6f) : 0f);
+			skillRate = GameBattleCal.SkillRate(value);
+			extraRate = 1f;
+			flatBonus = (float)value / 2f;
+			countAttackRate = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
+			attackRate = unit.attack2Rate;
+			defenceRate = targetUnit.defence2Rate;
 		}
 		else if (type == 3)
 		{
-			num = (float)value / 1.5f + (float)value / 10f * (1f + (float)value / 1500f) * (1f + (float)unit.unitLv * 0.22f) * 1.3f;
-			num2 = 0f;
-			num5 = 1f;
-			num6 = 1f;
-			num7 = 0f;
-			num3 = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
-			num8 = unit.attack3Rate;
-			num9 = targetUnit.defence3Rate;
+			attack = (float)value / 1.5f + (float)value / 10f * (1f + (float)value / 1500f) * (1f + (float)unit.unitLv * 0.22f) * 1.3f;
+			defence = 0f;
+			skillRate = 1f;
+			extraRate = 1f;
+			flatBonus = 0f;
+			countAttackRate = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
+			attackRate = unit.attack3Rate;
+			defenceRate = targetUnit.defence3Rate;
 		}
 		else if (type == 4)
 		{
-			num = (unit.battleAtk * 0.5f + unit.battleSpd * 0.75f + (float)value - 50f) / 3f;
-			num2 = ((!isNegDefence) ? (targetUnit.battleDef / 6f) : 0f);
-			num5 = GameBattleCal.SkillRate(value);
-			num6 = 1f;
-			num7 = 0f;
-			num3 = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
-			num8 = unit.attack4Rate;
-			num9 = targetUnit.defence4Rate;
+			attack = (unit.battleAtk * 0.5f + unit.battleSpd * 0.75f + (float)value - 50f) / 3f;
+			defence = ((!isNegDefence) ? (targetUnit.battleDef / 6f) : 0f);
+			skillRate = GameBattleCal.SkillRate(value);
+			extraRate = 1f;
+			flatBonus = 0f;
+			countAttackRate = ((masterEffect != null) ? masterEffect.countAttackRate : 1f);
+			attackRate = unit.attack4Rate;
+			defenceRate = targetUnit.defence4Rate;
 		}
 		else if (type == 5)
 		{
-			num = (float)value;
-			num2 = 0f;
-			num5 = 1f;
-			num6 = 1f;
-			num7 = 0f;
-			num3 = 1f;
-			num8 = unit.attack5Rate;
-			num9 = targetUnit.defence5Rate;
+			attack = (float)value;
+			defence = 0f;
+			skillRate = 1f;
+			extraRate = 1f;
+			flatBonus = 0f;
+			countAttackRate = 1f;
+			attackRate = unit.attack5Rate;
+			defenceRate = targetUnit.defence5Rate;
 		}
 		else if (type == 6)
 		{
-			num = ((float)value / 3f + (float)value / 3f * (1f + ((float)unit.mat + (float)unit.unitLv * 9f) / 200f)) * 3f;
-			num2 = 0f;
-			num5 = 1f;
-			num6 = 1f;
-			num7 = 0f;
-			num3 = 1f;
-			num8 = unit.attack6Rate;
-			num9 = targetUnit.defence6Rate;
+			attack = ((float)value / 3f + (float)value / 3f * (1f + ((float)unit.mat + (float)unit.unitLv * 9f) / 200f)) * 3f;
+			defence = 0f;
+			skillRate = 1f;
+			extraRate = 1f;
+			flatBonus = 0f;
+			countAttackRate = 1f;
+			attackRate = unit.attack6Rate;
+			defenceRate = targetUnit.defence6Rate;
 		}
 		else if (type == 7 || type == 13)
 		{
-			num = (float)value;
-			num2 = 0f;
-			num5 = 1f;
-			num6 = 1f;
-			num7 = 0f;
-			num3 = 1f;
-			num8 = unit.attack7Rate;
-			num9 = targetUnit.defence7Rate;
+			attack = (float)value;
+			defence = 0f;
+			skillRate = 1f;
+			extraRate = 1f;
+			flatBonus = 0f;
+			countAttackRate = 1f;
+			attackRate = unit.attack7Rate;
+			defenceRate = targetUnit.defence7Rate;
 			if (type == 13)
 			{
-				num4 = 1f;
+				randomRate = 1f;
 			}
 		}
 		else
@@ -176,17 +176,17 @@ public class GameBattleCal
 		}
 		// The attack rate minus the defence rate is clamped to at least 0.2, so a strong defence
 		// keeps 20 percent of the damage.
-		int num10 = Mathf.RoundToInt(((num - num2) * num5 + num7) * num6 * num4 * num3 * Mathf.Clamp(num8 - num9, 0.2f, 1000f));
+		int damage = Mathf.RoundToInt(((attack - defence) * skillRate + flatBonus) * extraRate * randomRate * countAttackRate * Mathf.Clamp(attackRate - defenceRate, 0.2f, 1000f));
 		// Damage is at least 1 for every type from 1 to 7 and for type 13.
-		return (num10 > 0) ? num10 : 1;
+		return (damage > 0) ? damage : 1;
 	}
 	
 	public static int DamageLate(GameBattleUnit unit, GameBattleUnit targetUnit, int damage, GameCommandModel gameCommand)
 	{
 		if (gameCommand != null && gameCommand.gameSkill != null)
 		{
-			float num = 1f + (float)gameCommand.gameSkill.plus * 0.1f;
-			damage = Mathf.FloorToInt((float)damage * num);
+			float plusRate = 1f + (float)gameCommand.gameSkill.plus * 0.1f;
+			damage = Mathf.FloorToInt((float)damage * plusRate);
 		}
 		// Without a command no element applies, so the element rate is neutral.
 		return GameBattleCal.DamageLate(unit, targetUnit, damage, (gameCommand != null) ? gameCommand.element : 0);
