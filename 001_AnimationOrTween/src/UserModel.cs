@@ -217,13 +217,11 @@ public class UserModel : CommonModel
     {
         get
         {
-            int? num = levelValue;
-            if (!num.HasValue)
+            if (!levelValue.HasValue)
             {
                 levelValue = (userStatus != null) ? userStatus.GetInt("level") : 1;
             }
-            int? num2 = levelValue;
-            return num2.Value;
+            return levelValue.Value;
         }
     }
 
@@ -365,26 +363,23 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num;
-            int? num2 = nowApValue;
-            if (!num2.HasValue)
+            if (!nowApValue.HasValue)
             {
                 // This value is cached until SetUserStatus clears it. The regeneration part is
                 // still recomputed from the clock on every read.
                 nowApValue = (userStatus != null) ? userStatus.GetInt("now_ap") : 0;
             }
-            int? num3 = nowApValue;
-            num = num3.Value;
-            int num4 = maxAp;
-            if (num < num4)
+            int ap = nowApValue.Value;
+            int max = maxAp;
+            if (ap < max)
             {
-                num += addAp;
-                if (num > num4)
+                ap += addAp;
+                if (ap > max)
                 {
-                    num = num4;
+                    ap = max;
                 }
             }
-            return num;
+            return ap;
         }
     }
 
@@ -398,7 +393,7 @@ public class UserModel : CommonModel
         {
             return false;
         }
-        if ((object)_helperUserIdList == null)
+        if (_helperUserIdList == null)
         {
             string @string = userStatus.GetString("helper_user_id_data");
             // An empty field returns false without caching, so the field is checked again on the
@@ -457,13 +452,11 @@ public class UserModel : CommonModel
     {
         get
         {
-            int? num = maxApValue;
-            if (!num.HasValue)
+            if (!maxApValue.HasValue)
             {
                 maxApValue = ((masterLevel != null) ? masterLevel.ap : 0);
             }
-            int? num2 = maxApValue;
-            return num2.Value;
+            return maxApValue.Value;
         }
     }
 
@@ -566,13 +559,11 @@ public class UserModel : CommonModel
     {
         get
         {
-            int? num = lastApHealUnixTimeValue;
-            if (!num.HasValue)
+            if (!lastApHealUnixTimeValue.HasValue)
             {
                 lastApHealUnixTimeValue = XDate.GetUnixTime(lastApHeal);
             }
-            int? num2 = lastApHealUnixTimeValue;
-            return num2.Value;
+            return lastApHealUnixTimeValue.Value;
         }
     }
 
@@ -592,8 +583,7 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = nowExtendUnitCount;
-            return num * MasterDefineModel.GetValueToInt("USER_EXTEND_UNIT_STEP");
+            return nowExtendUnitCount * MasterDefineModel.GetValueToInt("USER_EXTEND_UNIT_STEP");
         }
     }
 
@@ -625,8 +615,7 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = nowExtendItemCount;
-            return num * MasterDefineModel.GetValueToInt("USER_EXTEND_ITEM_STEP");
+            return nowExtendItemCount * MasterDefineModel.GetValueToInt("USER_EXTEND_ITEM_STEP");
         }
     }
 
@@ -661,8 +650,7 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = nowExtendFriendCount;
-            return num * MasterDefineModel.GetValueToInt("USER_EXTEND_FRIEND_STEP");
+            return nowExtendFriendCount * MasterDefineModel.GetValueToInt("USER_EXTEND_FRIEND_STEP");
         }
     }
 
@@ -1189,13 +1177,11 @@ public class UserModel : CommonModel
     {
         get
         {
-            int? num = _arenaLastBpHealUnixTime;
-            if (!num.HasValue)
+            if (!_arenaLastBpHealUnixTime.HasValue)
             {
                 _arenaLastBpHealUnixTime = XDate.GetUnixTime(arenaLastBpHeal);
             }
-            int? num2 = _arenaLastBpHealUnixTime;
-            return num2.Value;
+            return _arenaLastBpHealUnixTime.Value;
         }
     }
 
@@ -1236,18 +1222,17 @@ public class UserModel : CommonModel
             {
                 return arenaMaxBp;
             }
-            int num = userArenaBattleRank.GetInt("now_bp");
-            int num2 = num;
-            int num3 = arenaMaxBp;
-            if (num2 < num3)
+            int bp = userArenaBattleRank.GetInt("now_bp");
+            int max = arenaMaxBp;
+            if (bp < max)
             {
-                num2 += arenaAddBp;
+                bp += arenaAddBp;
             }
-            if (num2 > num3)
+            if (bp > max)
             {
-                num2 = num3;
+                bp = max;
             }
-            return num2;
+            return bp;
         }
     }
 
