@@ -131,8 +131,8 @@ public class UserModel : CommonModel
     /// </summary>
     public string GetGuerrillaStartTime(int condition_type, int no, int add_day = 0)
     {
-        int num = (condition_type != 6) ? (userId + XDate.NowDate.AddDays((double)add_day).Day) : userId;
-        string valueToString = MasterDefineModel.GetValueToString("GUERRILLA_GROUP_" + guerrillaGroup(num) + "_" + no);
+        int group = (condition_type != 6) ? (userId + XDate.NowDate.AddDays((double)add_day).Day) : userId;
+        string valueToString = MasterDefineModel.GetValueToString("GUERRILLA_GROUP_" + guerrillaGroup(group) + "_" + no);
         // When no start time is defined for this group and slot, a fixed placeholder date is
         // returned instead of one built on today.
         if (valueToString == string.Empty)
@@ -162,10 +162,10 @@ public class UserModel : CommonModel
         for (int i = 1; i <= guerrillaCount; i++)
         {
             int unixTime = XDate.GetUnixTime(GetGuerrillaStartTime(condition_type, i));
-            int num = unixTime + extend_value * 60;
+            int endTime = unixTime + extend_value * 60;
             // Results of zero or less from parsing are skipped so that undefined slots never
             // match.
-            if (unixTime <= nowUnixTime && num >= nowUnixTime && unixTime > 0)
+            if (unixTime <= nowUnixTime && endTime >= nowUnixTime && unixTime > 0)
             {
                 return i;
             }
@@ -197,13 +197,13 @@ public class UserModel : CommonModel
         for (int i = 1; i <= guerrillaCount; i++)
         {
             int unixTime = XDate.GetUnixTime(GetGuerrillaStartTime(condition_type, i, add_day));
-            int num = unixTime + extend_value * 60;
+            int endTime = unixTime + extend_value * 60;
             if (unixTime > 0)
             {
                 // Each entry is wrapped in newlines, so consecutive entries are separated by an
                 // empty line and the text begins with a newline. Only the time-of-day part is
                 // shown.
-                text = text + "\n第" + i + "回　" + XDate.GetDate(unixTime).TimeOfDay.ToString() + " ~ " + XDate.GetDate(num).TimeOfDay.ToString() + "\n";
+                text = text + "\n第" + i + "回　" + XDate.GetDate(unixTime).TimeOfDay.ToString() + " ~ " + XDate.GetDate(endTime).TimeOfDay.ToString() + "\n";
             }
         }
         return text;
@@ -395,14 +395,14 @@ public class UserModel : CommonModel
         }
         if (_helperUserIdList == null)
         {
-            string @string = userStatus.GetString("helper_user_id_data");
+            string helperIdsJson = userStatus.GetString("helper_user_id_data");
             // An empty field returns false without caching, so the field is checked again on the
             // next call.
-            if (@string == string.Empty)
+            if (helperIdsJson == string.Empty)
             {
                 return false;
             }
-            JsonObject jsonObject = new JsonObject(@string);
+            JsonObject jsonObject = new JsonObject(helperIdsJson);
             List<object> list = jsonObject.GetList();
             _helperUserIdList = new List<int>();
             foreach (object item in list)
@@ -468,12 +468,12 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = apTimeDistance;
-            if (num > 0)
+            int elapsed = apTimeDistance;
+            if (elapsed > 0)
             {
                 // Zero or negative elapsed time gives no regeneration, so a last-heal time in the
                 // future adds nothing.
-                return num / MasterDefineModel.GetApChargeTime();
+                return elapsed / MasterDefineModel.GetApChargeTime();
             }
             return 0;
         }
@@ -496,16 +496,16 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = maxAp - nowAp;
-            if (num > 0)
+            int missing = maxAp - nowAp;
+            if (missing > 0)
             {
-                int num2 = num * MasterDefineModel.GetApChargeTime();
-                int num3 = apTimeDistance;
-                if (num3 > 0)
+                int secondsLeft = missing * MasterDefineModel.GetApChargeTime();
+                int elapsed = apTimeDistance;
+                if (elapsed > 0)
                 {
-                    num2 -= num3 % MasterDefineModel.GetApChargeTime();
+                    secondsLeft -= elapsed % MasterDefineModel.GetApChargeTime();
                 }
-                return num2 + 5;
+                return secondsLeft + 5;
             }
             return 0;
         }
@@ -520,20 +520,20 @@ public class UserModel : CommonModel
         get
         {
             // It is empty when nothing has elapsed, AP is full, or no time is left.
-            int num = apTimeDistance;
-            if (num > 0)
+            int elapsed = apTimeDistance;
+            if (elapsed > 0)
             {
-                int num2 = maxAp - nowAp;
-                if (num2 > 0)
+                int missing = maxAp - nowAp;
+                if (missing > 0)
                 {
-                    int num3 = num2 * MasterDefineModel.GetApChargeTime();
-                    num3 -= num % MasterDefineModel.GetApChargeTime();
-                    if (num3 > 0)
+                    int secondsLeft = missing * MasterDefineModel.GetApChargeTime();
+                    secondsLeft -= elapsed % MasterDefineModel.GetApChargeTime();
+                    if (secondsLeft > 0)
                     {
-                        int num4 = num3 % MasterDefineModel.GetApChargeTime();
-                        int num5 = num4 / 60;
-                        int num6 = num4 % 60;
-                        return num5.ToString("D2") + ":" + num6.ToString("D2");
+                        int secondsToNext = secondsLeft % MasterDefineModel.GetApChargeTime();
+                        int minutes = secondsToNext / 60;
+                        int seconds = secondsToNext % 60;
+                        return minutes.ToString("D2") + ":" + seconds.ToString("D2");
                     }
                     return string.Empty;
                 }
@@ -1201,10 +1201,10 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = arenaBpTimeDistance;
-            if (num > 0)
+            int elapsed = arenaBpTimeDistance;
+            if (elapsed > 0)
             {
-                return num / MasterDefineModel.GetBpChargeTime();
+                return elapsed / MasterDefineModel.GetBpChargeTime();
             }
             return 0;
         }
@@ -1244,20 +1244,20 @@ public class UserModel : CommonModel
     {
         get
         {
-            int num = arenaBpTimeDistance;
-            if (num > 0)
+            int elapsed = arenaBpTimeDistance;
+            if (elapsed > 0)
             {
-                int num2 = arenaMaxBp - arenaNowBp;
-                if (num2 > 0)
+                int missing = arenaMaxBp - arenaNowBp;
+                if (missing > 0)
                 {
-                    int num3 = num2 * MasterDefineModel.GetBpChargeTime();
-                    num3 -= num % MasterDefineModel.GetBpChargeTime();
-                    if (num3 > 0)
+                    int secondsLeft = missing * MasterDefineModel.GetBpChargeTime();
+                    secondsLeft -= elapsed % MasterDefineModel.GetBpChargeTime();
+                    if (secondsLeft > 0)
                     {
-                        int num4 = num3 % MasterDefineModel.GetBpChargeTime();
-                        int num5 = num4 / 60;
-                        int num6 = num4 % 60;
-                        return num5.ToString("D2") + ":" + num6.ToString("D2");
+                        int secondsToNext = secondsLeft % MasterDefineModel.GetBpChargeTime();
+                        int minutes = secondsToNext / 60;
+                        int seconds = secondsToNext % 60;
+                        return minutes.ToString("D2") + ":" + seconds.ToString("D2");
                     }
                     return string.Empty;
                 }
@@ -1437,42 +1437,42 @@ public class UserModel : CommonModel
     {
         get
         {
-            int valueToInt = MasterDefineModel.GetValueToInt("MAX_CP");
+            int maxCp = MasterDefineModel.GetValueToInt("MAX_CP");
             if (coopUserStatus == null)
             {
                 // With no coop status loaded, CP is reported as full.
-                return valueToInt;
+                return maxCp;
             }
-            int @int = coopUserStatus.GetInt("now_cp");
+            int nowCp = coopUserStatus.GetInt("now_cp");
             // A stored CP already at or above MAX_CP is returned as it is, with no clamping.
-            if (@int < valueToInt)
+            if (nowCp < maxCp)
             {
                 DateTime date = XDate.GetDate(coopUserStatus.GetString("cp_lastdate"));
-                DateTime date2 = date.Date;
+                DateTime lastUseDay = date.Date;
                 DateTime nowDate = XDate.NowDate;
-                DateTime date3 = nowDate.Date;
+                DateTime nowDay = nowDate.Date;
                 // CP refills to MAX_CP at 05:00 each day. If the last CP use was today before
                 // 05:00, the refill is today's 05:00. Otherwise it is 05:00 on the day after the
                 // last use. For example, a last use at 23:00 on day D refills once now passes
                 // 05:00 on day D+1.
-                DateTime dateTime = date3.AddHours(5.0);
-                if (date2 == date3 && date < dateTime)
+                DateTime todayRefill = nowDay.AddHours(5.0);
+                if (lastUseDay == nowDay && date < todayRefill)
                 {
-                    if (dateTime < nowDate)
+                    if (todayRefill < nowDate)
                     {
-                        return valueToInt;
+                        return maxCp;
                     }
                 }
                 else
                 {
-                    DateTime dateTime2 = date2.AddDays(1.0).AddHours(5.0);
-                    if (dateTime2 < nowDate)
+                    DateTime nextDayRefill = lastUseDay.AddDays(1.0).AddHours(5.0);
+                    if (nextDayRefill < nowDate)
                     {
-                        return valueToInt;
+                        return maxCp;
                     }
                 }
             }
-            return @int;
+            return nowCp;
         }
     }
 
@@ -1487,12 +1487,12 @@ public class UserModel : CommonModel
             {
                 return 0;
             }
-            string @string = coopUserStatus.GetString("meet_user_ids");
-            if (@string == string.Empty)
+            string meetIdsJson = coopUserStatus.GetString("meet_user_ids");
+            if (meetIdsJson == string.Empty)
             {
                 return 0;
             }
-            JsonObject jsonObject = new JsonObject(@string);
+            JsonObject jsonObject = new JsonObject(meetIdsJson);
             List<object> list = jsonObject.GetList();
             return list.Count;
         }
@@ -1886,13 +1886,13 @@ public class UserModel : CommonModel
     /// </summary>
     public int optionSpdOptionNext()
     {
-        int num = optionSpdOption;
-        num++;
-        if (num > OPTION_SPD_MAX)
+        int next = optionSpdOption;
+        next++;
+        if (next > OPTION_SPD_MAX)
         {
-            num = OPTION_SPD_MIN;
+            next = OPTION_SPD_MIN;
         }
-        return num;
+        return next;
     }
 
     public int debugOptionAutoSpeed
