@@ -439,19 +439,19 @@ public class BaseBattleAction : CommonAction
         // can tell whether it changed.
         var activeCountNg = activeCoopUserInfoList.Count;
 
-        List<CoopUserInfoModel> list1 = new List<CoopUserInfoModel>();
+        List<CoopUserInfoModel> coopUserInfos = new List<CoopUserInfoModel>();
         foreach (var json in ((JsonObject)obj).GetList("coop_user_info"))
         {
-            list1.Add(new CoopUserInfoModel(json));
+            coopUserInfos.Add(new CoopUserInfoModel(json));
         }
-        coopUserInfoList = list1;
+        coopUserInfoList = coopUserInfos;
 
-        List<CoopUserRoomActionModel> list2 = new List<CoopUserRoomActionModel>();
+        List<CoopUserRoomActionModel> roomActions = new List<CoopUserRoomActionModel>();
         foreach (var json in ((JsonObject)obj).GetList("coop_user_room_action"))
         {
-            list2.Add(new CoopUserRoomActionModel(json));
+            roomActions.Add(new CoopUserRoomActionModel(json));
         }
-        coopUserRoomActionList = list2;
+        coopUserRoomActionList = roomActions;
 
         // Damage bonus is 1 for a single active user, otherwise 1 + 0.1 per active user. Example:
         // 3 users gives 1.3. With 0 users the result is also 1.
@@ -459,7 +459,7 @@ public class BaseBattleAction : CommonAction
 
         UpdateLog();
 
-        DetailPanelAction.InfoPhaseLabel.text = $"参加数{list1.Count}/{coopMasterEvent.maxEntries}";
+        DetailPanelAction.InfoPhaseLabel.text = $"参加数{coopUserInfos.Count}/{coopMasterEvent.maxEntries}";
 
         DetailPanelAction.SubinfoMultiLabel.text = $"{activeCoopUserInfoList.Count}人戦闘中";
         // A float value of 1 would print as "1", so the literal keeps the one-decimal look.

@@ -181,14 +181,14 @@ public class GameBattleUnit
                 // HP, ATK and MAT take the rank rate as it is. DEF, SPD and MDF take it capped at
                 // 1, so they can shrink but never grow. With a rate of 1.2, HP 1000 becomes 1200
                 // and DEF 500 stays 500. With a rate of 0.8, both become 800 and 400.
-                float a2 = MasterArenaBattleRankModel.GetUnitStatusRate(-1);
-                hp = (int)(hp * a2);
-                atk = (int)(atk * a2);
-                mat = (int)(mat * a2);
-                if (a2 >= 1f) { a2 = 1f; }
-                def = (int)(def * a2);
-                spd = (int)(spd * a2);
-                mdf = (int)(mdf * a2);
+                float rankRate = MasterArenaBattleRankModel.GetUnitStatusRate(-1);
+                hp = (int)(hp * rankRate);
+                atk = (int)(atk * rankRate);
+                mat = (int)(mat * rankRate);
+                if (rankRate >= 1f) { rankRate = 1f; }
+                def = (int)(def * rankRate);
+                spd = (int)(spd * rankRate);
+                mdf = (int)(mdf * rankRate);
                 isEnemyArena = true;
             }
         }

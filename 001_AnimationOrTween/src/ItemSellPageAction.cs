@@ -47,38 +47,38 @@ public class ItemSellPageAction : BaseTownPageAction
 	public override void UpdateList()
 	{
 		List<UserItemModel> items = Items;
-		for (int num = 0; num < colCount * rowCount; num++)
+		for (int slot = 0; slot < colCount * rowCount; slot++)
 		{
-			GameObject gameObject = CustomGameObject.FindChild(Objects, "Show" + num);
+			GameObject gameObject = CustomGameObject.FindChild(Objects, "Show" + slot);
 			// Same paging as the owned-item page: a slot's index is offset by one full page per
 			// page already passed.
-			int num2 = (nowPage - 1) * colCount * rowCount + num;
+			int itemIndex = (nowPage - 1) * colCount * rowCount + slot;
 			// Hidden rather than destroyed, so the "Show" + slot name can be found and reused
 			// later.
-			if (gameObject != null && items.Count <= num2)
+			if (gameObject != null && items.Count <= itemIndex)
 			{
 				gameObject.SetActive(false);
 			}
 			else
 			{
-				if (items.Count <= num2)
+				if (items.Count <= itemIndex)
 				{
 					continue;
 				}
 				if (gameObject == null)
 				{
-					gameObject = ItemSellAction.Generate(Objects, items[num2]);
-					gameObject.name = "Show" + num;
-					GameView.UpdateButtonAction(gameObject, Action, items[num2]);
-					gameObject.GetComponent<ItemSellAction>().Active(selects.Contains(items[num2]));
+					gameObject = ItemSellAction.Generate(Objects, items[itemIndex]);
+					gameObject.name = "Show" + slot;
+					GameView.UpdateButtonAction(gameObject, Action, items[itemIndex]);
+					gameObject.GetComponent<ItemSellAction>().Active(selects.Contains(items[itemIndex]));
 				}
 				else
 				{
 					gameObject.SetActive(true);
-					gameObject.GetComponent<ItemSellAction>().Setting(items[num2]);
+					gameObject.GetComponent<ItemSellAction>().Setting(items[itemIndex]);
 					gameObject.GetComponent<ItemSellAction>().UpdateUI();
-					GameView.UpdateButtonAction(gameObject, Action, items[num2]);
-					gameObject.GetComponent<ItemSellAction>().Active(selects.Contains(items[num2]));
+					GameView.UpdateButtonAction(gameObject, Action, items[itemIndex]);
+					gameObject.GetComponent<ItemSellAction>().Active(selects.Contains(items[itemIndex]));
 				}
 			}
 		}

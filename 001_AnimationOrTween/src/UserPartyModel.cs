@@ -226,22 +226,22 @@ public class UserPartyModel : CommonModel
 
 		// Rejects the party if any two members share the same current master job; empty slots give
 		// -1 and are skipped.
-		for (int num = 1; num <= MaxMember; num++)
+		for (int member = 1; member <= MaxMember; member++)
 		{
 			int masterJobId = 0;
 			// GetMemeber is called twice per slot, and each call searches the unit store again.
-			masterJobId = this.GetMemeber(num) == null ? -1 : this.GetMemeber(num).nowMasterJob.id;
+			masterJobId = this.GetMemeber(member) == null ? -1 : this.GetMemeber(member).nowMasterJob.id;
 			// Job ids below 1 are skipped, so they never count as duplicates.
 			if (masterJobId < 1) continue; //無しは処理しない
 
-			for (int num2 = 1; num2 <= MaxMember; num2++)
+			for (int otherMember = 1; otherMember <= MaxMember; otherMember++)
 			{
-				if (num == num2)
+				if (member == otherMember)
 				{
 					continue;
 				}
 
-				int target_masterJobId = this.GetMemeber(num2) == null ? -1 : this.GetMemeber(num2).nowMasterJob.id;
+				int target_masterJobId = this.GetMemeber(otherMember) == null ? -1 : this.GetMemeber(otherMember).nowMasterJob.id;
 				if (masterJobId == target_masterJobId)
 				{
 					return false;
