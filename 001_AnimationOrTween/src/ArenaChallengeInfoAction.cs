@@ -119,9 +119,9 @@ public class ArenaChallengeInfoAction : CommonUIAction{
     GameObject obj = Objects;
     // Buttons 1 to 3 send difficulties 2, 3 and 4, boxed as object for CallbackAndParam and passed
     // unchanged to Challenge.
-    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button1"), new GameCore.CallbackAndParam(ActionDifficulty), (object)2, 1);
-    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button2"), new GameCore.CallbackAndParam(ActionDifficulty), (object)3, 1);
-    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button3"), new GameCore.CallbackAndParam(ActionDifficulty), (object)4, 1);
+    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button1"), new GameCore.CallbackAndParam(ActionDifficulty), 2, 1);
+    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button2"), new GameCore.CallbackAndParam(ActionDifficulty), 3, 1);
+    GameView.UpdateButtonAction(CustomGameObject.FindChild(obj, "Button3"), new GameCore.CallbackAndParam(ActionDifficulty), 4, 1);
   }
 
   public void ActionDifficulty(object difficulty) {

@@ -1407,7 +1407,7 @@ public class BaseBattleAction : CommonAction
         {
             return;
         }
-        ActionSelectList((object)1);
+        ActionSelectList(1);
     }
 
 

@@ -564,7 +564,6 @@ public class BattleEventProcess
 	{
 		// Matching uses reference equality on the target, so only that exact unit instance
 		// matches.
-		List<GameBattleEvent> work = battleEvents.FindAll(x => x.actionId == actionId && (object)x.target == (object)target);
-		return work;
+		return battleEvents.FindAll(x => x.actionId == actionId && x.target == target);
 	}
 }

@@ -83,14 +83,14 @@ public class GachaController : CommonController {
 		GameApi gameApi = new GameApi();
 		gameApi.AddParam("scene", "gacha/execute");
 		gameApi.AddParam("game_key", GameValue.gameKey);
-		gameApi.AddParam("info_gacha_id", (int)GameValue.selectInfoGachaId);
-		gameApi.AddParam("user_item_id", (int)0);
-		gameApi.AddParam("count", (int)count);
+		gameApi.AddParam("info_gacha_id", GameValue.selectInfoGachaId);
+		gameApi.AddParam("user_item_id", 0);
+		gameApi.AddParam("count", count);
 		// Only reset draws send dicide_flag 0. Decide sends decide_flag, with a different
 		// spelling, so the two keys stay distinct.
 		if (isReset) {
 			//14クリック時に1連回すので引数チェックを無効化
-			gameApi.AddParam("dicide_flag", (int)0);
+			gameApi.AddParam("dicide_flag", 0);
 		}
 		yield return StartCoroutine (ExecuteAndNowLoad (gameApi, true));
 		
@@ -197,9 +197,9 @@ public class GachaController : CommonController {
 		GameApi gameApi = new GameApi();
 		gameApi.AddParam("scene", "gacha/execute");
 		gameApi.AddParam("game_key", GameValue.gameKey);
-		gameApi.AddParam("info_gacha_id", (int)GameValue.selectInfoGachaId);
-		gameApi.AddParam("count", (int)1);
-		gameApi.AddParam("decide_flag", (int)1);
+		gameApi.AddParam("info_gacha_id", GameValue.selectInfoGachaId);
+		gameApi.AddParam("count", 1);
+		gameApi.AddParam("decide_flag", 1);
 		yield return StartCoroutine (ExecuteAndNowLoad (gameApi, true));
 
         // エラーチェックとメンテナンスチェック

@@ -30,7 +30,7 @@ public class SoundManager : CommonSoundManager
 
   public void PlayBGM(int index)
   {
-    string str = "bgm_" + (object) index;
+    string str = "bgm_" + index;
     if (!this.BGM.ContainsKey(str))
     {
       // Each BGM track has its own download key, e.g. index 3 -> "bgm_3". A missing or
@@ -50,7 +50,7 @@ public class SoundManager : CommonSoundManager
 
   public void PlaySE(int index)
   {
-    string str = "se_" + (object) index;
+    string str = "se_" + index;
     if (!this.SE.ContainsKey(str))
     {
       // All sound effects share one "se" bundle, and the clip is picked from it by name.
