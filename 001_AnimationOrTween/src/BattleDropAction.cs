@@ -14,26 +14,22 @@ public class BattleDropAction : CommonAction
 
 	public static GameObject Create(GameObject parent)
 	{
-		GameObject gameObject = GameView.CreateParts("Battle/ItemDrop", parent);
-		return gameObject;
+		return GameView.CreateParts("Battle/ItemDrop", parent);
 	}
 
 	public static GameObject CreateForUnit(GameObject parent)
 	{
-		GameObject gameObject = GameView.CreateParts("Battle/UnitDrop", parent);
-		return gameObject;
+		return GameView.CreateParts("Battle/UnitDrop", parent);
 	}
 
 	public static GameObject CreateForGold(GameObject parent)
 	{
-		GameObject gameObject = GameView.CreateParts("Battle/GoldDrop", parent);
-		return gameObject;
+		return GameView.CreateParts("Battle/GoldDrop", parent);
 	}
 
 	public static GameObject CreateForSp(GameObject parent)
 	{
-		GameObject gameObject = GameView.CreateParts("Battle/SpDrop", parent);
-		return gameObject;
+		return GameView.CreateParts("Battle/SpDrop", parent);
 	}
 
 	/// <summary>
@@ -123,10 +119,9 @@ public class BattleDropAction : CommonAction
 	public void Play()
 	{
 		base.gameObject.FindChild("Icon").GetComponent<UISprite>().alpha = 1f;
-		TweenPosition[] componentsInChildren = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenPosition>();
-		TweenRotation[] componentsInChildren2 = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenRotation>();
-		TweenPosition[] array = componentsInChildren;
-		foreach (TweenPosition tweenPosition in array)
+		TweenPosition[] positionTweens = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenPosition>();
+		TweenRotation[] rotationTweens = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenRotation>();
+		foreach (TweenPosition tweenPosition in positionTweens)
 		{
 			// Tweens in group 2 fly to the collector. Play only aims them, with no delay, and
 			// PlayLate starts them. Groups 0 and 1 start immediately.
@@ -144,8 +139,7 @@ public class BattleDropAction : CommonAction
 				tweenPosition.PlayForward();
 			}
 		}
-		TweenRotation[] array2 = componentsInChildren2;
-		foreach (TweenRotation tweenRotation in array2)
+		foreach (TweenRotation tweenRotation in rotationTweens)
 		{
 			tweenRotation.PlayForward();
 		}
@@ -153,10 +147,9 @@ public class BattleDropAction : CommonAction
 
 	public void PlayLate()
 	{
-		TweenPosition[] componentsInChildren = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenPosition>();
-		TweenAlpha[] componentsInChildren2 = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenAlpha>();
-		TweenPosition[] array = componentsInChildren;
-		foreach (TweenPosition tweenPosition in array)
+		TweenPosition[] positionTweens = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenPosition>();
+		TweenAlpha[] alphaTweens = base.gameObject.FindChild("Icon").GetComponentsInChildren<TweenAlpha>();
+		foreach (TweenPosition tweenPosition in positionTweens)
 		{
 			if (tweenPosition.tweenGroup == 2)
 			{
@@ -167,8 +160,7 @@ public class BattleDropAction : CommonAction
 				tweenPosition.PlayForward();
 			}
 		}
-		TweenAlpha[] array2 = componentsInChildren2;
-		foreach (TweenAlpha tweenAlpha in array2)
+		foreach (TweenAlpha tweenAlpha in alphaTweens)
 		{
 			tweenAlpha.PlayForward();
 		}

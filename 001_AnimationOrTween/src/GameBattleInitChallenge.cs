@@ -24,12 +24,11 @@ public class GameBattleInitChallenge : BaseGameBattleInit
 			List<MasterEnemyModel> list = new List<MasterEnemyModel> ();
 			// Phase is 1-based, so phase 1 reads entry 0; each entry is an underscore-separated
 			// list of enemy ids, e.g. "3_3_7" gives three enemies.
-			string[] array = base.araneTroops [BaseGameBattle.phase - 1].Split (new char[] {
+			string[] troopIds = base.araneTroops [BaseGameBattle.phase - 1].Split (new char[] {
 				'_'
 			});
-			string[] array2 = array;
-			for (int i = 0; i < array2.Length; i++) {
-				string troop_str = array2 [i];
+			for (int i = 0; i < troopIds.Length; i++) {
+				string troop_str = troopIds [i];
 				list.Add (MasterEnemyModel.Find ((MasterEnemyModel x) => x.id.ToString () == troop_str));
 			}
 			return list;

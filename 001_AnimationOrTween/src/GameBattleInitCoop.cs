@@ -19,12 +19,11 @@ public class GameBattleInitCoop : BaseGameBattleInit
 		get {
 			List<MasterEnemyModel> list = new List<MasterEnemyModel> ();
 			// Phase is 1-based; a phase past the entry count throws when indexed.
-			string[] array = this.coopTroops [BaseGameBattle.phase - 1].Split (new char[] {
+			string[] troopIds = this.coopTroops [BaseGameBattle.phase - 1].Split (new char[] {
 				'_'
 			});
-			string[] array2 = array;
-			for (int i = 0; i < array2.Length; i++) {
-				string troop_str = array2 [i];
+			for (int i = 0; i < troopIds.Length; i++) {
+				string troop_str = troopIds [i];
 				list.Add (MasterEnemyModel.Find ((MasterEnemyModel x) => x.id.ToString () == troop_str));
 			}
 			return list;
