@@ -140,7 +140,7 @@ public class CasinoController : CommonController
 
 			// Type 3 only replays the deal animation and then asks for cards to keep, as on a
 			// fresh deal.
-			yield return CasinoPokerCardChange (pokerAct, 3);
+			yield return CasinoPokerCardChange (pokerAct, CasinoPokerCardChangeType.ReStart);
 			if (GameApi.isResultError) yield break;
 
 			break;
@@ -393,7 +393,7 @@ public class CasinoController : CommonController
 
 		GameCore.instance.ActiveClick(true);
 		// Type 2 plays the deal of a new hand and then asks the player which cards to keep.
-		yield return CasinoPokerCardChange (act, 2);
+		yield return CasinoPokerCardChange (act, CasinoPokerCardChangeType.Start);
 	}
 
 	/// <summary>
@@ -404,7 +404,7 @@ public class CasinoController : CommonController
 		GameCore.instance.ActiveClick(false);
 
 		// カード交換or役確認だけの場合の処理
-		if ((type == 0) || (type == 1))
+		if ((type == CasinoPokerCardChangeType.Normal) || (type == CasinoPokerCardChangeType.Result))
 		{
 			GameApi gameApi = new GameApi();
 			gameApi.AddParam ("scene", "poker/change_card");
@@ -429,7 +429,7 @@ public class CasinoController : CommonController
 		}
 
 		// プレイヤーのカード状態に応じた役判定の取得
-		if (type == 1)
+		if (type == CasinoPokerCardChangeType.Result)
 		{
 			GameApi gameApi = new GameApi();
 			gameApi.AddParam ("scene", "poker/check_role");
@@ -465,13 +465,13 @@ public class CasinoController : CommonController
 		act.PlayCardsOpen ();
 		// For the final hand the hold marks are cleared again as the cards open, so no held state
 		// shows on the result.
-		if (type == 1) act.CardHoldToNormal ();
+		if (type == CasinoPokerCardChangeType.Result) act.CardHoldToNormal ();
 		while (act.IsPlayCardsOpen ()) yield return null;
 
 		// オープン終了処理
 		act.PlayCardsOpenEndProcess(type);
 
-		if ((type == 2) || (type == 3)) 
+		if ((type == CasinoPokerCardChangeType.Start) || (type == CasinoPokerCardChangeType.ReStart)) 
 		{
 			act.SetMessage ("残すカードをタップして選んでください");
 		}
@@ -482,7 +482,7 @@ public class CasinoController : CommonController
 	/// </summary>
 	public IEnumerator CasinoPokerResult (CasinoPokerAction act)
 	{
-		yield return CasinoPokerCardChange (act, 1);
+		yield return CasinoPokerCardChange (act, CasinoPokerCardChangeType.Result);
 		// Stops when either server call failed, so no result is shown for a hand the server did
 		// not settle.
 		if (GameApi.isResultError) yield break;
@@ -616,7 +616,7 @@ public class CasinoController : CommonController
 		act.StartProcess ();
 		yield return null;
 
-		yield return CasinoDoubleupCardChange (act, 2);
+		yield return CasinoDoubleupCardChange (act, CasinoHiLowCardChangeType.Start);
 	}
 
 	/// <summary>
@@ -624,7 +624,7 @@ public class CasinoController : CommonController
 	/// </summary>
 	public IEnumerator CasinoDoubleupCardChange (CasinoHiLowAction act, int type = 0)
 	{
-		if (type == 0 || type == 1)
+		if (type == CasinoHiLowCardChangeType.Normal || type == CasinoHiLowCardChangeType.Result)
 		{
 			// For the next challenge the last right card becomes the new left card before dealing;
 			// type 2 keeps the card from begin or restore.

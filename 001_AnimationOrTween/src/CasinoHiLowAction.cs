@@ -263,7 +263,7 @@ public class CasinoHiLowAction : CommonUIAction
 		if( nextObj!=null ) {
 			nextObj.SetActive(false);
 		}
-		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<CasinoController>().CasinoDoubleupCardChange(this,0));
+		GameCore.instance.StartCoroutine(GameCore.instance.LoadC<CasinoController>().CasinoDoubleupCardChange(this,CasinoHiLowCardChangeType.Normal));
 	}
 
 	private void ActionNextStop()
