@@ -28,19 +28,19 @@ public class MasterTownModel : CommonModel
 	{
 		// Per need type: the open shops, then at most one not-yet-open shop as a preview; types 1
 		// to 3 in order, then reversed.
-		var result = GetOpenList(type, 1);
-		var next = GetOpenNext(type, 1);
+		var result = GetOpenList(type, TownNeedType.ArenaRank);
+		var next = GetOpenNext(type, TownNeedType.ArenaRank);
 
 		if(next != null)
 			result.Add(next);
 
-		result.AddRange( GetOpenList(type, 2) );
-		next = GetOpenNext(type, 2);
+		result.AddRange( GetOpenList(type, TownNeedType.UserRank) );
+		next = GetOpenNext(type, TownNeedType.UserRank);
 		if(next != null)
 			result.Add(next);
 
-		result.AddRange( GetOpenList(type, 3) );
-		next = GetOpenNext(type, 3);
+		result.AddRange( GetOpenList(type, TownNeedType.DungeonClear) );
+		next = GetOpenNext(type, TownNeedType.DungeonClear);
 		if(next != null)
 			result.Add(next);
 
@@ -109,15 +109,15 @@ public class MasterTownModel : CommonModel
 	{
 		get
 		{
-			if(needType == 1)
+			if(needType == TownNeedType.ArenaRank)
 			{
 				return UserModel.myUser.arenaBattleRank;
 			}
-			if(needType == 2)
+			if(needType == TownNeedType.UserRank)
 			{
 				return UserModel.myUser.level;
 			}
-			if(needType == 3)
+			if(needType == TownNeedType.DungeonClear)
 			{
 				//ダンジョンIDで管理しているので
 				return needRank;
@@ -134,15 +134,15 @@ public class MasterTownModel : CommonModel
 	{
 		get
 		{
-			if(needType == 1)
+			if(needType == TownNeedType.ArenaRank)
 			{
 				return "[b]バトルランク "+ needRank + "必要[/b]";
 			}
-			if(needType == 2)
+			if(needType == TownNeedType.UserRank)
 			{
 				return "[b]プレイヤーランク "+ needRank + "必要[/b]";
 			}
-			if(needType == 3)
+			if(needType == TownNeedType.DungeonClear)
 			{
 				return "[b]"+this.dungeon.name+"クリア[/b]";
 			}
@@ -173,7 +173,7 @@ public class MasterTownModel : CommonModel
 		get
 		{
 			//クエスト
-			if(needType == 3)
+			if(needType == TownNeedType.DungeonClear)
 			{
 				// For dungeon gating, open means the dungeon with id needRank has been cleared.
 				return UserDungeonModel.CheckClear(this.needTypeRank);
@@ -192,7 +192,7 @@ public class MasterTownModel : CommonModel
 	{
 		get
 		{
-			if(needType == 3)
+			if(needType == TownNeedType.DungeonClear)
 			{
 				return !this.isOpen;
 			}

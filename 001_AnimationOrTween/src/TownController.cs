@@ -125,7 +125,7 @@ public class TownController : CommonController {
 		GameCore.instance.ActiveClick(false);
 		yield return 0;
 		
-		ItemSellListConfirmAction.Create(1205);
+		ItemSellListConfirmAction.Create(GameUIDefine.DepthItemConfirm);
 		
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
@@ -180,9 +180,9 @@ public class TownController : CommonController {
 		// Weapons and guards get the confirm dialog that deals with equipping; all other items get
 		// the plain one.
 		if (goods.masterItem.isWeapon || goods.masterItem.isGuard) {
-			ItemBuyConfirmForEquipAction.Create(1205,goods);
+			ItemBuyConfirmForEquipAction.Create(GameUIDefine.DepthItemConfirm,goods);
 		} else {
-			ItemBuyConfirmAction.Create(1205,goods);
+			ItemBuyConfirmAction.Create(GameUIDefine.DepthItemConfirm,goods);
 		}
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
@@ -199,7 +199,7 @@ public class TownController : CommonController {
 		GameCore.instance.ActiveClick(false);
 		yield return 0;
 		
-		ItemDetailConfirmAction.Create(1205,item);
+		ItemDetailConfirmAction.Create(GameUIDefine.DepthItemConfirm,item);
 		
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
@@ -208,7 +208,7 @@ public class TownController : CommonController {
 		GameCore.instance.ActiveClick(false);
 		yield return 0;
 		
-		ItemDetailConfirmAction.Create(1205,item);
+		ItemDetailConfirmAction.Create(GameUIDefine.DepthItemConfirm,item);
 		
 		yield return 0;
 		GameCore.instance.ActiveClick(true);
@@ -230,7 +230,7 @@ public class TownController : CommonController {
 		GameCore.instance.ActiveClick(false);
 		yield return 0;
 		
-		ItemConfirmConfirmAction.Create(1205,goods);
+		ItemConfirmConfirmAction.Create(GameUIDefine.DepthItemConfirm,goods);
 
 		yield return 0;
 		GameCore.instance.ActiveClick(true);

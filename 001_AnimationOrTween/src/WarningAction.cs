@@ -145,7 +145,7 @@ public class WarningAction : CommonWindowAction
 	public static GameObject CreateRewardList(string title,List<GameRewardModel> list){
 		// Result pop-ups use depth 7000 so they draw above the battle and menu pop-ups, which use
 		// 220 to 350.
-		int depth = 7000;
+		int depth = GameUIDefine.DepthWarningWindow;
 		string path = "Window/WarningFit";
 		// Display cap on reward rows: lists shorter than 5 keep 5, which none of them can reach,
 		// so every entry is shown. Lists of 5 or more are cut after 23 rows.
@@ -179,7 +179,7 @@ public class WarningAction : CommonWindowAction
 
 	public static GameObject CreateStoneAndRewardList(string title,MasterStoneModel masterStone){
 		var list = masterStone.GetRewardList(false);
-		int depth = 7000;
+		int depth = GameUIDefine.DepthWarningWindow;
 		string path = "Window/WarningFit";
 		// The list is counted as four rows longer than it is, because rewardDetailLabel takes up
 		// the first lines. With two rewards listCount is 6, which is at least 5, so the cap rises
@@ -716,9 +716,9 @@ public class WarningAction : CommonWindowAction
 	}
 
 	public static GameObject CreateForStoreReview(int type = 0){
-		GameObject window = GameView.CreatePanel("Window/Warning",GameCore.instance.Main,7000);
+		GameObject window = GameView.CreatePanel("Window/Warning",GameCore.instance.Main,GameUIDefine.DepthWarningWindow);
 		window.AddComponent<WarningAction>();
-		window.GetComponent<WarningAction>().MainPanel.GetComponent<UIPanel>().depth = 7000+1;
+		window.GetComponent<WarningAction>().MainPanel.GetComponent<UIPanel>().depth = GameUIDefine.DepthWarningWindow+1;
 		window.GetComponent<WarningAction>().SettingTitle("ありがとうございます！");
 		// Type 0 is the first prompt: "later" reports reward type 2 instead of just closing. Any
 		// other type closes without reporting.
@@ -755,9 +755,9 @@ public class WarningAction : CommonWindowAction
 	}
 
 	public static GameObject CreateForPayConfirm(MasterStoneModel masterStone){
-		GameObject window = GameView.CreatePanel("Window/WarningFit" ,GameCore.instance.Main,7000);
+		GameObject window = GameView.CreatePanel("Window/WarningFit" ,GameCore.instance.Main,GameUIDefine.DepthWarningWindow);
 		WarningAction act = window.AddComponentSafe<WarningAction>();
-		act.MainPanel.GetComponent<UIPanel>().depth = 7000+1;
+		act.MainPanel.GetComponent<UIPanel>().depth = GameUIDefine.DepthWarningWindow+1;
 		act.SettingTitle("購入 確認");
 		string detail = masterStone.rewardDetail;
 		// A non-empty rewardDetail is shown as it is. Only when it is empty is the text built from
