@@ -148,7 +148,7 @@ public class DungeonListAction : CommonUIAction {
     {
        // World type 1 goes back to the normal world list; every other type goes back to the event
        // list.
-       if(masterWorld.type == 1)
+       if(masterWorld.type == MasterWorldModel.DefineType.NORMAL)
         {
             return "NormalWorld";
         }

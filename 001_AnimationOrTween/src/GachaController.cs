@@ -123,7 +123,7 @@ public class GachaController : CommonController {
 		
 		// Type 1 rewards go to the item result animation. Anything else is shown as units, taken
 		// from the CSV list on a reset or from the unit ids otherwise.
-		if (rewardType == 1) {
+		if (rewardType == RewardType.item) {
 			GameCore.instance.StartCoroutine (Execute (rewards));
 		} else {
 			if (isReset) {

@@ -38,7 +38,7 @@ public class InfoCampaignModel : CommonModel
     // changes the cache.
     var list = FindAll(x => x.isOpen && x.type == 11 && x.value == masterWorldId);
     list.AddRange(FindAll(x => x.isOpen && x.type == 10 && x.value == 0));
-    list.AddRange(FindAll(x => x.isOpen && x.type == 14 && x.value == 0 && masterWorld.type == 1));
+    list.AddRange(FindAll(x => x.isOpen && x.type == 14 && x.value == 0 && masterWorld.type == MasterWorldModel.DefineType.NORMAL));
     if(list.Count > 0){
       return list[0];
     }
