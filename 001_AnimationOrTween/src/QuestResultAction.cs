@@ -583,9 +583,9 @@ public class QuestResultAction : CommonAction {
     /// <summary>
     /// Applies the result to the user data first, then refreshes the rank display, so the rank
     /// label and gauge show the values after the battle. ExecuteWaitDropUnit waits for
-    /// isAction1End, which is only set here.
+    /// isResultApplied, which is only set here.
     /// </summary>
-    private IEnumerator Action_1() {
+    private IEnumerator ApplyResult() {
         // ユーザー情報を更新するJunctionが死んでるので泣く泣くこっち.
         yield return StartCoroutine( GameData.JunctionForUser( result ) );
         GameValue.SetDataForUser( result );
@@ -600,7 +600,7 @@ public class QuestResultAction : CommonAction {
         // ランク更新.
         UpdateRank();
 
-        isAction1End = true;
+        isResultApplied = true;
     }
 
     public void Action2() {
@@ -631,23 +631,23 @@ public class QuestResultAction : CommonAction {
     /// open until this has finished.
     /// </summary>
     public void Play() {
-        StartCoroutine( Action_1() );
+        StartCoroutine( ApplyResult() );
     }
 
 
     bool isPlaySeForUnitExp { get { return !isPlayExp && !isPlayExp; } }
     bool isPlaySeForJobExp { get { return !isPlayUnitExp && !isPlayExp; } }
 
-    bool isAction1End;
+    bool isResultApplied;
     bool isPlayExp;
     bool isPlayUnitExp;
     /// <summary>
-    /// Waits at least one frame, then waits until Action_1 has finished, and then moves on to the
+    /// Waits at least one frame, then waits until ApplyResult has finished, and then moves on to the
     /// drop page by itself.
     /// </summary>
     public IEnumerator ExecuteWaitDropUnit() {
         yield return null;
-        while( !isAction1End ) { yield return null; }
+        while( !isResultApplied ) { yield return null; }
 
         Action1();
 
