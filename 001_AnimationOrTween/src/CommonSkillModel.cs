@@ -417,35 +417,35 @@ public class CommonSkillModel : CommonModel
       {
         if (this.isHeal || this.isRevive)
         {
-          Color white = Color.white;
-          ColorUtility.TryParseHtmlString("#6AEE60FF", out white);
-          return white;
+          Color green;
+          ColorUtility.TryParseHtmlString("#6AEE60FF", out green);
+          return green;
         }
         if (this.isMagic)
         {
-          Color white = Color.white;
-          ColorUtility.TryParseHtmlString("#EE6060FF", out white);
-          return white;
+          Color red;
+          ColorUtility.TryParseHtmlString("#EE6060FF", out red);
+          return red;
         }
         if (this.isAttack || this.isBreath)
         {
-          Color white = Color.white;
-          ColorUtility.TryParseHtmlString("#EE6060FF", out white);
-          return white;
+          Color red;
+          ColorUtility.TryParseHtmlString("#EE6060FF", out red);
+          return red;
         }
         if (this.battleEffect.target == 2 || this.battleEffect.target == 4 || this.battleEffect.target == 5)
         {
-          Color white = Color.white;
-          ColorUtility.TryParseHtmlString("#EEE460FF", out white);
-          return white;
+          Color yellow;
+          ColorUtility.TryParseHtmlString("#EEE460FF", out yellow);
+          return yellow;
         }
         Color color;
         ColorUtility.TryParseHtmlString("#607EEEFF", out color);
         return color;
       }
-      Color white1 = Color.white;
-      ColorUtility.TryParseHtmlString("#607EEEFF", out white1);
-      return white1;
+      Color blue;
+      ColorUtility.TryParseHtmlString("#607EEEFF", out blue);
+      return blue;
     }
   }
 
