@@ -88,6 +88,18 @@ public class ArenaTests : BattleFlowScene
 	}
 
 	[Fact]
+	public void ARankUpBattleHasNoTurnLimit()
+	{
+		SetRank("\"rank\":1,\"now_point\":100");
+		Serve("battle/arena_execute", "{\"status\":true,\"user_arena_action\":{\"type\":2,\"party_number\":1,\"troops\":\"201_201\"}}");
+		Run(C<ArenaController>().RankUpBattle(), () => Shown<ArenaBattleStartAction>());
+
+		Assert.True(BaseGameBattle.isRankUpBattle);
+		Assert.Equal(2, BaseGameBattle.GetUnitByAliveEnemies().Count);
+		Assert.False(BaseGameBattle.CheckPlayerLose());
+	}
+
+	[Fact]
 	public void MedalsAreTradedFromTheLoadedList()
 	{
 		Run(C<ArenaController>().LoadMedal(), () => Shown<ArenaTradeListAction>());

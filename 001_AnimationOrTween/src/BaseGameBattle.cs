@@ -668,8 +668,8 @@ public class BaseGameBattle
     }
 
     /// <summary>
-    /// In rank and rank-up battles running past turnMax also counts as a loss, even with players
-    /// alive.
+    /// In rank and rank-up battles with a turn limit set, running past turnMax also counts as a loss,
+    /// even with players alive.
     /// </summary>
     public static bool CheckPlayerLose()
     {
@@ -678,7 +678,7 @@ public class BaseGameBattle
         {
             if (isRankBattle || isRankUpBattle)
             {
-                return turn > turnMax;
+                return turnMax > 0 && turn > turnMax;
             }
         }
         return isLose;
@@ -1362,6 +1362,7 @@ public class BaseGameBattle
         possibleItemList = new List<int>();
         BaseGameBattle.textData = new Dictionary<int, string>();
         units = new List<GameBattleUnit>();
+        battleActionEndUnit = new List<int>();
 
         foreach (KeyValuePair<string, object> pair in data0)
         {
@@ -1389,8 +1390,6 @@ public class BaseGameBattle
         }
         foreach (var item in data7)
         {
-            // battleActionEndUnit is not cleared before this loop, so ids read from the file are
-            // appended to whatever the list already holds.
             battleActionEndUnit.Add(int.Parse(item.ToString()));
         }
 
