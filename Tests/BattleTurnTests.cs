@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 public class BattleTurnTests
@@ -160,5 +161,35 @@ public class BattleTurnTests
 			targets.Add(slimes[1].commands[0][2]);
 		}
 		Assert.Contains(healer.id, targets);
+	}
+
+	[Fact]
+	public void AKillingBlowPlaysTheFallInTheBattleText()
+	{
+		// the text list shows with the battle's wait option on; the blank battle screen has neither
+		// it nor unit views, so they are given here, and the fall event is the one a killing blow queues
+		SingletonMonoBehaviour<GameManager>.Instance.isNonAttacEffectkWait = false;
+		BattleAction.Instance = new UnityEngine.GameObject().AddComponent<BattleAction>();
+		UITextList text = BattleAction.Instance.gameObject.AddComponent<UITextList>();
+		text.textLabel = BattleAction.Instance.gameObject.AddComponent<UILabel>();
+		typeof(BaseBattleAction).GetField("_windowCenterText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(BattleAction.Instance, text);
+		BattleAction.Instance.gameObject.AddComponent<BattleUnitAction>().SettingUnit(hero);
+		hero.SetHp(0);
+		BattleEventProcess process = new BattleEventProcess();
+		process.ExecuteBattleEventAction(new List<GameBattleEvent> { GameBattleEvent.EventActionForDead(hero, slimes[1]) });
+		UnityEngine.Engine.Run(400, () => !process.IsExecute);
+
+		Assert.Contains("勇者は倒れた", text.textLabel.text);
+	}
+
+	[Fact]
+	public void LoadingASavedBattleTwiceKeepsTheCountOfUnitsThatActed()
+	{
+		BaseGameBattle.AddBattleActionEndUnit(hero);
+		BaseGameBattle.Save();
+		BaseGameBattle.Load();
+		BaseGameBattle.Load();
+
+		Assert.Equal(1, BaseGameBattle.ActionEndCount);
 	}
 }

@@ -519,8 +519,14 @@ public class BattleEventProcess
 				// バトルイベント処理
 				if(battle_events != null)
 				{
+					BattleEventProcess process = new BattleEventProcess();
+					process.ExecuteBattleEventAction(battle_events);
+
 					// バトルイベント終了まで待つ
-					endProcessList.AddRange(battle_events);
+					while(process.IsExecute)
+					{
+						yield return null;
+					}
 				}
 				break;
 			}
