@@ -845,8 +845,7 @@ public class BaseBattleUnitAction : CommonAction
     }
 
     /// <summary>
-    /// When a unit is set, the two clamps together always leave setHp equal to unit.nowHp, whatever
-    /// hp was added. The addition only has an effect when unit is null.
+    /// Moves setHp by hp. When a unit is set, setHp is kept between 0 and the unit's max HP.
     /// </summary>
     public virtual void AddSetHp(int hp)
     {
@@ -854,10 +853,10 @@ public class BaseBattleUnitAction : CommonAction
 
         if (unit != null)
         {
-            var maxHp = unit.nowHp;
+            var maxHp = unit.hp;
 
-            if (this.setHp < maxHp)
-                this.setHp = maxHp;
+            if (this.setHp < 0)
+                this.setHp = 0;
 
             if (this.setHp > maxHp)
                 this.setHp = maxHp;
