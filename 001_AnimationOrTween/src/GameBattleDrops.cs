@@ -38,7 +38,7 @@ public class GameBattleDrops
 			}
 			int counter = BaseGameBattle.phase - 1;
 			for (int i = 0; i < counter; i++) {
-				if (dropUnits.Count <= i) {
+				if (dropMoneys.Count <= i) {
 					continue;
 				}
 				string[] arr = dropMoneys [i].Split ('_');
