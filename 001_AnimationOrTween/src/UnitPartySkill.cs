@@ -91,8 +91,7 @@ public class UnitPartySkill : MonoBehaviour
 			EndSprite.gameObject.SetActive(false);
 			return;
 		}
-		// This overload never reactivates gameObject, so after a null call the panel stays hidden
-		// until another overload turns it on.
+		gameObject.SetActive(true);
 		List<GameSkillModel> skills = unit.battleGameSkills;
 
 		int skillsCount = skills.Count;
