@@ -430,7 +430,7 @@ public class BaseDungeonLobbyAction : CommonAction {
 
     private void UpdateItemList() {
         // 生成済みの総数
-        int count = Objects.transform.childCount;
+        int count = CustomGameObject.FindChild(ItemScrollPanel, "Objects").transform.childCount;
 
         List<GameItemModel> gameItems = BaseGameBattle.GetBattleItems();
 
@@ -649,7 +649,7 @@ public class BaseDungeonLobbyAction : CommonAction {
                     }
                     // 付与効果実行
                     if (item.masterItem.battleEffect.addEffect.Count > 0) {
-                        foreach (MasterEffectStatusModel masterEffectStatus in item.masterItem.fieldEffect.addEffect) {
+                        foreach (MasterEffectStatusModel masterEffectStatus in item.masterItem.battleEffect.addEffect) {
                             GameBattleEffect.ExcuteEffect(unit, unit, masterEffectStatus, damage, 1f);
                         }
                     }
