@@ -31,6 +31,16 @@ public class BattleTurnTests
 	}
 
 	[Fact]
+	public void AnEnemyOfABossImageTypeIsDrawnAsABoss()
+	{
+		GameValue.SetDataForMaster(new JsonObject(ModelTestScene.Data("battle_master.json").Replace("21,\"type\":0", "21,\"type\":2,\"show\":0")));
+		var boss = new GameBattleUnit(new GameUnitModel(new JsonObject(ModelTestScene.Data("battle_rival.json")).GetList()[0]), 1, true, true);
+
+		Assert.Equal("boss_1_21", boss.fullKeyName);
+		Assert.True(boss.isBoss);
+	}
+
+	[Fact]
 	public void SkillTurnDealsFormulaDamageWithPlusAndElement()
 	{
 		GameBattleUnit slime = slimes[1];

@@ -75,14 +75,13 @@ public class MasterJobImageModel : CommonModel
     }
 
     /// <summary>
-    /// This reads the same "show" key as the show property, so a boss type value here also makes
-    /// show true whenever it is above zero.
+    /// The image type; MasterJobModel compares it with Unit.BOSS_TYPE to pick the boss atlases.
     /// </summary>
     public int type
     {
         get
         {
-            return jsonObject.GetInt("show");
+            return jsonObject.GetInt("type");
         }
     }
     int i_d
