@@ -85,15 +85,10 @@ public class CommonUnitModel : CommonModel, InterfaceModel
 			return (crystalJob != null ? crystalJob.masterJobChara : null) ?? originJobChara;
 		}
 	}
-	/// <summary>
-	/// The field is static, so it stays alive for the whole process. Reloaded master data will not
-	/// be picked up until it is set to null.
-	/// </summary>
-	static MasterJobCharaModel _originJobChara;
 	public virtual MasterJobCharaModel originJobChara
 	{
 		get {
-			return _originJobChara = _originJobChara ?? MasterJobCharaModel.Find(x => x.id == 1);
+			return MasterJobCharaModel.Find(x => x.id == 1);
 		}
 	}
 	
@@ -1630,8 +1625,8 @@ public class CommonUnitModel : CommonModel, InterfaceModel
 	{
 		get
 		{
-			// The full atlas follows the base job, while the frame atlas below follows the current
-			// job. Returns null when no atlas object exists or it has no UIAtlas component.
+			// The full atlas, like the frame atlas below, follows the base job. Returns null when no
+			// atlas object exists or it has no UIAtlas component.
 			GameObject obj = baseMasterJob.GetAtlasForFull(element);
 			if (obj != null)
 			{
@@ -1645,7 +1640,7 @@ public class CommonUnitModel : CommonModel, InterfaceModel
 	{
 		get
 		{
-			GameObject obj = nowMasterJob.GetAtlasForFrame(element);
+			GameObject obj = baseMasterJob.GetAtlasForFrame(element);
 			if (obj != null)
 			{
 				return obj.GetComponent<UIAtlas>();
