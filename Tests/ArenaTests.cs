@@ -53,6 +53,17 @@ public class ArenaTests : BattleFlowScene
 	}
 
 	[Fact]
+	public void ARankBattleLeavesTheBpOfTheRankTheServerAnswered()
+	{
+		Serve("battle/arena_execute", "{\"status\":true,\"user_arena_action\":{\"type\":1,\"party_number\":1,\"token\":\"a1\"},"
+			+ "\"user_arena_battle_rank\":{\"rank\":1,\"now_bp\":0,\"battle_lastdate\":\"2037/01/01 00:00:00\"}}");
+		SetRank("\"rank\":1,\"now_bp\":4,\"battle_lastdate\":\"2020/01/01 00:00:00\"");
+		StartRankBattle();
+
+		Assert.Equal(0, UserModel.myUser.arenaNowBp);
+	}
+
+	[Fact]
 	public void TheRankBattlesResultKeepsTheOldRankForItsScreen()
 	{
 		StartRankBattle();

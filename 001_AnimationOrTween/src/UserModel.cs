@@ -1165,8 +1165,7 @@ public class UserModel : CommonModel
         {
             if (_arenaLastBpHeal == null)
             {
-                // This value is cached until SetUserStatus clears it, even if the rank record is
-                // replaced in between.
+                // This value is cached until SetUserArenaBattleRank or SetUserStatus clears it.
                 _arenaLastBpHeal = ((userArenaBattleRank != null) ? userArenaBattleRank.GetString("battle_lastdate") : "1999/09/09 09:00:00");
             }
             return _arenaLastBpHeal;
@@ -1594,8 +1593,8 @@ public class UserModel : CommonModel
     }
 
     /// <summary>
-    /// Each setter replaces its record wholesale. Only SetUserStatus clears the cached values
-    /// derived from it.
+    /// Each setter replaces its record wholesale. SetUserStatus and SetUserArenaBattleRank clear the
+    /// cached values derived from theirs.
     /// </summary>
     public void SetUser(object data)
     {
@@ -1647,6 +1646,8 @@ public class UserModel : CommonModel
     public void SetUserArenaBattleRank(object data)
     {
         userArenaBattleRank = new JsonObject(data);
+        _arenaLastBpHeal = null;
+        _arenaLastBpHealUnixTime = null;
     }
 
     public void SetCoopUserStatus(object data)
