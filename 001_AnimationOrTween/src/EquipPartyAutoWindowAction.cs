@@ -41,9 +41,7 @@ public class EquipPartyAutoWindowAction : BaseEquipAutoWindowAction
 		SetButtons( ButtonDefObj, equipAutoExeData.defType, new GameCore.CallbackAndParam(ActionDeffenceType), DeffenceSortTypes );
 		SetButtons( ButtonAcsObj, equipAutoExeData.acsType, new GameCore.CallbackAndParam(ActionAccesaryType), AccesarySortTypes );
 			
-		// Target starts on option 1, but equipAutoExeData.isTargetAll is not set here, so the
-		// highlight and the stored flag can differ until the user presses a button.
-		SetTarget(1);
+		SetTarget(0);
 	}
 
 	//--------------------------------------------------------------------------------------
