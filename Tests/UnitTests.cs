@@ -243,11 +243,10 @@ public class UnitTests : ServerScene
 		Assert.True(Shown<UnitRenameAction>());
 	}
 
-	[Fact]
-	public void PartyAutoEquipLeavesTheSlotsWithoutACandidateAsTheyAre()
+	// Opens an auto-equip window on its prefab given the panels and title its Init sets, for a job of slots 4 to 8.
+	static T OpenAutoEquip<T>(string prefabPath, System.Collections.IEnumerator flow) where T : Component
 	{
-		// the window's prefab with the panels and title its Init sets
-		GameObject prefab = Resources.Load<GameObject>("UI/Window/AutoPartyEquip");
+		GameObject prefab = Resources.Load<GameObject>(prefabPath);
 		UIPanel root = prefab.AddComponent<UIPanel>();
 		GameObject panel = new GameObject("MainPanel");
 		panel.transform.SetParent(prefab.transform);
@@ -258,13 +257,34 @@ public class UnitTests : ServerScene
 		title.transform.SetParent(window.transform);
 		title.AddComponent<UILabel>();
 		GameValue.SetDataForMaster(new JsonObject("{\"master_job_equip\":[{\"id\":1,\"master_job_id\":1,\"item_type\":\"4_5_6_7_8\"}]}"));
-		Run(GameCore.instance.LoadC<EquipController>().Auto());
+		Run(flow);
 		Object.DestroyImmediate(panel);
 		Object.DestroyImmediate(root);
-		GameCore.instance.Main.GetComponentInChildren<EquipPartyAutoWindowAction>().ActionOK();
+		return GameCore.instance.Main.GetComponentInChildren<T>();
+	}
+
+	[Fact]
+	public void PartyAutoEquipLeavesTheSlotsWithoutACandidateAsTheyAre()
+	{
+		OpenAutoEquip<EquipPartyAutoWindowAction>("UI/Window/AutoPartyEquip", GameCore.instance.LoadC<EquipController>().Auto()).ActionOK();
 		Engine.Run(3000, () => Sent("equip/execute") != null);
 
 		// the user has no item to equip: every slot is sent unchanged (-1), none taken off (0)
 		Assert.Equal(new[] { "11", "-1", "-1", "-1", "-1", "-1" }, new List<string> { "user_unit_id", "equip_1", "equip_2", "equip_3", "equip_4", "equip_5" }.ConvertAll(k => Sent("equip/execute")[k]).ToArray());
+	}
+
+	[Fact]
+	public void TheEquipScreensAutoEquipPutsTheBestItemOnThatUnit()
+	{
+		// the user has a sword (item 2, of a type the job wears)
+		JsonObject sword = new JsonObject("{\"master_item\":[{\"id\":2,\"category\":4,\"type\":4,\"value\":7}],\"user_item\":[{\"id\":31,\"master_item_id\":2,\"count\":1}]}");
+		GameValue.SetDataForMaster(sword);
+		GameValue.SetDataForUser(sword);
+		UserUnitModel unit = Unit(11);
+		OpenAutoEquip<EquipAutoWindowAction>("UI/Window/AutoEquip", GameCore.instance.LoadC<EquipController>().Auto(unit)).Action1();
+		Engine.Run(3000, () => unit.equip_1 != null);
+
+		Assert.Equal(new[] { "11", "31" }, new[] { Sent("equip/execute")["user_unit_id"], Sent("equip/execute")["equip_1"] });
+		Assert.Equal(2, unit.equip_1.id);
 	}
 }

@@ -28,14 +28,14 @@ public class EquipAutoWindowAction : BaseEquipAutoWindowAction
 	// 物理
 	public void Action1()
 	{			
-		UnitAllEquipChange( unit, true );
+		GameCore.instance.StartCoroutine(UnitAllEquipChange( unit, true ));
 		// The window closes right after the change starts, without waiting for it to finish.
 		Destroy( gameObject );
 	}
 
 	public void Action2()
 	{			
-		UnitAllEquipChange( unit, false );
+		GameCore.instance.StartCoroutine(UnitAllEquipChange( unit, false ));
 		Destroy( gameObject );
 	}
 }

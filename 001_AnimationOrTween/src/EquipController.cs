@@ -39,7 +39,7 @@ public class EquipController : CommonController
 		yield return null;
 		
 		//オート装備ウィンドウロード
-		EquipPartyAutoWindowAction.Create(GameCore.instance.Main, 5500);
+		EquipAutoWindowAction.Create(GameCore.instance.Main, 5500, userUnit);
 		
 		// waiting for process
 		yield return null;
