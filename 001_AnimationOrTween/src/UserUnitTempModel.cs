@@ -113,9 +113,4 @@ public class UserUnitTempModel : CommonUnitModel
 	{
 		get { return jsonObject.GetInt("base_job_lv"); }
 	}
-	public override MasterPersonalityModel masterPersonality
-	{
-		// Units of this kind have no personality, so this is always null.
-		get { return null; }
-	}
 }
