@@ -45,7 +45,7 @@ public class GachaTests : ServerScene
 
 		Assert.Equal("5", Sent("gacha/execute")["info_gacha_id"]);
 		Assert.Equal("1", Sent("gacha/execute")["count"]);
-		Assert.False(Sent("gacha/execute").ContainsKey("dicide_flag"));
+		Assert.False(Sent("gacha/execute").ContainsKey("decide_flag"));
 		Assert.Equal(new List<int> { 21, 22 }, UserUnitModel.GetAllUnits().ConvertAll(x => x.id));
 		Assert.Equal(2, UserUnitBookModel.Find(x => x.masterUnitId == 1).getFlg);
 		// the day's one draw is used and the stones are gone
@@ -59,7 +59,7 @@ public class GachaTests : ServerScene
 		LoadOffers();
 		GameValue.selectInfoGachaId = 6;
 		Run(GameCore.instance.LoadC<GachaController>().Execute(1, true), Shown<GachaExecuteAction>);
-		Assert.Equal("0", Sent("gacha/execute")["dicide_flag"]);
+		Assert.Equal("0", Sent("gacha/execute")["decide_flag"]);
 
 		Run(GameCore.instance.LoadC<GachaController>().Decide(), Shown<GachaResultAction>);
 		Assert.Equal("1", Sent("gacha/execute")["decide_flag"]);

@@ -86,11 +86,9 @@ public class GachaController : CommonController {
 		gameApi.AddParam("info_gacha_id", GameValue.selectInfoGachaId);
 		gameApi.AddParam("user_item_id", 0);
 		gameApi.AddParam("count", count);
-		// Only reset draws send dicide_flag 0. Decide sends decide_flag, with a different
-		// spelling, so the two keys stay distinct.
 		if (isReset) {
 			//14クリック時に1連回すので引数チェックを無効化
-			gameApi.AddParam("dicide_flag", 0);
+			gameApi.AddParam("decide_flag", 0);
 		}
 		yield return StartCoroutine (ExecuteAndNowLoad (gameApi, true));
 		
