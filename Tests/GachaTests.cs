@@ -67,6 +67,16 @@ public class GachaTests : ServerScene
 	}
 
 	[Fact]
+	public void ATicketDrawIsOfferedOnlyWithAsManyTicketsAsItCosts()
+	{
+		Serve("gacha/info_data", "{\"status\":true,\"info_gacha\":[{\"id\":6,\"type\":5,\"item_id\":1,\"consume\":3,\"count\":0}]}");
+		GameValue.SetDataForUser(new JsonObject("{\"user_item\":[{\"id\":7,\"master_item_id\":1,\"count\":2}]}"));
+		LoadOffers();
+
+		Assert.False(InfoGachaModel.Find(x => x.id == 6).checkConsume);
+	}
+
+	[Fact]
 	public void AFailedDrawShowsTheErrorAndChangesNothing()
 	{
 		GameApi.url = "http://127.0.0.1:1/";

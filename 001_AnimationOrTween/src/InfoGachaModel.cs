@@ -370,9 +370,7 @@ public class InfoGachaModel : CommonModel
       if (this.type == 1) return UserModel.myUser.gameMoney >= this.consume;
       if (this.type == 2) return UserModel.myUser.gameCoin >= this.consume;
       if (this.type == 3) return UserModel.myUser.gamePayCoin >= this.consume;
-      // For tickets, holding one is enough here, while checkMultiConsume compares against consume
-      // times ten.
-      if (this.type == 4 || this.type == 5) return UserItemModel.GetItemsCount(this.itemId) >= 1;
+      if (this.type == 4 || this.type == 5) return UserItemModel.GetItemsCount(this.itemId) >= this.consume;
       if (this.type == 6) return UserModel.myUser.gamePoint >= this.consume;
       if (this.type == 8) return UserModel.myUser.frinedPoint >= this.consume;
       // Unsupported types, such as 7 and 9, are never affordable.
