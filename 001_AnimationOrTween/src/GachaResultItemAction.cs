@@ -80,7 +80,7 @@ public class GachaResultItemAction : UnitCommonAction {
   public void ActionBack() {
     // Going back while over the item limit shows the limit warning instead of the gacha list.
     if (UserModel.myUser.isOverItem) {
-      GameCore.instance.StartCoroutine(GameCore.instance.LoadC<UnitController>().WarningCount());
+      GameCore.instance.StartCoroutine(GameCore.instance.LoadC<ItemController>().WarningCount());
     }
     else {
       GameCore.instance.StartCoroutine(GameCore.instance.LoadC<GachaController>().DataLoad(GachaTopAction.PrevSelectType, GachaTopAction.PrevArenaFlg));

@@ -314,7 +314,7 @@ public class UnitController : CommonController {
 		GameCore.instance.ActiveClick(false);
 		yield return 0;
 		
-		if (UserModel.myUser.isOverUnit) {
+		if (UserModel.myUser.isOverItem) {
 			WarningAction.Create("アイテムが一杯です","アイテムが所持枠を超えています！\nアイテムを売却するなど、所持数を減らしてください",50000);
 		} else {
 			WarningAction.Create("アイテムが一杯です","アイテムが所持枠を越えてしまいます！\nアイテムを売却するなど、所持数を減らしてください",50000);
