@@ -828,7 +828,7 @@ public class GachaExecuteAction : CommonAction
 		}
 
 
-		corRareSprite = StartCoroutine(NextRareSprite(startDelay));
+		corRareSprite = StartCoroutine(NextRareSprite(alpha.delay));
 	}
 
 	// 魔法陣の色を段階的に変えるために使う処理

@@ -20,8 +20,8 @@ public class GachaFormAction2 : BaseGachaFormAction {
   }
 
   public void UpdateUI() {
-    // Rows stack upward by line: with height 100, line 2 sits at y = 2 * 140 = 280.
-    CustomGameObject.SetPositionY(gameObject, (line * (height + 40)));
+    // Rows stack downward by line: with height 100, line 2 sits at y = -2 * 140 = -280.
+    CustomGameObject.SetPositionY(gameObject, (-line * (height + 40)));
     if (infoGachaUi.frameType == 1) {
       GameView.UpdateAllSprite(CustomGameObject.FindChild(gameObject, "TitleSplite"), "gacha_ttl_bg_1");
       GameView.UpdateAllSprite(gameObject, "bg_window_alpha100_gold");
