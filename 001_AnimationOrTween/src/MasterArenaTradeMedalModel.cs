@@ -144,8 +144,7 @@ public class MasterArenaTradeMedalModel : CommonModel
     {
         get
         {
-            // Always true, so Open() returns every row.
-            return true;
+            return XDate.IsOpen(startDate, endDate);
         }
     }
 
