@@ -100,7 +100,7 @@ public class ArenaTests : BattleFlowScene
 	[Fact]
 	public void AnEndedMedalTradeIsNotListed()
 	{
-		Serve("arena/get_arena_trade_medal_info", "{\"status\":true,\"master_arena_trade_medal\":[{\"id\":1,\"start_date\":\"2020/01/01 00:00:00\",\"end_date\":\"2037/12/31 00:00:00\"},{\"id\":2,\"start_date\":\"2020/01/01 00:00:00\",\"end_date\":\"2021/01/01 00:00:00\"}]}");
+		Serve("arena/get_arena_trade_medal_info", "{\"status\":true,\"now_date\":\"2020/01/01 12:00:00\",\"master_arena_trade_medal\":[{\"id\":1,\"start_date\":\"2020/01/01 00:00:00\",\"end_date\":\"2037/12/31 00:00:00\"},{\"id\":2,\"start_date\":\"2019/01/01 00:00:00\",\"end_date\":\"2020/01/01 00:00:00\"}]}");
 		Run(C<ArenaController>().LoadMedal(), () => Shown<ArenaTradeListAction>());
 
 		Assert.Equal(new[] { 1 }, MasterArenaTradeMedalModel.Open().ConvertAll(x => x.id).ToArray());
