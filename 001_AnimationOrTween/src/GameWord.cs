@@ -362,8 +362,6 @@ public class GameWord
 
 			}
 			
-			// Code 154 falls in both this range and the next, so it gets a percent and also 増加 or
-			// 減少.
 			if (es.effect >= 136 && es.effect <= 154)
 			{
 				if (es.value >= 0)
@@ -377,7 +375,7 @@ public class GameWord
 				}
 			}
 			
-			if (es.effect >= 154 && es.effect <= 167)
+			if (es.effect >= 156 && es.effect <= 167)
 			{
 				if (es.value >= 0)
 				{
