@@ -29,4 +29,29 @@ public class ConvertTests : UserScene
 		Assert.False(GameApi.isResultError);
 		Assert.NotNull(InMain("WindowWarning"));
 	}
+
+	[Fact]
+	public void TheTitlesTransferButtonOpensTheTransfer()
+	{
+		// the title's prefab with the labels and buttons its UpdateUI reaches, asleep as an asset is
+		GameObject bottom = new GameObject("BottomAnchor");
+		bottom.SetActive(false);
+		bottom.transform.SetParent(Resources.Load<GameObject>("UI/Title/Title").transform);
+		foreach (string name in new[] { "ID", "RightHead", "Button", "Debug", "DebugCashe", "DebugAssetBundle", "DebugTutorial", "DebugLocalNotification" }) {
+			new GameObject(name).transform.SetParent(bottom.transform);
+		}
+		new GameObject("Label").transform.SetParent(CustomGameObject.FindChild(bottom, "RightHead").transform);
+		CustomGameObject.FindChild(bottom, "ID").AddComponent<UILabel>();
+		CustomGameObject.FindChild(bottom, "RightHead/Label").AddComponent<UILabel>();
+		CustomGameObject.FindChild(bottom, "Button").AddComponent<ButtonAction>();
+		Run(GameCore.instance.LoadC<MainController>().Title());
+		Object.DestroyImmediate(bottom);
+
+		GameObject button = CustomGameObject.FindChild(InMain("Title"), "BottomAnchor/Button");
+		button.transform.parent.gameObject.SetActive(true);
+		Engine.Step();
+		UICamera.Notify(button, "OnClick", null);
+		Engine.Run(300, () => InMain("WindowConvertWindow") != null);
+		Assert.NotNull(InMain("WindowConvertWindow").GetComponent<ConvertAction>());
+	}
 }

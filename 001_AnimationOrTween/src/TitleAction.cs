@@ -121,13 +121,11 @@ public class TitleAction:CommonUIAction {
 	public void UpdateUI () {
 		UpdateGameStart();
 		VersionLabelObject.GetComponent<UILabel>().text = "ver " + GameDefine.app_version;
-		// The raw fields are passed here, so the button is wired only if the field is already set
-		// or a getter has filled it earlier.
-		GameView.UpdateButtonAction(buttonObject, ActionConvert, CommonUIAction.ClickState.ClickRelease);
+		GameView.UpdateButtonAction(ButtonObject, ActionConvert, CommonUIAction.ClickState.ClickRelease);
 		// Full development builds get every debug button; development-release builds get only the
 		// reset, battle, cache and save-data buttons.
 		if (GameDefine.is_develop) {
-			GameView.UpdateButtonAction(debugObject, Action, ClickState.ClickRelease);
+			GameView.UpdateButtonAction(DebugObject, Action, ClickState.ClickRelease);
 			GameView.UpdateButtonAction(Debug2Object, Action2, ClickState.ClickRelease);
 			DebugObject.SetActive(true);
 			GameView.UpdateButtonAction(DebugCash, DebugCasheDelete, ClickState.ClickRelease);
@@ -145,7 +143,7 @@ public class TitleAction:CommonUIAction {
 			GameView.UpdateButtonAction(DebugLocalNotification, DebugSetLocalNotification, ClickState.ClickRelease);
 			DebugLocalNotification.SetActive(true);
 		} else if (GameDefine.is_DevelopAndRelease) {
-			GameView.UpdateButtonAction(debugObject, Action, ClickState.ClickRelease);
+			GameView.UpdateButtonAction(DebugObject, Action, ClickState.ClickRelease);
 			GameView.UpdateButtonAction(Debug2Object, Action2, ClickState.ClickRelease);
 			DebugObject.SetActive(true);
 			GameView.UpdateButtonAction(DebugCash, DebugCasheDelete, ClickState.ClickRelease);
