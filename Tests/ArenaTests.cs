@@ -53,6 +53,25 @@ public class ArenaTests : BattleFlowScene
 	}
 
 	[Fact]
+	public void AnEmptyHelpMessageListGivesTheClicksBack()
+	{
+		// the scene's event camera, and the screen's prefab with its message panel
+		UICamera camera = CustomGameObject.FindChild(GameCore.instance.gameObject, "ACamera").AddComponent<UICamera>();
+		GameObject prefab = Resources.Load<GameObject>("UI/Arena/ArenaTop"), child = prefab;
+		foreach (string name in new[] { "Main", "BottomAnchor", "MessagePanel", "Label" }) {
+			new GameObject(name).transform.SetParent(child.transform);
+			child = CustomGameObject.FindChild(child, name);
+		}
+		child.AddComponent<UILabel>();
+		Run(C<ArenaController>().Top(), () => Shown<ArenaTopAction>());
+		Object.DestroyImmediate(CustomGameObject.FindChild(prefab, "Main"));
+		Serve("message/arena", "{\"status\":true,\"message\":[]}");
+		Run(GameCore.instance.Main.GetComponentInChildren<ArenaTopAction>().ExecuteMessage());
+
+		Assert.True(camera.useTouch);
+	}
+
+	[Fact]
 	public void TheRankBattlesResultKeepsTheOldRankForItsScreen()
 	{
 		StartRankBattle();

@@ -53,7 +53,7 @@ public class ArenaChallengeInfoAction : CommonUIAction{
   }
 
   public IEnumerator ExecuteMessage(){
-    // Clicks stay blocked until the messages are shown and the panel is open.
+    // Clicks stay blocked until the messages are shown and the panel is open, or the list is empty.
     GameCore.instance.ActiveClick(false);
     yield return null;
     GameApi gameApi = new GameApi ();
@@ -66,6 +66,10 @@ public class ArenaChallengeInfoAction : CommonUIAction{
       yield break;
     }
     messages = json.GetListToString ("message");
+    if (messages.Count == 0) {
+      GameCore.instance.ActiveClick (true);
+      yield break;
+    }
     yield return null;
     MessagePanel.SetActive (true);
     UpdateMessage ();

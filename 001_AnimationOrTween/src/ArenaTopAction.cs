@@ -74,6 +74,10 @@ public class ArenaTopAction : CommonUIAction {
 		}
 
 		this.messages = jsonObject.GetListToString ("message");
+		if (this.messages.Count == 0) {
+			GameCore.instance.ActiveClick (true);
+			yield break;
+		}
 		yield return null;
 		MessagePanel.SetActive(true);
 		this.UpdateMessage ();
@@ -87,7 +91,7 @@ public class ArenaTopAction : CommonUIAction {
 	/// </summary>
 	private void UpdateMessage ()
 	{
-		// Assumes page is in range; an empty message list from the server would fail here.
+		// ExecuteMessage returns early on an empty list, so page 0 exists here.
 		CustomGameObject.FindChild (MessagePanel, "Label").GetComponent<UILabel> ().text = this.messages [this.page];
 		GameView.UpdateButtonAction (CustomGameObject.FindChild(MessagePanel, "Sprite"), new GameCore.Callback (this.NextMessage), 1);
 	}

@@ -539,6 +539,11 @@ public class TownTopAction : CommonUIAction
 			yield break;
 		}
 		messages = result.GetListToString("message");
+		if (messages.Count == 0)
+		{
+			GameCore.instance.ActiveClick(true);
+			yield break;
+		}
 		yield return null;
 		MessagePanel.SetActive(true);
 		UpdateMessage();
@@ -548,7 +553,7 @@ public class TownTopAction : CommonUIAction
 
 	private void UpdateMessage()
 	{
-		// Assumes the server returned at least one message; an empty list would fail on index 0.
+		// ExecuteMessage returns early on an empty list, so page 0 exists here.
 		CustomGameObject.FindChild(MessagePanel, "Label").GetComponent<UILabel>().text = messages[page];
 		GameView.UpdateButtonAction(CustomGameObject.FindChild(MessagePanel, "Sprite"), NextMessage);
 	}
