@@ -21,9 +21,9 @@ public class BattleAction : BaseBattleAction
 
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		// This destroys the component held by the previous Instance, not its GameObject, so only
-		// one BattleAction stays live before the new panel is built.
-		UnityEngine.Object.DestroyImmediate(Instance);
+		// The previous Instance's panel is destroyed, so only one battle panel is on screen once the
+		// new panel is built.
+		if (Instance != null) UnityEngine.Object.DestroyImmediate(Instance.gameObject);
 		GameObject gameObject = GameView.CreatePanel("Battle/Battle", parent, depth);
 		Instance = gameObject.AddComponentSafe<BattleAction>();
 		// The SP particle effect can start playing as soon as the prefab is spawned, so it is

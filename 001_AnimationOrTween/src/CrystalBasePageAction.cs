@@ -11,9 +11,9 @@ public class CrystalBasePageAction : UnitPageCommonAction
 
 	public static GameObject Create(GameObject parent, int depth)
 	{
-		// Only one instance is kept. The previous component is removed before the new panel is
+		// Only one instance is kept. The previous panel is removed before the new panel is
 		// built.
-		DestroyImmediate (CrystalBasePageAction.instance);
+		if (instance != null) DestroyImmediate (CrystalBasePageAction.instance.gameObject);
 		GameObject unit_page = GameView.CreateUIPanel<CrystalBasePageAction> ("Unit/UnitPage", parent, depth);
 		instance = unit_page.GetComponent<CrystalBasePageAction> ();
 		instance.InitDepth ();

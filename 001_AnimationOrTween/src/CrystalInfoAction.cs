@@ -11,9 +11,9 @@ public class CrystalInfoAction : CommonAction
 	private UserUnitModel userUnit;
 	public static GameObject Create(GameObject parent, int depth, UserUnitModel userUnit)
 	{
-		// Only one instance is kept. The previous component is removed before the panel is
+		// Only one instance is kept. The previous panel is removed before the panel is
 		// rebuilt.
-		DestroyImmediate (CrystalInfoAction.instance);
+		if (instance != null) DestroyImmediate (CrystalInfoAction.instance.gameObject);
 		GameObject ret = GameView.CreatePanel ("Crystal/Info", parent, depth);
 		instance = ret.AddComponent<CrystalInfoAction> ();
 		instance.Init (userUnit);

@@ -8,8 +8,8 @@ public class FriendListAction : CommonAction {
   public static FriendListAction instance;
 
   public static GameObject Create(GameObject parent, int depth) {
-    // Only one instance is kept; the old component is removed before the new panel is built.
-    UnityEngine.Object.DestroyImmediate(FriendListAction.instance);
+    // Only one instance is kept; the old panel is removed before the new panel is built.
+    if (instance != null) UnityEngine.Object.DestroyImmediate(FriendListAction.instance.gameObject);
 
     GameObject obj = GameView.CreatePanel("Friend/List", parent, depth);
     obj.name = "FriendList";

@@ -13,7 +13,7 @@ public class FriendListPageAction : CommonUIAction {
 
 
   public static GameObject Create(GameObject parent, int depth) {
-    UnityEngine.Object.DestroyImmediate(FriendListPageAction.instance);
+    if (instance != null) UnityEngine.Object.DestroyImmediate(FriendListPageAction.instance.gameObject);
     GameObject obj = GameView.CreateUIPanel<FriendListPageAction>(
         "Friend/FriendListPage", parent, -1);
     FriendListPageAction.instance
