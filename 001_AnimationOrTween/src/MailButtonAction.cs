@@ -93,8 +93,8 @@ public class MailButtonAction : CommonObjectAction {
 		bool enablePresent = mail.isPresentOpen == false
 			&& mail.isPresent;
 		PresentSprite.gameObject.SetActive(enablePresent);
-		// The New marker is always hidden here regardless of read state.
-		CustomGameObject.FindChild(gameObject, "New").SetActive(false);
+		// The New marker shows while the mail is unread.
+		CustomGameObject.FindChild(gameObject, "New").SetActive(mail.isNew);
 		if (enablePresent) {
 			SetPresentSprite(mail);
 		}
