@@ -57,8 +57,7 @@ public class CoopResultAction : CommonAction
 		meetUserCount = coopResultInfoJson.GetInt ("meet_user_count");
 		meetGamePoint = coopResultInfoJson.GetInt ("meet_game_point");
 
-		// Selection4 starts hidden here, and nothing in this class turns it back on.
-		CustomGameObject.FindChild (MainPanel, "Selection4").SetActive (false);
+		CustomGameObject.FindChild (MainPanel, "Selection4").SetActive (true);
 
 		if (this.type == 1)
 		{
