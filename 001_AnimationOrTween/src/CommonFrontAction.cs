@@ -68,16 +68,9 @@ public class CommonFrontAction : CommonAction {
 
     #endregion
 
-    /// <summary>
-    /// Both objects end up inactive whatever the arguments are, because the second pair of calls
-    /// overrides the first.
-    /// </summary>
     public void Active(bool activeHeader, bool activeFooter) {
         Header.SetActive(activeHeader);
         Footer.SetActive(activeFooter);
-
-        Header.SetActive (false);
-        Footer.SetActive (false);
     }
 
     public void UpdateUI() {
