@@ -40,7 +40,7 @@ public class ButtonAction : CommonObjectAction
     /// </summary>
     public bool scale_format = true;
     /// <summary>
-    /// When true, Init forces the pressed colour to full alpha and keeps its RGB.
+    /// When true, Init sets the pressed colour to the default colour, at full alpha.
     /// </summary>
     public bool color_format = true;
 
@@ -96,7 +96,7 @@ public class ButtonAction : CommonObjectAction
         // ボタンがプレスされた際の色を通常色と同じにする
         if (color_format) {
             Color pc = Color.white;
-            pc = button.pressed;
+            pc = button.defaultColor;
             button.pressed = new Color (pc.r, pc.g, pc.b, 1f);
         }
 
