@@ -63,9 +63,7 @@ public class QuestListAction : CommonAction {
         // Stays null when no dungeons are open, which leaves EndPos where it is.
         if (obj != null)
         {
-            // Expects the last button to carry a WorldButtonAction; a DungeonButtonAction button
-            // without one gives null here.
-            CustomGameObject.SetPositionY(CustomGameObject.FindChild(ScrollPanel, "EndPos"), obj.GetComponent<WorldButtonAction>().endPos);
+            CustomGameObject.SetPositionY(CustomGameObject.FindChild(ScrollPanel, "EndPos"), obj.GetComponent<DungeonButtonAction>().endPos);
         }
     }
 	
