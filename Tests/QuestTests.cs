@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +73,55 @@ public class QuestTests : BattleFlowScene
 		JsonObject flags = new JsonObject(SentSave(SentAll("battle/result")[0]).GetString("1"));
 		Assert.Equal(3, flags.GetInt("20"));
 		Assert.Equal(3, new JsonObject(SentSave(SentAll("battle/result")[0]).GetString("3")).GetList().Count);
+	}
+
+	readonly List<Object> added = new List<Object>();
+
+	// A blank prefab given the children its screen reads, each "path:Component:…" (an empty path is the
+	// prefab itself); what it puts on the prefab is kept in added, to be taken off after.
+	void Prefab(string path, params string[] children)
+	{
+		GameObject prefab = Resources.Load<GameObject>(path);
+		foreach (string child in children) {
+			string[] parts = child.Split(':');
+			GameObject node = prefab;
+			foreach (string name in parts[0].Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries)) {
+				if (CustomGameObject.FindChild(node, name) == null) {
+					new GameObject(name).transform.SetParent(node.transform);
+					if (node == prefab) added.Add(CustomGameObject.FindChild(node, name));
+				}
+				node = CustomGameObject.FindChild(node, name);
+			}
+			for (int i = 1; i < parts.Length; i++) {
+				Component c = node.AddComponent(System.Type.GetType(parts[i] + ", Stubs") ?? System.Type.GetType(parts[i] + ", Assembly-CSharp"));
+				if (node == prefab) added.Add(c);
+			}
+		}
+	}
+
+	[Fact]
+	public void AWinWhoseDropTableIsEmptyBuildsTheResultWithNoDrops()
+	{
+		// the result screen and its unit tiles as their prefabs hold them; battle/execute's drop table is "0_0,0"
+		Prefab("UI/Battle/Result", ":UIPanel", "Bg:UISprite", "MainPanel:UIPanel", "MainPanel/Button:ButtonAction", "MainPanel/Button2:ButtonAction",
+			"MainPanel/Selection1/Exp:UILabel", "MainPanel/Selection1/Detail:UILabel", "MainPanel/Selection1/Value:UILabel", "MainPanel/Selection2/Value:UILabel",
+			"MainPanel/Selection3/Value:UILabel", "MainPanel/Selection4", "MainPanel/Selection5/ScrollPanel:UIPanel:UIScrollView", "MainPanel/Selection5/ScrollPanel/Objects",
+			"MainPanel/Selection5/Window", "MainPanel/Selection5/ItemNone", "MainPanel/UnitExp/Value:UILabel",
+			"MainPanel/UnitExp/UnitDollPos01", "MainPanel/UnitExp/UnitDollPos02", "MainPanel/UnitExp/UnitDollPos03", "MainPanel/UnitExp/UnitDollPos04");
+		Prefab("Parts/Unit/UnitDoll", "Front/Plus:UILabel", "Front/LevelLabel:UILabel", "Front/UnitCenterText:UILabel", "Front/Rank:UISprite", "Front/Frame:UISprite", "Front/PowerupCount", "Front/Favorite");
+		EnterWithHelper();
+		BattleAction.Instance = null;
+		// the dungeon's background atlas, held in the cache as a kept atlas is
+		new GameObject(BaseGameBattle.masterDungeon.bgAtlasName, typeof(UIAtlas), typeof(InfoGameObject)).transform.SetParent(CacheTextureManager.Instance.transform);
+		Run(C<BattleController>().Result((int)BaseBattleController.ResultType.Win));
+		added.ForEach(Object.DestroyImmediate);
+
+		// the screen goes on to its drop page, whose item list is closed and empty
+		GameObject main = CustomGameObject.FindChild(GameCore.instance.Main, "Result/MainPanel");
+		Engine.Run(300, () => !CustomGameObject.FindChild(main, "Selection1").activeSelf);
+		Assert.False(CustomGameObject.FindChild(main, "Selection1").activeSelf);
+		Assert.False(CustomGameObject.FindChild(main, "Selection5/ScrollPanel").activeSelf);
+		Assert.Equal(0, CustomGameObject.FindChild(main, "Selection5/ScrollPanel/Objects").transform.childCount);
 	}
 
 	[Fact]

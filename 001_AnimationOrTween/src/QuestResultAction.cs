@@ -486,9 +486,9 @@ public class QuestResultAction : CommonAction {
         // 0で来る場合があるので取り除く
         List<string> result = new List<string>();
         foreach( var item in formatItem ) {
-            // The server can send "0:0" as an empty entry. Dropping it here keeps it out of the
-            // count and out of the empty check.
-            if ( item == "0:0" ) { continue; }
+            // An empty slot comes as "0" (or "0:0"): an item id of 0 is dropped here, keeping it out
+            // of the count and out of the empty check.
+            if ( item.Split( ':' )[ 0 ] == "0" ) { continue; }
             result.Add( item );
         }
         // 持ち物がない場合は閉じる.
