@@ -33,11 +33,6 @@ public class BattleEventProcess
 	private List<BattleEventProcess> childEvent = new List<BattleEventProcess>();
 
 	/// <summary>
-	/// 終了フラグを立てる演出
-	/// </summary>
-	private List<GameBattleEvent> endProcessList = new List<GameBattleEvent>();
-
-	/// <summary>
 	/// アクティブなイベント一覧
 	/// </summary>
 	public static List<BattleEventProcess> activeEventProcessList = new List<BattleEventProcess>();
@@ -165,11 +160,6 @@ public class BattleEventProcess
 		{
 			// Marking the end event tells whoever waits on it that this sequence is done.
 			endProcess.actionId = GameValue.UNIT_ACTION_END;
-		}
-		// アイテムイベント実行・終了を指示
-		foreach(GameBattleEvent work in endProcessList)
-		{
-			work.actionId = GameValue.UNIT_ACTION_END;
 		}
 	}
 
