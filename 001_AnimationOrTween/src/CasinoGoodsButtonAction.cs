@@ -11,9 +11,10 @@ public class CasinoGoodsButtonAction : ItemPageEquipButtonAction
 	public static GameObject Generate(GameObject parent, MasterItemModel item)
 	{
 		// CreateUIPanel is expected to attach this component already; AddComponentSafe covers a
-		// prefab that lacks it. item is not applied here.
+		// prefab that lacks it.
 		var instance = GameView.CreateUIPanel<CasinoGoodsButtonAction>("Casino/CasinoGoodsButton", parent);
 		CasinoGoodsButtonAction button = CustomGameObject.AddComponentSafe<CasinoGoodsButtonAction>(instance);
+		button.masterItem = item;
 		button.UpdateUI();
 		return instance;
 	}

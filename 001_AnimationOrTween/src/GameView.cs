@@ -360,11 +360,9 @@ public class GameView
 
 
 	/// <summary>
-	/// The loaded object goes into the local gameObject parameter only, and the caller never sees
-	/// that reference. It is parented only after instantiation, so its local transform is not reset
-	/// to the template.
+	/// The loaded object is handed to callback once it is parented.
 	/// </summary>
-	public static IEnumerator CreatePanelSync(string path, GameObject parent, int depth, GameObject gameObject)
+	public static IEnumerator CreatePanelSync(string path, GameObject parent, int depth, GameCore.CallbackAndParam callback)
 	{
 
 		var request = Resources.LoadAsync<GameObject>("UI/" + path);
@@ -373,12 +371,13 @@ public class GameView
 			yield return null;
 		}
 
-		gameObject = Object.Instantiate(request.asset) as GameObject;
+		GameObject gameObject = Object.Instantiate(request.asset) as GameObject;
 		gameObject.name = path.Replace("/",string.Empty).Replace("\\",string.Empty);
 		if(gameObject.GetComponent<UIPanel>()){
 			gameObject.GetComponent<UIPanel>().depth = depth;
 		}
 		CustomGameObject.SetParent(gameObject, parent);
+		callback(gameObject);
 
 		yield return null;
 	}
